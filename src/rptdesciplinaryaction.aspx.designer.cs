@@ -1,0 +1,4 @@
+public partial class Academics_rptdesciplinaryaction {
+
+    protected global::System.Web.UI.WebControls.DropDownList ddldept;
+}
