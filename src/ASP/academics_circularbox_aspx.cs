@@ -23,7 +23,7 @@ namespace ASP {
             string[] dependencies;
             this.AppRelativeVirtualPath = "~/Academics/circularbox.aspx";
             if ((academics_circularbox_aspx.@__initialized == false)) {
-                academics_circularbox_aspx.@__stringResource = this.ReadStringResource();
+                academics_circularbox_aspx.@__stringResource = null;
                 dependencies = new string[4];
                 dependencies[0] = "~/Academics/circularbox.aspx";
                 dependencies[1] = "~/CAPMaster.master";
@@ -39,6 +39,7 @@ namespace ASP {
         private void @__BuildControlContent1(System.Web.UI.Control @__ctrl) {
             System.Web.UI.IParserAccessor @__parser = ((System.Web.UI.IParserAccessor)(@__ctrl));
             @__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\r\n    <div class=\"style24\" style=\"text-align:left\">\r\n        <table cellspacing=\"0\" border=\"0\" style=\"border-collapse:collapse;width:100%\">\r\n	        <tr>\r\n		        <td style=\"width:5%\">&nbsp;</td>\r\n		        <td style=\"width:90%\">\r\n		        <div class=\'style18\' style=\"text-align:center\">Circular Box</div>\r\n		        <hr />\r\n		        <div id=\"divbody\">\r\n		        Loading...\r\n		        </div>\r\n                <hr />\r\n                </div>\r\n		        </td>\r\n		        <td style=\"width:5%\">&nbsp;</td>\r\n	        </tr>\r\n        </table>\r\n    </div>   \r\n"));
+            @__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("<script type=\"text/javascript\" src=\"../Scripts/Academic/circularbox.js\"></script>\r\n"));
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" Inherits="ASP.coursebranchsemester_ascx" ClassName="CourseBranchSemesterControl" %>
