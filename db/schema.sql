@@ -38,7 +38,9 @@ create table tblemployees (
     employeeid serial primary key,
     employeecode varchar(20) not null unique,
     employeename varchar(100) not null,
-    departmentid int references tbldepartments
+    departmentid int references tbldepartments,
+    employeetype char(1) not null default 'T', -- T teaching, N non-teaching
+    designation varchar(50) not null default ''
 );
 
 create table tblstudents (
@@ -91,4 +93,105 @@ create table tblprojects (
 create table tblprojectstudents (
     projectid int not null references tblprojects,
     studentid int primary key references tblstudents
+);
+
+-- The classes' subjects, their faculty, periods and timetables, lab batches, electives and attendance:
+-- shared by the timetable, adjustment, attendance, lesson-plan and marks pages.
+
+create table tblsubjects (
+    subjectid serial primary key,
+    courseid int not null references tblcourses,
+    branchid int not null references tblbranches,
+    semesterid int not null references tblsemesters,
+    subjectcode varchar(20) not null,
+    subjectname varchar(100) not null,
+    shortform varchar(20) not null,
+    subjecttype char(1) not null default 'T', -- T theory, L lab; see the pages for the others
+    sessionsperweek int not null default 0,
+    electiveid int -- the subjects of one elective group share it; null for the rest
+);
+
+-- who teaches a subject to a section
+create table tblfacultyassigning (
+    subjectid int not null references tblsubjects,
+    employeeid int not null references tblemployees,
+    sectionid int not null,
+    sessionsperweek int not null default 0,
+    attendancepermission boolean not null default true,
+    primary key (subjectid, employeeid, sectionid)
+);
+
+-- the periods of a day for a course's semester
+create table tblperiods (
+    courseid int not null references tblcourses,
+    semesterid int not null references tblsemesters,
+    period int not null,
+    starttime varchar(10) not null,
+    endtime varchar(10) not null,
+    primary key (courseid, semesterid, period)
+);
+
+-- a class's timetable from a date on (w.e.f.); the one in force is the latest that has begun
+create table tbltimetableselection (
+    selectionid serial primary key,
+    courseid int not null,
+    branchid int not null,
+    semesterid int not null,
+    sectionid int not null,
+    wef date not null default current_date
+);
+
+-- dayid 1 is Monday; batchid 0 is the whole class, else the lab batch
+create table tbltimetable (
+    selectionid int not null references tbltimetableselection on delete cascade,
+    dayid int not null,
+    period int not null,
+    batchid int not null default 0,
+    subjectid int references tblsubjects,
+    employeeid int references tblemployees,
+    primary key (selectionid, dayid, period, batchid)
+);
+
+create table tbllabbatches (
+    courseid int not null,
+    branchid int not null,
+    semesterid int not null,
+    sectionid int not null,
+    noofbatches int not null,
+    primary key (courseid, branchid, semesterid, sectionid)
+);
+
+create table tblbatchstudents (
+    studentid int primary key references tblstudents,
+    batchid int not null
+);
+
+create table tblstudentelectives (
+    studentid int not null references tblstudents,
+    subjectid int not null references tblsubjects,
+    primary key (studentid, subjectid)
+);
+
+-- a period held for a class on a date (batchid 0 = the whole class, else the lab batch)
+create table tblattendance (
+    doattendance date not null,
+    courseid int not null,
+    branchid int not null,
+    semesterid int not null,
+    sectionid int not null,
+    periodno int not null,
+    batchid int not null default 0,
+    subjectid int references tblsubjects,
+    noofperiods int not null default 1,
+    postedby int,
+    primary key (doattendance, courseid, branchid, semesterid, sectionid, periodno, batchid)
+);
+
+-- the students absent in a period held
+create table tblabsentees (
+    doattendance date not null,
+    periodno int not null,
+    studentid int not null references tblstudents,
+    subjectid int references tblsubjects,
+    primary key (doattendance, periodno, studentid)
 );

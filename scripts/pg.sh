@@ -16,7 +16,8 @@ pg_up() {
         as_pg "$PGBIN/initdb" -A trust -U postgres -D "$dir" >/dev/null
         new=1
     fi
-    as_pg "$PGBIN/pg_ctl" -D "$dir" -l "$dir/server.log" -w start -o "-p $port -k $dir -c listen_addresses=127.0.0.1" >/dev/null
+    as_pg "$PGBIN/pg_ctl" -D "$dir" status >/dev/null 2>&1 ||
+        as_pg "$PGBIN/pg_ctl" -D "$dir" -l "$dir/server.log" -w start -o "-p $port -k $dir -c listen_addresses=127.0.0.1" >/dev/null
     if [ -n "$new" ]; then
         "$PGBIN/psql" -q -h 127.0.0.1 -p "$port" -U postgres -c "create database cap"
         "$PGBIN/psql" -q -h 127.0.0.1 -p "$port" -U postgres -d cap -v ON_ERROR_STOP=1 -f "$ROOT/db/schema.sql"

@@ -1,9 +1,11 @@
 #!/bin/bash
-# Starts the site on http://127.0.0.1:8080/ (PORT to change it): builds it, starts PostgreSQL in
-# data/ on 127.0.0.1:5433 (loading db/schema.sql the first time), fastcgi-mono-server4 and nginx.
+# Starts the site on http://127.0.0.1:8080/ (PORT to change it; FCGI_PORT, 9000, for the port between
+# nginx and Mono): builds it, starts PostgreSQL in data/ on 127.0.0.1:5433 (loading db/schema.sql the
+# first time), fastcgi-mono-server4 and nginx.
 # Ctrl-C stops all, as does "scripts/start.sh stop" from another shell.
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 PORT=${PORT:-8080}
+FCGI_PORT=${FCGI_PORT:-9000}
 RUN=$ROOT/run
 . "$ROOT/scripts/pg.sh"
 
@@ -37,7 +39,7 @@ http {
         root $ROOT/src;
         index Default.aspx;
         location / {
-            fastcgi_pass 127.0.0.1:9000;
+            fastcgi_pass 127.0.0.1:$FCGI_PORT;
             include /etc/nginx/fastcgi_params;
             fastcgi_param PATH_INFO "";
             fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
@@ -45,7 +47,7 @@ http {
     }
 }
 CONF
-MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:9000 > "$RUN/mono.log" 2>&1 &
+MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:$FCGI_PORT > "$RUN/mono.log" 2>&1 &
 echo $! > "$RUN/mono.pid"
 nginx -c "$RUN/nginx.conf" -p "$RUN"
 echo "Academics is served on http://127.0.0.1:$PORT/ (Ctrl-C stops it)"

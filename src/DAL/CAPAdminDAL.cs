@@ -17,6 +17,13 @@ namespace NsCAPDAL
                 "code", userCode, "password", password);
         }
 
+        /// <summary>The departments; 0 = all of them.</summary>
+        public DataTable GetDepartments(int departmentId)
+        {
+            return DbHelper.Table(@"select departmentid as ""DepartmentId"", departmentname as ""DepartmentName"" from tbldepartments
+                where @departmentId in (0, departmentid) order by departmentname", "departmentId", departmentId);
+        }
+
         public DataTable GetCourses()
         {
             return DbHelper.Table("select courseid, coursename from tblcourses order by courseid");

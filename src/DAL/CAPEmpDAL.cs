@@ -15,5 +15,15 @@ namespace NsCAPDAL
                 join tblbranches b on b.departmentid = e.departmentid where b.branchid = @branchId order by e.employeename",
                 "branchId", branchId);
         }
+
+        /// <summary>The employees of a department (0 = every department) of a type: 'T' teaching, 'N' non-teaching.</summary>
+        public DataTable GetEmployeeList(int departmentId, char employeeType)
+        {
+            return DbHelper.Table(@"select e.employeeid as ""EmployeeId"", e.employeecode as ""EmployeeCode"", e.employeename as ""EmployeeName"",
+                    e.departmentid as ""DepartmentId"", d.departmentname as ""DepartmentName"", e.designation as ""Designation""
+                from tblemployees e left join tbldepartments d on d.departmentid = e.departmentid
+                where @departmentId in (0, e.departmentid) and e.employeetype = @type order by e.employeename",
+                "departmentId", departmentId, "type", employeeType.ToString());
+        }
     }
 }

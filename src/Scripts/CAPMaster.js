@@ -7,3 +7,22 @@ function ResizeIFrame() {
 }
 
 if (window.addEventListener) window.addEventListener('load', ResizeIFrame);
+
+// The utility buttons under a report (General.AppendUtilityButtons): the report is the element that holds them.
+function PrintReport(button) {
+    var report = button.parentNode.parentNode;
+    var w = window.open('', '_blank');
+    w.document.write('<html><head><link rel="stylesheet" href="' + document.location.href.replace(/[^\/]*$/, '') + '../StyleSheet.css"/></head><body>' + report.innerHTML + '</body></html>');
+    w.document.close();
+    w.print();
+}
+
+function ExportReport(button) {
+    var html = button.parentNode.parentNode.innerHTML.replace(/<div class="utilityButtons"[\s\S]*?<\/div>/, '');
+    var link = document.createElement('a');
+    link.href = 'data:application/vnd.ms-excel;charset=utf-8,' + encodeURIComponent('<html><body>' + html + '</body></html>');
+    link.download = 'report.xls';
+    document.body.appendChild(link);
+    link.click();
+    document.body.removeChild(link);
+}

@@ -160,7 +160,7 @@ namespace Ajax
                 JToken posted = body.Trim().Length == 0 ? new JArray() : JToken.Parse(body);
                 for (int i = 0; i < parameters.Length; i++)
                 {
-                    JToken arg = posted is JArray ? (i < posted.Count() ? posted[i] : null) : posted[parameters[i].Name];
+                    JToken arg = posted is JArray ? (i < posted.Count() ? posted[i] : null) : ((JObject)posted).GetValue(parameters[i].Name, StringComparison.OrdinalIgnoreCase);
                     args[i] = arg == null || arg.Type == JTokenType.Null ? null : arg.ToObject(parameters[i].ParameterType);
                     if (args[i] == null && parameters[i].ParameterType.IsValueType)
                         args[i] = Activator.CreateInstance(parameters[i].ParameterType);

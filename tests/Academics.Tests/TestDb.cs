@@ -30,8 +30,8 @@ namespace Academics.Tests
         {
             HttpContext.Current = null;
             AppDomain.CurrentDomain.SetData(".appVPath", null);
-            Run(@"truncate tbldepartments, tblcourses, tblbranches, tblsemesters, tblclasssections, tblemployees, tblstudents, tblusers,
-                    tblcirculars, tblcircularemployees, tblprojects, tblprojectstudents restart identity cascade;
+            Run(@"do $$ begin execute (select 'truncate ' || string_agg(quote_ident(tablename), ', ') || ' restart identity cascade'
+                    from pg_tables where schemaname = 'public'); end $$;
                 insert into tbldepartments (departmentname) values ('Computer Science'), ('Electronics');
                 insert into tblcourses (coursename) values ('B.Tech');
                 insert into tblbranches (courseid, branch, departmentid) values (1, 'CSE', 1), (1, 'ECE', 2);
