@@ -16,6 +16,7 @@ public class CourseBranchSemester : System.Web.UI.UserControl
 {
     protected DropDownList courseList, branchList, semesterList, sectionList;
     protected HtmlInputHidden hdnCourseId, hdnBranchId, hdnSemesterId, hdnSectionId;
+    protected LiteralControl sectionLabel;
     DataSet classes;
 
     public string CourseMethods { get { return (string)ViewState["CourseMethods"] ?? ""; } set { ViewState["CourseMethods"] = value; } }
@@ -45,7 +46,7 @@ public class CourseBranchSemester : System.Web.UI.UserControl
     protected override void OnPreRender(EventArgs e)
     {
         base.OnPreRender(e);
-        sectionList.Visible = IsShowSection;
+        sectionList.Visible = sectionLabel.Visible = IsShowSection;
         classes = new CAPAdminDAL().GetBranchesAndSemestersByCourseId(0);
         var data = new
         {
@@ -95,6 +96,8 @@ namespace ASP
             Controls.Add(new LiteralControl("</td><td>Semester</td><td>"));
             Controls.Add(semesterList);
             Controls.Add(new LiteralControl("</td><td>"));
+            sectionLabel = new LiteralControl("Section ");
+            Controls.Add(sectionLabel);
             Controls.Add(sectionList);
             Controls.Add(hdnCourseId);
             Controls.Add(hdnBranchId);
