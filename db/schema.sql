@@ -195,3 +195,37 @@ create table tblabsentees (
     subjectid int references tblsubjects,
     primary key (doattendance, periodno, studentid)
 );
+
+-- issue 5: FacultyAdjustment, FacultySpecialAssignments
+
+-- a class's adjustment on a date; its rows say who takes which period (batch, elective subject) instead
+create table tblfacultyadjustments (
+    serialno serial primary key,
+    branchid int not null,
+    semesterid int not null,
+    sectionid int not null,
+    doa date not null,
+    unique (branchid, semesterid, sectionid, doa)
+);
+
+create table tblfacultyadjustmentdetails (
+    serialno int not null references tblfacultyadjustments on delete cascade,
+    periodid int not null,
+    subjectid int not null, -- 0 not held, -1 lab, -2 elective
+    employeeid int not null default 0,
+    batchid int not null default 0,
+    electiveid int not null default 0,
+    remarks varchar(200) not null default '',
+    collection boolean not null default false -- true for the lab and elective rows
+);
+
+-- an employee's special duty in a period on a date (period 0: from fromtime to totime, as '9:05 AM')
+create table tblfacultyspecialassignments (
+    employeeid int not null references tblemployees,
+    assignmentdate date not null,
+    period int not null,
+    assignmentdescription varchar(500) not null,
+    fromtime varchar(10) not null default '',
+    totime varchar(10) not null default '',
+    primary key (employeeid, assignmentdate, period)
+);

@@ -23,6 +23,8 @@
     <div id="menu">
         <a href="Academics/circularbox.aspx" target="capIframe">Circulars</a>
         <a href="Academics/Projects.aspx" target="capIframe">Projects</a>
+        <a href="Academics/FacultyAdjustment.aspx" target="capIframe">Faculty Adjustment</a>
+        <a href="Academics/FacultySpecialAssignments.aspx" target="capIframe">Special Assignments</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>

@@ -16,6 +16,7 @@ using System.IO;
 public partial class Academics_FacultyAdjustment : System.Web.UI.Page
 {
     CAPAdminDAL objDal;
+    protected ASP.coursebranchsemester_ascx CBS;
 
     protected void Page_Load(object sender, EventArgs e)
     {
