@@ -381,7 +381,7 @@ public class Academics_FacultySpecialAssignments : System.Web.UI.Page
                         strHtml.Append("<tr><td align='left' class='reportHeading2WithBackground' colspan='" + System.Convert.ToString(3 + maxPeriod + 1) + "'>" + HttpUtility.HtmlEncode(arrdeptname[i]) + "</td></tr>");
                         for (; j < arrempid.Length; j++)
                         {
-                            DataRow[] dFids = dtEmps.Select("employeeid=" + arrempid[j]);
+                            DataRow[] dFids = dtEmps.Select("employeeid=" + arrempid[j] + " and departmentid=" + arrdeptid[i]);
                             if (dFids.Length > 0)
                             {
                                 strHtml.Append("<tr>");
