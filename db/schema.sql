@@ -195,3 +195,32 @@ create table tblabsentees (
     subjectid int references tblsubjects,
     primary key (doattendance, periodno, studentid)
 );
+
+-- issue 10: performance_past, studentacadamicregister, StudentCounsellingAssignments, student_paperpresent, projreviews
+
+-- a student's marks in a subject (of the semester the subject belongs to) in an academic year ("2025-2026")
+create table tblstudentsubjectmarks (
+    studentid int not null references tblstudents,
+    subjectid int not null references tblsubjects,
+    academicyear varchar(9) not null,
+    internalmarks int not null default 0,
+    externalmarks int not null default 0,
+    primary key (studentid, subjectid)
+);
+
+-- the faculty member who counsels a student
+create table tblcounsellingstudents (
+    studentid int primary key references tblstudents,
+    employeeid int not null references tblemployees
+);
+
+create table tblstudentpresentations (
+    ppid serial primary key,
+    studentid int not null references tblstudents,
+    presentationdate date not null,
+    remarks varchar(500) not null
+);
+
+-- the extensions of a project's uploaded review (~/ProjectReviews/) and abstract (~/ProjectAbstracts/)
+alter table tblprojects add column fileextension varchar(10) not null default '';
+alter table tblprojects add column abstractfileext varchar(10) not null default '';

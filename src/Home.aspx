@@ -23,6 +23,11 @@
     <div id="menu">
         <a href="Academics/circularbox.aspx" target="capIframe">Circulars</a>
         <a href="Academics/Projects.aspx" target="capIframe">Projects</a>
+        <a href="Academics/performance_past.aspx" target="capIframe">Student Performance</a>
+        <a href="Academics/studentacadamicregister.aspx" target="capIframe">Academic Register</a>
+        <a href="Academics/StudentCounsellingAssignments.aspx" target="capIframe">Counselling Assignments</a>
+        <a href="Academics/student_paperpresent.aspx" target="capIframe">Paper Presentations</a>
+        <a href="Academics/projreviews.aspx" target="capIframe">Project Reviews</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>

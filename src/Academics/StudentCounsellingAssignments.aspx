@@ -1,5 +1,5 @@
 <%@ Page Title="" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true"
-    CodeFile="StudentCounsellingAssignments.aspx.cs" Inherits="Academics_StudentCounsellingAssignments" %>
+    CodeBehind="StudentCounsellingAssignments.aspx.cs" Inherits="Academics_StudentCounsellingAssignments" %>
 
 <%@ Register Src="~/CourseBranchSemester.ascx" TagName="CourseBranchSemester" TagPrefix="cap" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">

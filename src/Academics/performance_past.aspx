@@ -1,10 +1,26 @@
 <%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true"
-    CodeFile="performance_past.aspx.cs" Inherits="Academics_performance_past" Title="Student Performance" %>
+    CodeBehind="performance_past.aspx.cs" Inherits="Academics_performance_past" Title="Student Performance" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
     <script type="text/javascript">
         function _onBodyLoad() {
             _fillAcademicYears();
+        }
+
+        // The academic years to pick from: the running one (from June) and the five before it.
+        function _fillAcademicYears() {
+            var today = new Date();
+            var year = today.getMonth() >= 5 ? today.getFullYear() : today.getFullYear() - 1;
+            var ddl = document.getElementById('ddlAcademicYear');
+            ddl.options.add(new Option('- All years -', ''));
+            for (var i = 0; i < 6; i++) ddl.options.add(new Option((year - i) + '-' + (year - i + 1), (year - i) + '-' + (year - i + 1)));
+        }
+
+        // Shows only the rows of the chosen academic year (rows named by their year; rows of no year stay).
+        function _onAcademicYearChange(ddl) {
+            $('#yearStyle').remove();
+            if (ddl.value != '')
+                $('head').append("<style id='yearStyle'>#tblPerformance tr[name]:not([name='']):not([name='" + ddl.value + "']) { display: none; }</style>");
         }
 
         function _showpastperformance() {
@@ -45,6 +61,9 @@
                     <td>
                         <input type="button" class="btnSubmit" id="SubmitClick" onclick="_showpastperformance();"
                             value="Student Performance" />
+                    </td>
+                    <td>
+                        Academic year: <select id="ddlAcademicYear" onchange="_onAcademicYearChange(this)"></select>
                     </td>
                 </tr>
             </table>

@@ -71,7 +71,7 @@ public partial class Academics_projreviews : System.Web.UI.Page
                     lblError.Text = err;
             }
             else
-                Response.Redirect("Default.aspx");
+                Response.Redirect("~/Default.aspx");
         }
     }
 
@@ -98,7 +98,7 @@ public partial class Academics_projreviews : System.Web.UI.Page
             }
         }
         else
-            Response.Redirect("..\\Default.aspx");
+            Response.Redirect("~/Default.aspx");
     }
 
     protected void btnAbstract_Click(object sender, EventArgs e)

@@ -1,0 +1,4 @@
+public partial class Academics_studentacadamicregister
+{
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl divRegister;
+}
