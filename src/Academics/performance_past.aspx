@@ -49,7 +49,7 @@
         <div id="pageTitle" style="text-align: center; font-size: 1.2em;">
             Student Performance
         </div>
-        <div align="center" style="height: 80px;">
+        <div align="center" style="min-height: 80px;">
             <table>
                 <tr>
                     <td style="text-align: right;">

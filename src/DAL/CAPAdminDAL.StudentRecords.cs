@@ -11,7 +11,7 @@ namespace NsCAPDAL
     public partial class CAPAdminDAL
     {
         // The academic year (June to May) of a date column: "2025-2026".
-        const string AcademicYearOf = "to_char({0} - interval '5 months', 'YYYY') || '-' || to_char({0} + interval '7 months', 'YYYY')";
+        const string PerformanceAcademicYearOf = "to_char({0} - interval '5 months', 'YYYY') || '-' || to_char({0} + interval '7 months', 'YYYY')";
 
         /// <summary>
         /// The student of the roll number: T0 the student, T1 marks, T2 attendance per subject, T3 paper
@@ -26,7 +26,7 @@ namespace NsCAPDAL
                     from tblstudentsubjectmarks k join tblstudents s on s.studentid = k.studentid join tblsubjects sub on sub.subjectid = k.subjectid
                     join tblsemesters m on m.semesterid = sub.semesterid where s.rollno = @rollNo order by sub.semesterid, k.academicyear, sub.subjectcode;
                 select academicyear, semestername, subjectname, sum(noofperiods) as held, sum(case when absent then 0 else noofperiods end) as attended
-                    from (select " + string.Format(AcademicYearOf, "a.doattendance") + @" as academicyear, a.semesterid, m.semestername, sub.subjectcode,
+                    from (select " + string.Format(PerformanceAcademicYearOf, "a.doattendance") + @" as academicyear, a.semesterid, m.semestername, sub.subjectcode,
                             sub.subjectname, a.noofperiods, ab.studentid is not null as absent
                         from tblstudents s
                         join tblattendance a on a.courseid = s.courseid and a.branchid = s.branchid and a.sectionid = s.sectionid
@@ -36,7 +36,7 @@ namespace NsCAPDAL
                         where s.rollno = @rollNo and (sub.electiveid is null
                             or exists (select 1 from tblstudentelectives e where e.studentid = s.studentid and e.subjectid = sub.subjectid))) x
                     group by academicyear, semesterid, semestername, subjectcode, subjectname order by semesterid, academicyear, subjectcode;
-                select " + string.Format(AcademicYearOf, "p.presentationdate") + @" as academicyear, to_char(p.presentationdate, 'DD/MM/YYYY') as presentationdate, p.remarks
+                select " + string.Format(PerformanceAcademicYearOf, "p.presentationdate") + @" as academicyear, to_char(p.presentationdate, 'DD/MM/YYYY') as presentationdate, p.remarks
                     from tblstudentpresentations p join tblstudents s on s.studentid = p.studentid where s.rollno = @rollNo order by p.presentationdate, p.ppid;
                 select p.projectname, p.projecttype, e.employeename from tblprojects p join tblprojectstudents ps on ps.projectid = p.projectid
                     join tblstudents s on s.studentid = ps.studentid join tblemployees e on e.employeeid = p.guideid where s.rollno = @rollNo",
