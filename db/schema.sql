@@ -195,3 +195,73 @@ create table tblabsentees (
     subjectid int references tblsubjects,
     primary key (doattendance, periodno, studentid)
 );
+
+-- issue 11: rptfeedback, rptdesciplinaryaction, rptpreviousstudents, rpttcissues, facultyresourcevisit, mbaspecializations
+
+create table tblfeedbackquestions (
+    questionid serial primary key,
+    question varchar(200) not null
+);
+
+-- a student's rating (1 to 5) of a subject on a question, in a feedback phase (examid 1-4)
+create table tblfeedback (
+    studentid int not null references tblstudents,
+    subjectid int not null references tblsubjects,
+    examid int not null,
+    questionid int not null references tblfeedbackquestions,
+    rating int not null,
+    primary key (studentid, subjectid, examid, questionid)
+);
+
+-- persontype S: personid is a studentid; E: an employeeid
+create table tbldisciplinaryactions (
+    serialno serial primary key,
+    persontype char(1) not null,
+    personid int not null,
+    cdate date not null default current_date,
+    complaintfrom varchar(100) not null,
+    complaint text not null,
+    actiontaken text not null default ''
+);
+
+-- the students of a past academic year (its first year), in the class they were in then
+create table tblpreviousstudents (
+    academicyear int not null,
+    studentid int not null,
+    rollno varchar(20) not null,
+    studentname varchar(100) not null,
+    courseid int not null references tblcourses,
+    branchid int not null references tblbranches,
+    semesterid int not null references tblsemesters,
+    gender char(1) not null, -- M or F
+    primary key (academicyear, studentid)
+);
+
+-- the transfer certificates issued; a student of the batch with no row has none
+create table tbltcissues (
+    studentid int primary key references tblstudents,
+    issuedate date not null
+);
+
+create table tblfacultyresourcevisits (
+    serialno serial primary key,
+    employeeid int not null references tblemployees,
+    specialization varchar(200) not null,
+    organization varchar(200) not null,
+    venuename varchar(200) not null,
+    visitdate date not null,
+    invitationfile varchar(200) not null default '',
+    permissionfile varchar(200) not null default ''
+);
+
+create table tblmbaelectiveareas (
+    electiveid serial primary key,
+    electivearea varchar(100) not null
+);
+
+create table tblmbaspecializations (
+    serialno serial primary key,
+    electiveid int not null references tblmbaelectiveareas,
+    specialization varchar(200) not null,
+    sequenceid int not null default 0
+);

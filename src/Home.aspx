@@ -10,6 +10,8 @@
         #main { margin-left: 220px; }
         #capIframe { width: 100%; min-height: 500px; border: 1px solid #b8c8dc; }
     </style>
+    <script type="text/javascript" src="Scripts/lib/jquery.js"></script>
+    <script type="text/javascript" src="Scripts/CAPMaster.js"></script>
     <script type="text/javascript">
         // Pages in the frame call this to close the popup that they were opened in.
         function CloseModalPopUp(id, n) {
@@ -23,6 +25,14 @@
     <div id="menu">
         <a href="Academics/circularbox.aspx" target="capIframe">Circulars</a>
         <a href="Academics/Projects.aspx" target="capIframe">Projects</a>
+        <a href="Academics/rptfeedback.aspx?rtype=D" target="capIframe">Feedback Report (Detailed)</a>
+        <a href="Academics/rptfeedback.aspx?rtype=A" target="capIframe">Feedback Report (Average)</a>
+        <a href="Academics/rptfeedback.aspx?rtype=B" target="capIframe">Feedback Status</a>
+        <a href="Academics/rptdesciplinaryaction.aspx" target="capIframe">Disciplinary Actions</a>
+        <a href="Academics/rptpreviousstudents.aspx" target="capIframe">Previous Years Strength</a>
+        <a href="Academics/academics_rpttcissues.aspx" target="capIframe">TC Issues</a>
+        <a href="Academics/facultyresourcevisit.aspx" target="capIframe">Resource Person Visits</a>
+        <a href="Academics/mbaspecializations.aspx" target="capIframe">MBA Specializations</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>

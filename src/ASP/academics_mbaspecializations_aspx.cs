@@ -23,7 +23,7 @@ namespace ASP {
             string[] dependencies;
             this.AppRelativeVirtualPath = "~/Academics/mbaspecializations.aspx";
             if ((academics_mbaspecializations_aspx.@__initialized == false)) {
-                academics_mbaspecializations_aspx.@__stringResource = this.ReadStringResource();
+                academics_mbaspecializations_aspx.@__stringResource = null;
                 dependencies = new string[4];
                 dependencies[0] = "~/Academics/mbaspecializations.aspx";
                 dependencies[1] = "~/CAPMaster.master";
@@ -146,6 +146,7 @@ namespace ASP {
             @__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\r\n                            <td valign = \"top\">\r\n                                <div id=\"MBAdiv\" style=\"display:none ;width:350px;\">\r\n                                <span style=\"color: red;font-weight:bold;\">MBA</span><br /><br />\r\n                                   "));
             System.Web.UI.WebControls.DropDownList @__ctrl2 = this.@__BuildControlddlElective();
             @__parser.AddParsedSubObject(@__ctrl2);
+            @__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\r\n<br /><br /><div id=\"divSpecializations\"></div>\r\n<table id=\"tblEntry\" cellpadding=\"2\" cellspacing=\"0\" style=\"display:none\">\r\n<tr><td align=\"left\">Seq.No</td><td align=\"left\"><input type=\"text\" id=\"txtSequenceId\" size=\"4\" /><input type=\"hidden\" id=\"hdnSerialNo\" value=\"0\" /></td></tr>\r\n<tr><td align=\"left\">Specialization</td><td align=\"left\"><input type=\"text\" id=\"txtSpecialization\" maxlength=\"200\" size=\"30\" /></td></tr>\r\n<tr><td></td><td align=\"left\"><input type=\"button\" class=\"buttonStyle\" value=\"Save\" onclick=\"_onSaveClick()\" /> <input type=\"button\" class=\"buttonStyle\" value=\"Cancel\" onclick=\"_onCancelClick()\" /></td></tr>\r\n</table>\r\n"));
             @__parser.AddParsedSubObject(new System.Web.UI.LiteralControl(@"
                                 </div>
                             </td>
@@ -162,6 +163,7 @@ namespace ASP {
     
     </div>
     "));
+            @__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("<script type=\"text/javascript\" src=\"../Scripts/Academic/mbaspecializations.js\"></script>\r\n"));
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]

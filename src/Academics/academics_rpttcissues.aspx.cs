@@ -9,7 +9,4 @@ public partial class Academics_rpttcissues : System.Web.UI.Page
 {
     CAPAdminDAL objAdmin;
     int strgUserId = 0;
-    protected void Page_Load(object sender, EventArgs e)
-    {
-    }
 }

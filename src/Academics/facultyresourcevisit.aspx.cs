@@ -63,7 +63,7 @@ public partial class Academics_facultyresourcevisit : System.Web.UI.Page
                         htmltext.Append("</td>");
                         htmltext.Append("<td align='center'>");
                         if (allowdelete)
-                            htmltext.Append("<div class='deleteimage'></div>");
+                            htmltext.Append("<div class='deleteimage' onclick='onDeleteVisitClick(" + (dr["serialno"].ToString()) + ")'></div>");
                         htmltext.Append("</td>");
                         htmltext.Append("</tr>");
                         count++;
@@ -108,7 +108,7 @@ public partial class Academics_facultyresourcevisit : System.Web.UI.Page
         ret = ObjDAL.DeleteFacultyResourceVisit(serialno);
         if (ret == string.Empty)
         {
-            ret=General.DeleteFilesInFolder("resourcevisits","RV"+serialno+"_");
+            General.DeleteFilesInFolder("resourcevisits","RV"+serialno+"_");
         }
         return ret;
     }

@@ -1,4 +1,4 @@
-<%@ Page Title="" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="rptdesciplinaryaction.aspx.cs" Inherits="Academics_rptdesciplinaryaction" %>
+<%@ Page Title="" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeBehind="rptdesciplinaryaction.aspx.cs" Inherits="Academics_rptdesciplinaryaction" %>
  
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
 <script type="text/javascript">
@@ -31,7 +31,37 @@
         $(ddldept).attr('disabled', true);
         $('#ddlcourse').attr('disabled', false);
         $('#btnreport').click(ViewDesciplinaryActionReport);
+        $('#txtfromdate, #txttodate').datepicker({ dateFormat: 'dd/mm/yy' });
+        var res = AjaxGeneral.GetCourses();
+        if (res.error == null)
+            $.each(res.value.Rows, function (i, r) { $('#ddlcourse').append($('<option/>').val(r.courseid).text(r.coursename)); });
     });
+
+    // The course's branches and semesters, filled in when the course changes.
+    var courseClasses = null;
+    function fillSelect(select, rows, value, text) {
+        $(select).html('<option value="0">-select-</option>');
+        $.each(rows, function (i, r) { $(select).append($('<option/>').val(r[value]).text(r[text])); });
+    }
+
+    function CourseOnChange(courseid, level, target) {
+        courseClasses = null;
+        fillSelect('#ddlbranch', [], '', '');
+        fillSelect('#ddlsemester', [], '', '');
+        $('#divreport').html('');
+        if (courseid == "0") return false;
+        var res = AjaxGeneral.GetBranchesAndSemesters(courseid);
+        if (res.error != null) { alert(res.error.Message); return false; }
+        courseClasses = res.value;
+        fillSelect('#ddlbranch', courseClasses.Tables[0].Rows, 'branchid', 'branch');
+        return true;
+    }
+
+    function SemesterOnChange(branchid, level) {
+        fillSelect('#ddlsemester', branchid == "0" || courseClasses == null ? [] : courseClasses.Tables[1].Rows, 'semesterid', 'semestername');
+        $('#divreport').html('');
+        return true;
+    }
 
     function ChangeSearchCategory() {
         var searchcategory = $('input:radio[name="rblsearchcategory"]:checked').val();

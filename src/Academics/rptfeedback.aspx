@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" Theme="CAPTheme" AutoEventWireup="true" Inherits="Academics_rptfeedback" Title="Untitled Page" CodeFile="rptfeedback.aspx.cs" EnableSessionState="True" %>
+<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" Theme="CAPTheme" AutoEventWireup="true" Inherits="Academics_rptfeedback" Title="Untitled Page" CodeBehind="rptfeedback.aspx.cs" EnableSessionState="True" %>
 
 <%@ Register src="../CourseBranchSemester.ascx" tagname="CourseBranchSemester" tagprefix="uc1" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" Runat="Server">
@@ -27,13 +27,14 @@
             document.getElementById('CourseBranchSemester1_ddlCourse').options[document.getElementById('CourseBranchSemester1_ddlCourse').selectedIndex].text,
             document.getElementById('CourseBranchSemester1_ddlBranch').options[document.getElementById('CourseBranchSemester1_ddlBranch').selectedIndex].text,
             document.getElementById('CourseBranchSemester1_ddlSem').options[document.getElementById('CourseBranchSemester1_ddlSem').selectedIndex].text,
-            document.getElementById('lblHead').name,write);
+            document.getElementById('lblHead').getAttribute('name'),write);
     }
     function write(result)
     { 
         parent.document.getElementById('divReport').innerHTML = result.value;
     }
 </script>
+<table width="100%" cellpadding="2" cellspacing="0"><tr><td colspan="2" class="style18">
     <asp:Label ID="lblHead" runat="server" ></asp:Label>
     </td></tr>
 <tr>
@@ -42,4 +43,5 @@
     </td>
 </tr><tr><td style="width:40%" align="right">Phase:</td>
     <td align="left"><asp:DropDownList ID="ddlExam" runat="server"></asp:DropDownList></td></tr> 
+<tr><td></td><td align="left"><input type="button" class="buttonStyle" value="Show Report" onclick="OpenReport()" /></td></tr></table>
 </asp:Content>

@@ -24,7 +24,7 @@ public partial class Academics_rptfeedback : System.Web.UI.Page
             if (Request.QueryString["rtype"] != null)
             {
                 reportType = char.Parse(Request.QueryString["rtype"]);
-                if (reportType == 'S')
+                if (reportType == 'D' || reportType == 'A')
                 {
                     lblHead.Text = "Feedback Report By Subject";
                 }
@@ -169,7 +169,6 @@ public partial class Academics_rptfeedback : System.Web.UI.Page
         {
             if (dt.Rows.Count > 0)
             {
-                sectionId -= 1;
                 sbReport.Append("<div id='tblReport' style='background-color:White'>");
                 sbReport.Append("<table width='95%' cellspacing='0' cellpadding='2'>");
                 sbReport.Append("<tr><td colspan='3'>");

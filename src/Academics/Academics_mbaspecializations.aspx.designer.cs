@@ -1,0 +1,4 @@
+public partial class Academics_mbaspecializations {
+
+    protected global::System.Web.UI.WebControls.DropDownList ddlElective;
+}

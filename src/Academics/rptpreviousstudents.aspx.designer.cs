@@ -1,0 +1,4 @@
+public partial class Academics_rptpreviousstudents {
+
+    protected global::System.Web.UI.WebControls.DropDownList ddlaccyear;
+}
