@@ -195,3 +195,69 @@ create table tblabsentees (
     subjectid int references tblsubjects,
     primary key (doattendance, periodno, studentid)
 );
+
+-- issue 8: LessonPlan, lpnew, TeachingPlan, rptlplannotuploaded
+-- a subject's number of units (teaching plan, lesson plan) and of sessions (session-wise lesson plan)
+alter table tblsubjects add column if not exists noofunits int not null default 5;
+alter table tblsubjects add column if not exists noofsessions int not null default 50;
+alter table tblemployees add column if not exists joindate date;
+
+-- the chapters of a unit and the parts of a chapter (unit/chapter/part lesson plan)
+create table tbllpchapters (
+    chapterid serial primary key,
+    facultyid int not null,
+    sectionid int not null,
+    subjectid int not null,
+    unitid int not null,
+    chaptername varchar(200) not null
+);
+
+create table tbllpparts (
+    partid serial primary key,
+    chapterid int not null references tbllpchapters on delete cascade,
+    partname varchar(200) not null
+);
+
+-- the lesson plan of a session (unit) of a subject's section; HO, VA, PP name the attached files
+create table tbllessonplan (
+    subjectid int not null,
+    sectionid int not null,
+    unit int not null,
+    facultyid int not null,
+    chapterid int not null default 0,
+    partid int not null default 0,
+    chapter text, part text, introduction text,
+    ka text, kb text, kc text, kd text, ke text, kf text, ho text, va text, pp text,
+    bl1_sec1 text, bl1_sec2 text, bl1_sec3 text, bl1pages text, bl2_sec1 text, bl2_sec2 text, bl2_sec3 text, bl2pages text,
+    jl1_sec1 text, jl1_sec2 text, jl1_sec3 text, jl1pages text, jl2_sec1 text, jl2_sec2 text, jl2_sec3 text, jl2pages text,
+    il1_sec1 text, il1_sec2 text, il1_sec3 text, il1pages text, il2_sec1 text, il2_sec2 text, il2_sec3 text, il2pages text,
+    homework text, crqa text, crqb text, crqc text, crqd text, crqe text, crqf text, crqg text, crqh text, crqi text,
+    updatedby int,
+    primary key (subjectid, sectionid, unit)
+);
+
+-- a faculty's unit-wise teaching plan of a subject's section
+create table tblteachingplan (
+    employeeid int not null,
+    subjectid int not null,
+    sectionid int not null,
+    unitid varchar(5) not null,
+    probabledate date,
+    completeddate date,
+    remarks varchar(500),
+    primary key (employeeid, subjectid, sectionid, unitid)
+);
+
+-- the units and topics a faculty covered in a session of a subject's section on a date
+create table tblunitscovered (
+    serialno serial primary key,
+    employeeid int not null,
+    subjectid int not null,
+    sectionid int not null,
+    dateofteach date not null,
+    unit varchar(20),
+    noofperiods varchar(50),
+    topics text,
+    remarks text,
+    sessionno int
+);

@@ -23,6 +23,10 @@
     <div id="menu">
         <a href="Academics/circularbox.aspx" target="capIframe">Circulars</a>
         <a href="Academics/Projects.aspx" target="capIframe">Projects</a>
+        <a href="Academics/LessonPlan.aspx" target="capIframe">Lesson Plan (units)</a>
+        <a href="Academics/lpnew.aspx" target="capIframe">Lesson Plan</a>
+        <a href="Academics/TeachingPlan.aspx" target="capIframe">Teaching Plan</a>
+        <a href="Academics/rptlplannotuploaded.aspx" target="capIframe">Lesson Plans Not Uploaded</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>

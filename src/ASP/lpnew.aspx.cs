@@ -10,7 +10,7 @@ namespace ASP {
     ///此函数的内容将随时被修改。不要对它进行修改。
     ///</remarks>
     [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
-    public class academics_lpnew_aspx : global::Academics_lpnew, System.Web.IHttpHandler {
+    public class academics_lpnew_aspx : global::Academics_lpnew, System.Web.IHttpHandler, System.Web.SessionState.IRequiresSessionState {
         private static bool @__initialized;
         
         private static object @__stringResource;
@@ -22,7 +22,7 @@ namespace ASP {
             string[] dependencies;
             this.AppRelativeVirtualPath = "~/Academics/lpnew.aspx";
             if ((global::ASP.academics_lpnew_aspx.@__initialized == false)) {
-                global::ASP.academics_lpnew_aspx.@__stringResource = this.ReadStringResource();
+                global::ASP.academics_lpnew_aspx.@__stringResource = null;
                 dependencies = new string[4];
                 dependencies[0] = "~/Academics/lpnew.aspx";
                 dependencies[1] = "~/CAPMaster.master";
@@ -60,13 +60,13 @@ namespace ASP {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void @__BuildControlContent1(global::System.Web.UI.Control @__ctrl) {
             System.Web.UI.IParserAccessor @__parser = ((System.Web.UI.IParserAccessor)(@__ctrl));
-            @__parser.AddParsedSubObject(this.CreateResourceBasedLiteralControl(125295, 7460, true));
+            @__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("\r\n<script type=\"text/javascript\" src=\"../Scripts/Academic/lpnew.js\"></script>\r\n<div class=\"style18\" style=\"text-align:center\">"));
             global::System.Web.UI.WebControls.Label @__ctrl1 = this.@__BuildControllblHead();
             @__parser.AddParsedSubObject(@__ctrl1);
-            @__parser.AddParsedSubObject(this.CreateResourceBasedLiteralControl(132755, 307, true));
+            @__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("</div>\r\n<table id=\"tblSelect\" cellpadding=\"3\"><tr><td>Subject</td><td>"));
             global::System.Web.UI.WebControls.DropDownList @__ctrl3 = this.@__BuildControlddlSubject();
             @__parser.AddParsedSubObject(@__ctrl3);
-            @__parser.AddParsedSubObject(this.CreateResourceBasedLiteralControl(133062, 675, true));
+            @__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("</td><td>Session</td><td><select id=\"ddlSession\" onchange=\"_onSessionChange()\"></select></td></tr></table>\r\n<div id=\"divLP\"></div>\r\n"));
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

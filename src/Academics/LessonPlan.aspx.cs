@@ -12,6 +12,7 @@ using NsCAPDAL;
 
 public partial class Academics_LessonPlan : System.Web.UI.Page
 {
+    protected DropDownList ddlSubjects;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -927,7 +928,7 @@ public partial class Academics_LessonPlan : System.Web.UI.Page
     public string getFiles(string strFileName)
     {
         string strReturn = "";
-        DirectoryInfo dir = new DirectoryInfo(Server.MapPath("TempCont").Replace("\\ajax", "\\"));
+        DirectoryInfo dir = new DirectoryInfo(Server.MapPath("~/TempCont").Replace("\\ajax", "\\"));
 
         FileInfo[] files = dir.GetFiles(strFileName + "*");
         foreach (FileInfo file in files)

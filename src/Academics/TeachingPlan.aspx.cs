@@ -370,7 +370,7 @@ public partial class Academics_TeachingPlan : System.Web.UI.Page
     private string FileChecking(int EmployeeId, int SubjectId, int SectionId)
     {
         string htmlString = "";
-        string file_name = Server.MapPath("..//TeachingPlans") + "\\" + "TP_" + EmployeeId + "_" + SubjectId + "_" + SectionId;
+        string file_name = Server.MapPath("..//TeachingPlans") + "/" + "TP_" + EmployeeId + "_" + SubjectId + "_" + SectionId;
         string web_file_name = "../TeachingPlans/TP_" + EmployeeId + "_" + SubjectId + "_" + SectionId;
         bool isFileThere = true;
 

@@ -13,6 +13,8 @@ using System.IO;
 public partial class Academics_lpnew : System.Web.UI.Page
 {
     private CAPEmpDAL objEmp;
+    protected Label lblHead;
+    protected DropDownList ddlSubject;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -29,7 +31,7 @@ public partial class Academics_lpnew : System.Web.UI.Page
                     facultyId = Convert.ToInt16(Session["UserId"]);
                 objEmp = new CAPEmpDAL();
                 string err = "";
-                DataTable dt = objEmp.GetEmployeeSubjects(facultyId, out err);
+                DataTable dt = objEmp.GetEmployeeSubjects(facultyId, ref err);
                 ddlSubject.Items.Add(new ListItem("-Select Subject-", "0"));
                 int i = 1;
                 foreach (DataRow dr in dt.Rows)
@@ -200,7 +202,7 @@ public partial class Academics_lpnew : System.Web.UI.Page
     public string getFiles(string strFileName)
     {
         string returnFiles = "";
-        DirectoryInfo tempDir = new DirectoryInfo(Server.MapPath("TempCont").Replace(@"\ajax", @"\"));
+        DirectoryInfo tempDir = new DirectoryInfo(Server.MapPath("~/TempCont").Replace(@"\ajax", @"\"));
         FileInfo[] fi = tempDir.GetFiles(strFileName + "*");
         foreach (FileInfo fInfo in fi)
         {

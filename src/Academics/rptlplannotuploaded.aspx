@@ -1,19 +1,28 @@
-<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="rptlplannotuploaded.aspx.cs" Inherits="Academics_rptlplannotuploaded" Title="" %>
+<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeBehind="rptlplannotuploaded.aspx.cs" Inherits="Academics_rptlplannotuploaded" Title="" %>
+<%@ Register Src="~/CourseBranchSemester.ascx" TagPrefix="uc1" TagName="CourseBranchSemester" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
-<script src="../Scripts/jquery-1.10.2.js" type="text/javascript"></script>
 
 <script type="text/javascript" language="javascript">
+    // Prints the element's content (the jQuery PrintArea plugin's job).
+    $.fn.printArea = function () {
+        var w = window.open('', '_blank');
+        w.document.write('<html><head><link rel="stylesheet" href="../StyleSheet.css"/></head><body>' + this.html() + '</body></html>');
+        w.document.close();
+        w.print();
+        return this;
+    };
+
     function onShowClick() {
         var course = getCourseId();
         var branch = getBranchId();
         var semester = getSemesterId();
-        if (course==0)
+        if (course<=0)
         {
             alert ("Please select course..");
             return;
         }
-        if (semester==0)
+        if (semester<=0)
         {
             alert ("Please select semester..");
             return;
@@ -81,8 +90,6 @@
 
             if ($("input:radio[name=orientation]:checked").val() == "1")
             {
-                $('#tblData tr td').hide();
-                $('#tblData tr td:nth-child(1)').show();      
             }
             else if ($("input:radio[name=orientation]:checked").val() == "2")
             {      
@@ -109,6 +116,10 @@
 
 </script>
 
+        <table cellpadding="3">
+            <tr><td><uc1:CourseBranchSemester ID="CourseBranchSemester1" runat="server" IsShowSection="false" /></td></tr>
+            <tr><td><input type="button" id="btnShow" class="buttonStyle" value="Show" onclick="onShowClick()" /></td></tr>
+        </table>
         <div id="divLogin" style="width:100%">
         <table width="100%" cellpadding="4" cellspacing="0" border="0" rules="rows">
             <tr style="display:none">
