@@ -40,6 +40,10 @@
         <a href="Academics/academics_rpttcissues.aspx" target="capIframe">TC Issues</a>
         <a href="Academics/facultyresourcevisit.aspx" target="capIframe">Resource Person Visits</a>
         <a href="Academics/mbaspecializations.aspx" target="capIframe">MBA Specializations</a>
+        <a href="Academics/LessonPlan.aspx" target="capIframe">Lesson Plan (units)</a>
+        <a href="Academics/lpnew.aspx" target="capIframe">Lesson Plan</a>
+        <a href="Academics/TeachingPlan.aspx" target="capIframe">Teaching Plan</a>
+        <a href="Academics/rptlplannotuploaded.aspx" target="capIframe">Lesson Plans Not Uploaded</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>
