@@ -195,3 +195,64 @@ create table tblabsentees (
     subjectid int references tblsubjects,
     primary key (doattendance, periodno, studentid)
 );
+
+-- issue 9: internalmarks, subjectimmarks, Assignments, AssignmentsReport
+
+-- the internal exams of a course's semester and their maximum marks
+create table tblinternalexams (
+    examid serial primary key,
+    courseid int not null references tblcourses,
+    semesterid int not null references tblsemesters,
+    examname varchar(50) not null,
+    theorymarks int not null default 0,
+    labmarks int not null default 0
+);
+
+-- a student's marks in a subject in an internal exam; 250 = absent
+create table tblinternalmarks (
+    examid int not null references tblinternalexams,
+    studentid int not null references tblstudents,
+    subjectid int not null references tblsubjects,
+    marks numeric not null,
+    primary key (examid, studentid, subjectid)
+);
+
+-- the classes whose best of average is computed: their internal marks can no longer change
+create table tblbestofaverage (
+    courseid int not null,
+    branchid int not null,
+    semesterid int not null,
+    sectionid int not null,
+    primary key (courseid, branchid, semesterid, sectionid)
+);
+
+-- the sessionals an assignment can belong to (0 = general)
+create table tblinternaltypes (
+    internalid serial primary key,
+    internaltype varchar(50) not null
+);
+
+create table tblassignments (
+    id serial primary key,
+    subjectid int not null references tblsubjects,
+    internalid int not null default 0,
+    sectionid int not null,
+    employeeid int not null,
+    assignment text not null,
+    givendate date not null default current_date,
+    duedate date not null,
+    attachments varchar(200) not null default ''
+);
+
+-- the students an assignment is given to, and their submissions (submissiondate null = not submitted)
+create table tblassignmentstudents (
+    anumber int not null references tblassignments on delete cascade,
+    studentid int not null references tblstudents,
+    status char(1) not null default 'P',
+    submissiondate date,
+    notes text not null default '',
+    attachments varchar(200) not null default '',
+    marks numeric,
+    remarks varchar(200) not null default '',
+    primary key (anumber, studentid)
+);

@@ -54,7 +54,7 @@ public class CourseBranchSemester : System.Web.UI.UserControl
             sections = classes.Tables[2].Rows.Cast<DataRow>().Select(r => new object[] { r["courseid"], r["branchid"], r["semesterid"], r["noofsections"] }),
             methods = new { Course = CourseMethods, Branch = BranchMethods, Semester = SemesterMethods, Section = SectionMethods }
         };
-        Page.ClientScript.RegisterClientScriptInclude(typeof(CourseBranchSemester), "cbs", ResolveClientUrl("~/Scripts/CourseBranchSemester.js"));
+        Page.ClientScript.RegisterClientScriptInclude(typeof(CourseBranchSemester), "cbs", Page.ResolveClientUrl("~/Scripts/CourseBranchSemester.js"));
         Page.ClientScript.RegisterStartupScript(typeof(CourseBranchSemester), ClientID,
             "CBS_init('" + ClientID + "', " + JsonConvert.SerializeObject(data) + ");", true);
     }

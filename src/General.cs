@@ -95,8 +95,8 @@ public partial class General
         return HttpUtility.HtmlEncode(rollNo);
     }
 
-    /// <summary>Deletes the files in ~/folder whose names start with prefix.</summary>
-    public static void DeleteFilesInFolder(string folder, string prefix)
+    /// <summary>Deletes the files in ~/folder whose names start with prefix; "" = done.</summary>
+    public static string DeleteFilesInFolder(string folder, string prefix)
     {
         string path = HttpContext.Current.Server.MapPath("~/" + folder);
         if (Directory.Exists(path))
@@ -106,11 +106,12 @@ public partial class General
                 File.Delete(file);
             }
         }
+        return "";
     }
 
     /// <summary>As above; the type ('E' for an employee's files) only tells whose the files are.</summary>
-    public static void DeleteFilesInFolder(string folder, string prefix, char type)
+    public static string DeleteFilesInFolder(string folder, string prefix, char type)
     {
-        DeleteFilesInFolder(folder, prefix);
+        return DeleteFilesInFolder(folder, prefix);
     }
 }

@@ -23,6 +23,10 @@
     <div id="menu">
         <a href="Academics/circularbox.aspx" target="capIframe">Circulars</a>
         <a href="Academics/Projects.aspx" target="capIframe">Projects</a>
+        <a href="Academics/internalmarks.aspx" target="capIframe">Internal Marks</a>
+        <a href="Academics/subjectimmarks.aspx" target="capIframe">Subject Internal Marks</a>
+        <a href="Academics/Assignments.aspx" target="capIframe">Assignments</a>
+        <a href="Academics/AssignmentsReport.aspx" target="capIframe">Assignments Report</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>

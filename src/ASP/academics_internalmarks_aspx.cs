@@ -23,7 +23,7 @@ namespace ASP {
             string[] dependencies;
             this.AppRelativeVirtualPath = "~/Academics/internalmarks.aspx";
             if ((academics_internalmarks_aspx.@__initialized == false)) {
-                academics_internalmarks_aspx.@__stringResource = this.ReadStringResource();
+                academics_internalmarks_aspx.@__stringResource = null;
                 dependencies = new string[6];
                 dependencies[0] = "~/Academics/internalmarks.aspx";
                 dependencies[1] = "~/CAPMaster.master";
@@ -86,6 +86,7 @@ namespace ASP {
             <tr>
                 <td colspan=""4"">
                     "));
+            @__parser.AddParsedSubObject(new System.Web.UI.LiteralControl("<script type=\"text/javascript\" src=\"../Scripts/Academic/internalmarks.js\"></script>\r\nExam <span id=\"spnExam\"></span> <input type=\"button\" class=\"buttonStyle\" value=\"Show\" onclick=\"_onShowClick()\"/><br/>\r\n"));
             System.Web.UI.WebControls.Label @__ctrl3 = this.@__BuildControllblError();
             @__parser.AddParsedSubObject(@__ctrl3);
             @__parser.AddParsedSubObject(new System.Web.UI.LiteralControl(@"

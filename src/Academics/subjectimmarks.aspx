@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true"
-    CodeFile="subjectimmarks.aspx.cs" Inherits="Academics_subjectimmarks" Title="Untitled Page" %>
+    CodeBehind="subjectimmarks.aspx.cs" Inherits="Academics_subjectimmarks" Title="Untitled Page" %>
 
 <%@ Register Src="~/CourseBranchSemester.ascx" TagName="CourseBranchSemester" TagPrefix="uc1" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
@@ -36,7 +36,7 @@
         function OnShowMarksComplete(result) {
             $('#divLoading').hide();
             if (result.value == "SE") {
-                window.location = '../login.aspx';
+                window.location = '../Default.aspx';
                 return;
             }
             $("#divInternalMarks").html(result.value);
@@ -48,9 +48,8 @@
                 return;
             }
 
-            var totalRows = document.getElementById("tblMarks").all["studchkbox"];
-            var count = totalRows.value;
-            var colLength = document.getElementById("tblMarks").rows[0].cells.length;
+            var totalRows = document.getElementById("tblMarks").querySelector("#studchkbox");
+            var count = parseInt(totalRows.value);
             var studentIds = new Array(count);
             var markss = new Array(count);
 
@@ -63,65 +62,9 @@
             } ;
 
             var p = 2;
-            var subCount = new Array(3);
-            subCount[0] = (colLength - 7) / 2;
-            subCount[1] = (colLength - 9) / 2;
-            subCount[2] = (colLength - 11) / 2;
-
-
-
-            var inCount = 1;
-            var outCount = 7;
-            var outCounter = 0;
-            var wraper = 0;
-            y = 7;
-            var z = 0;
-            var totalMark = 0;
-            var totalMarkNext = outCount + 2;
             while (p <= count + 1) {
-
-                while (y <= colLength - 1 && z <= colLength - 1) {
-                    inCount = 1;
-                    outCounter = 0;
-                    wraper = 0;
-                    totalMarkNext = outCount + 2;
-
-                    if (parseFloat($.trim($(document.getElementById("tblMarks").rows[p].cells[y])[0]).text()) >= 0 && $.trim($(document.getElementById("tblMarks").rows[p].cells[y])[0]).text().length > 0) {
-                        totalMark = 0;
-                        if (y == outCount) {
-                            totalMark = parseFloat($.trim($(document.getElementById("tblMarks").rows[p].cells[outCount])[0]).text()) + parseFloat($.trim($(document.getElementById("tblMarks").rows[p].cells[totalMarkNext])[0]).text());
-                            outCounter = outCounter + 2;
-                            markss[p - 2] = markss[p - 2] + marksCalculation(wraper, inCount, subCount, p - 1, totalMark);
-                            wraper = wraper + 1;
-
-                        }
-
-                        if (y < outCount + 1 + outCounter) {
-                            marksCalculation(wraper, inCount, subCount, p - 1, totalMark);
-                            markss[p - 2] = markss[p - 2] + marksCalculation(wraper, inCount, subCount, p - 1, totalMark);
-                            inCount = inCount + 1;
-                        }
-                        else {
-                            outCount = outCount + 2 * (subCount[wraper] + 1);
-                            z = outCount - 1;
-                            y = outCount;
-                            studentIds[p - 2] = document.getElementById("tblMarks").rows[p].cells[0].getAttribute('name');
-                        }
-                    }
-                    else {
-                        y = outCount;
-                        outCount = outCount + 2 * (subCount[wraper] + 1);
-                        z = outCount - 1;
-                        studentIds[p - 2] = document.getElementById("tblMarks").rows[p].cells[0].getAttribute('name');
-                        p = p - 1;
-                    }
-                    y = y + 2;
-                    z = z + 2;
-
-                }
-                outCount = 7;
-                y = 7;
-                z = 0;
+                studentIds[p - 2] = document.getElementById("tblMarks").rows[p].cells[0].getAttribute('name');
+                markss[p - 2] = $.trim($(document.getElementById("tblMarks").rows[p]).find('input').val());
                 p = p + 1;
             }
 
@@ -139,9 +82,9 @@
                 t += 1;
             } ;
 
-            var tableName = document.getElementById("tblMarks").name;
+            var tableName = document.getElementById("tblMarks").getAttribute("name");
 
-            var titleID = document.getElementById("tblMarks").rows[0].cells[7].getAttribute('name');
+            var titleID = document.getElementById("tblMarks").rows[0].cells[0].getAttribute('name');
             var examID = $('#ddlExam').find('option:selected').val();
             if (confirm("Are you sure you want to save/update the marks?"))
                 {
@@ -154,11 +97,37 @@
         function OnSaveSubjectMarksCompleted(result) {
             $('#divLoading').hide();
             if (result.value == "SE") {
-                window.location = '../login.aspx';
+                window.location = '../Default.aspx';
                 return;
             }
             alert(result.value);
             onSubmitClick();
+        }
+
+        // The course and semester are chosen (the exams are theirs).
+        function ValidateElementsExcludingExam() {
+            if (getCourseId() == '-1' || getSemesterId() == '-1') {
+                $('#divMarks').html('');
+                $('#divInternalMarks').html('');
+                ResizeIFrame();
+                return false;
+            }
+            return true;
+        }
+
+        // Every mark is empty, 'A' (absent) or a number from 0 to the maximum.
+        function ValidateAll() {
+            var max = parseFloat($('#spnMaxMarks').text());
+            var ok = true;
+            $('#tblMarks input:text').each(function () {
+                var mark = $.trim(this.value);
+                if (ok && mark != '' && mark.toUpperCase() != 'A' && !(/^\d+(\.\d+)?$/.test(mark) && parseFloat(mark) <= max)) {
+                    alert("Enter marks from 0 to " + max + " or 'A' for absent");
+                    this.focus();
+                    ok = false;
+                }
+            });
+            return ok;
         }
 
         function marksCalculation(wraper, inCount, subCount, l, totalMark) {

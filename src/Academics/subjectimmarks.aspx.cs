@@ -60,7 +60,7 @@ public partial class Academics_subjectimmarks : System.Web.UI.Page
         }
     }
 
-    [AjaxMethod]
+    [AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string SaveMarks(string tableName, int examId, int[] arrSubjectId, string[] arrRollNo, string[] arrMarks)
     {
         if (Session["LevelId"] != null)

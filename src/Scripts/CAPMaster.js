@@ -26,3 +26,31 @@ function ExportReport(button) {
     link.click();
     document.body.removeChild(link);
 }
+
+// A busy message in the element id while show is true.
+function showProcessDialog(id, show) {
+    var div = document.getElementById(id);
+    if (div == null) return;
+    div.innerHTML = show ? '<div class="style24">Please wait...</div>' : '';
+}
+
+// The header checkbox of the column col of the table checks or clears the column's row checkboxes.
+function OnClickHeaderCheckBox(tableId, col, chk, unused) {
+    var rows = document.getElementById(tableId).rows;
+    for (var i = 1; i < rows.length; i++) {
+        var box = rows[i].cells.length > col ? rows[i].cells[col].querySelector('input[type=checkbox]') : null;
+        if (box != null && !box.disabled) box.checked = chk.checked;
+    }
+}
+
+// The header checkbox is checked when every row checkbox of the column is.
+function OnClickRowCheckBox(tableId, col, unused) {
+    var rows = document.getElementById(tableId).rows;
+    var all = true;
+    for (var i = 1; i < rows.length; i++) {
+        var box = rows[i].cells.length > col ? rows[i].cells[col].querySelector('input[type=checkbox]') : null;
+        if (box != null && !box.checked) all = false;
+    }
+    var head = rows[0].cells[col].querySelector('input[type=checkbox]');
+    if (head != null) head.checked = all;
+}
