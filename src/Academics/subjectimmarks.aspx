@@ -17,12 +17,12 @@
         function OnFillExamsComplete(result) {
             document.getElementById("divMarks").innerHTML = result.value;
 
-            if ($('#ddlBranch').val() == '0' || $('#ddlSemester').val() == '0') {
+            if (getBranchId() == '-1' || getSemesterId() == '-1') {
             }
             else if ($('#ddlExam').val() == '0') {
             }
             else {
-                $('#btnShow').click();
+                $('#btnSubmit').click();
             }
 
             
