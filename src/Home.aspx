@@ -44,6 +44,10 @@
         <a href="Academics/lpnew.aspx" target="capIframe">Lesson Plan</a>
         <a href="Academics/TeachingPlan.aspx" target="capIframe">Teaching Plan</a>
         <a href="Academics/rptlplannotuploaded.aspx" target="capIframe">Lesson Plans Not Uploaded</a>
+        <a href="Academics/internalmarks.aspx" target="capIframe">Internal Marks</a>
+        <a href="Academics/subjectimmarks.aspx" target="capIframe">Subject Internal Marks</a>
+        <a href="Academics/Assignments.aspx" target="capIframe">Assignments</a>
+        <a href="Academics/AssignmentsReport.aspx" target="capIframe">Assignments Report</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>

@@ -108,7 +108,7 @@ public partial class Academics_facultyresourcevisit : System.Web.UI.Page
         ret = ObjDAL.DeleteFacultyResourceVisit(serialno);
         if (ret == string.Empty)
         {
-            General.DeleteFilesInFolder("resourcevisits","RV"+serialno+"_");
+            ret=General.DeleteFilesInFolder("resourcevisits","RV"+serialno+"_");
         }
         return ret;
     }
