@@ -229,6 +229,7 @@ create table tblfacultyspecialassignments (
     totime varchar(10) not null default '',
     primary key (employeeid, assignmentdate, period)
 );
+
 -- issue 10: performance_past, studentacadamicregister, StudentCounsellingAssignments, student_paperpresent, projreviews
 
 -- a student's marks in a subject (of the semester the subject belongs to) in an academic year ("2025-2026")
@@ -257,6 +258,7 @@ create table tblstudentpresentations (
 -- the extensions of a project's uploaded review (~/ProjectReviews/) and abstract (~/ProjectAbstracts/)
 alter table tblprojects add column fileextension varchar(10) not null default '';
 alter table tblprojects add column abstractfileext varchar(10) not null default '';
+
 -- issue 11: rptfeedback, rptdesciplinaryaction, rptpreviousstudents, rpttcissues, facultyresourcevisit, mbaspecializations
 
 create table tblfeedbackquestions (
@@ -325,6 +327,8 @@ create table tblmbaspecializations (
     electiveid int not null references tblmbaelectiveareas,
     specialization varchar(200) not null,
     sequenceid int not null default 0
+);
+
 -- issue 8: LessonPlan, lpnew, TeachingPlan, rptlplannotuploaded
 -- a subject's number of units (teaching plan, lesson plan) and of sessions (session-wise lesson plan)
 alter table tblsubjects add column if not exists noofunits int not null default 5;
@@ -389,6 +393,8 @@ create table tblunitscovered (
     topics text,
     remarks text,
     sessionno int
+);
+
 -- issue 9: internalmarks, subjectimmarks, Assignments, AssignmentsReport
 
 -- the internal exams of a course's semester and their maximum marks
