@@ -23,6 +23,12 @@
     <div id="menu">
         <a href="Academics/circularbox.aspx" target="capIframe">Circulars</a>
         <a href="Academics/Projects.aspx" target="capIframe">Projects</a>
+        <a href="Academics/SubjectsAssigning.aspx" target="capIframe">Subject Assigning</a>
+        <a href="Academics/timetable.aspx" target="capIframe">Time Table</a>
+        <a href="Academics/TimeTableReport.aspx" target="capIframe">My Time Table</a>
+        <a href="Academics/workorder.aspx" target="capIframe">Work Orders</a>
+        <a href="Academics/batches.aspx" target="capIframe">Lab Batches</a>
+        <a href="Academics/timetable_lab.aspx" target="capIframe">Time Table (Lab)</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>

@@ -1,15 +1,9 @@
 <%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true"
-    CodeFile="SubjectsAssigning.aspx.cs" Inherits="SubjectsAssigning"
+    CodeBehind="SubjectsAssigning.aspx.cs" Inherits="SubjectsAssigning"
     Title="Untitled Page" %>
 <%@ Register src="../CourseBranchSemester.ascx" tagname="CourseBranchSemester" tagprefix="uc1" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
 <link href="../StyleSheet.css" type="text/css" rel="Stylesheet" />
- <script type="text/javascript" src="../js/jquery-1.5.1.min.js"></script>
- <script type="text/javascript" src="../js/jquery-ui-1.8.js"></script>
-    <link rel="stylesheet" href="../js/jquery-ui.css" />
-        <script type="text/javascript" src="../js/jquery-1.5.1.min.js"></script>
-    <script type="text/javascript" src="../js/jquery-ui-1.8.js"></script>
-    <link rel="stylesheet" href="../js/jquery-ui.css" />
     <script type="text/javascript">
        function OnChangeDropDowns()
         {
@@ -28,7 +22,8 @@
             document.getElementById('progress').style.display="block";
             document.getElementById('transparentLayer').style.display="block";
             var result = SubjectsAssigning.FillSubjects(parseInt(crId.options[crId.options.selectedIndex].value), parseInt(brnId.options[brnId.options.selectedIndex].value), parseInt(semId.options[semId.options.selectedIndex].value), parseInt(sectionid.options[sectionid.options.selectedIndex].value), document.getElementById('hfoAllowNew').value == 'true', document.getElementById('hfoAllowEdit').value == 'true');
-            document.getElementById("tdDepartments").innerHTML = result.value;
+            document.getElementById("tdDepartments").innerHTML = '<div id="divNew" style="display:none">' + result.value.replace('~', '</div><div id="divDisplay">') + '</div>';
+            document.getElementById('table').rows[0].cells[0].innerHTML = SubjectsAssigning.GetAssignedFaculty(parseInt(crId.value), parseInt(brnId.value), parseInt(semId.value), parseInt(sectionid.value)).value;
             document.getElementById('progress').style.display="none";
             document.getElementById('transparentLayer').style.display="none";
         }   
@@ -86,7 +81,7 @@
                     var dept=document.getElementById('ddlDepartment' + i).options[document.getElementById('ddlDepartment' + i).options.selectedIndex].value;
                     if(dept != -1)
                     {
-                        if(document.getElementById('hfotype').value=="T")
+                        if(document.getElementById('hfotype').value!="L")
                         {
                             var emp=document.getElementById('ddlFaculty' + i).options[document.getElementById('ddlFaculty' + i).options.selectedIndex].value;
                             if(emp==-1)
@@ -104,15 +99,15 @@
                         {
                             SubjectIds=row.cells[0].innerHTML;
                             EmployeeIds = emp;
-                            Sessions = row.cells[12].innerHTML;
-                            Subjects= row.cells[13].innerHTML;
+                            Sessions = row.cells[5].innerHTML;
+                            Subjects= row.cells[6].innerHTML;
                         }
                         else
                         {
                             SubjectIds += '|' + row.cells[0].innerHTML;
                             EmployeeIds += '|' + emp;
-                            Sessions += '|' + row.cells[12].innerHTML;
-                            Subjects += '|' + row.cells[13].innerHTML;
+                            Sessions += '|' + row.cells[5].innerHTML;
+                            Subjects += '|' + row.cells[6].innerHTML;
                         }
                     }
                 }
@@ -144,6 +139,8 @@
                 }
                 if(v=="Save")
                 {
+                        var result1 = SubjectsAssigning.GenerateTimeTable(courseId, semesterId, branchId, sectionid.value, Subjects, EmployeeIds);
+                        if(result1.value != "") alert(result1.value);
                         alert("Assigned Faculty to Subjects");
                 }
                 else
@@ -318,7 +315,7 @@
             var semId=document.getElementById('<%=ctlFacultyAssigning.ddlSemesterId.ClientID%>');
             var brnId=document.getElementById('<%=ctlFacultyAssigning.ddlBranchId.ClientID%>');
             var sectionid=document.getElementById('<%=ctlFacultyAssigning.ddlSection.ClientID%>');
-            var tbls=document.getElementById('tblSubjects').getElementsByTagName("table");
+            var tbls=document.querySelector('#table #tblSubjects').getElementsByTagName("table");
             var j=0;
             var _emsg="";
             for(j=0;j<tbls.length;j++)
@@ -423,4 +420,6 @@
     <input type="hidden" id="hfotype" value="" />
     <input type="hidden" id="hfoAllowNew" value="true" />
     <input type="hidden" id="hfoAllowEdit" value="true" />
+    <div id="progress" style="display:none" class="style24">Please wait...</div>
+    <div id="transparentLayer" style="display:none"></div>
 </asp:Content>

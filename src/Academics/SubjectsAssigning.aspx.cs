@@ -177,6 +177,17 @@ public partial class SubjectsAssigning : System.Web.UI.Page
     }
 
     [Ajax.AjaxMethod()]
+    public string FillEmployees(int CourseId, int BranchId, int SemesterId, string Section, int DepartmentId)
+    {
+        StringBuilder sb = new StringBuilder("<option value='-1' selected='selected'>-</option>");
+        foreach (DataRow dr in new CAPEmpDAL().GetEmployeeList(DepartmentId, 'T').Rows)
+        {
+            sb.Append("<option value='" + dr["EmployeeId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["EmployeeName"].ToString()) + "</option>");
+        }
+        return sb.ToString();
+    }
+
+    [Ajax.AjaxMethod()]
     public string SaveData(string SubjectIds, string EmployeeIds, int Section, string Sessions, int CourseId, int BranchId, int SemesterId,string strpermissions)
     {
         CAPAdminDAL objAdmin = new CAPAdminDAL();
@@ -405,7 +416,7 @@ public partial class SubjectsAssigning : System.Web.UI.Page
                         string[] empids = EmployeeIds.Split('|');
                         int ColIndx = dt.Columns.Count;
                         int RowIndx = dt.Rows.Count;
-                        int SubjCnt = codes.Length - 1;
+                        int SubjCnt = codes.Length;
                         DataTable dtTimeTable = new DataTable();
                         dtTimeTable.Columns.Add("SelectionID", Type.GetType("System.Int32"));
                         dtTimeTable.Columns.Add("SubjectCode", Type.GetType("System.String"));

@@ -1,5 +1,5 @@
 <%@ Page Title="Time Table" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true"
-    CodeFile="timetable.aspx.cs" Inherits="TimeTable" %>
+    CodeBehind="timetable.aspx.cs" Inherits="TimeTable" %>
 
 <%@ Register Src="~/CourseBranchSemester.ascx" TagName="CourseBranchSemester" TagPrefix="uc2" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="server">
@@ -9,21 +9,21 @@
         var _branchId = 0;
         var _section = 0;
         var _btnId="";
-        var _allowNew;
-        var _allowEdit;
+        var _allowNew=true;
+        var _allowEdit=true;
         
         function onSelChange(sel){
             if(document.getElementById('spnHead').style.display!='block')
             {
                 document.getElementById('spnHead').style.display='block';
             }
-            document.getElementById('tblTimeTable').cells[5].disabled=false;
-            document.getElementById('tblTimeTable').cells[6].disabled=false;
-            document.getElementById('tblTimeTable').cells[7].disabled=false;
+            document.getElementById('tblTimeTable').getElementsByTagName('td')[5].disabled=false;
+            document.getElementById('tblTimeTable').getElementsByTagName('td')[6].disabled=false;
+            document.getElementById('tblTimeTable').getElementsByTagName('td')[7].disabled=false;
         }
         
         function mouseOver(span){
-            span.style.cursor="hand";
+            span.style.cursor="pointer";
         }
         
         function spanClick(selected,p){
@@ -44,9 +44,9 @@
               }
                 
             }
-            document.getElementById('tblTimeTable').cells[5].disabled=true;
-            document.getElementById('tblTimeTable').cells[6].disabled=true;
-            document.getElementById('tblTimeTable').cells[7].disabled=true;
+            document.getElementById('tblTimeTable').getElementsByTagName('td')[5].disabled=true;
+            document.getElementById('tblTimeTable').getElementsByTagName('td')[6].disabled=true;
+            document.getElementById('tblTimeTable').getElementsByTagName('td')[7].disabled=true;
         }
         
         function OnTimeTableUpdateClick(btnUpdate){
@@ -54,7 +54,7 @@
             var j;
             var k;
             var sel;var spn;
-            for(i=1;i<document.getElementById('tblTimeTable').rows.length-1;i++)
+            for(i=2;i<document.getElementById('tblTimeTable').rows.length-1;i++)
             {
                 for(j=1;j<document.getElementById('tblTimeTable').rows[i].cells.length;j++)
                 {
@@ -78,12 +78,12 @@
                     }
                 }
             }
-            document.getElementById('tblTimeTable').cells[5].disabled=false;
-            document.getElementById('tblTimeTable').cells[6].disabled=false;
-            document.getElementById('tblTimeTable').cells[7].disabled=false;
+            document.getElementById('tblTimeTable').getElementsByTagName('td')[5].disabled=false;
+            document.getElementById('tblTimeTable').getElementsByTagName('td')[6].disabled=false;
+            document.getElementById('tblTimeTable').getElementsByTagName('td')[7].disabled=false;
             btnUpdate.disabled=true;
             btnUpdate.value="Edit";
-            var val=document.getElementById('tblTimeTable').rows[document.getElementById('tblTimeTable').rows.length-1].cells[0].childNodes[0].childNodes[0].cells[0].childNodes[0].value;
+            var val=document.getElementById('tblTimeTable').rows[document.getElementById('tblTimeTable').rows.length-1].cells[0].childNodes[0].rows[0].cells[0].childNodes[0].value;
             UpdateTimeTable(val,GetSubjects());
         }
         
@@ -100,16 +100,16 @@
                     if(xmlHttp.readyState==4){
                         if(xmlHttp.status==200){
                             var childnodes=xmlHttp.responseXML.childNodes;
-                            var retNodes=childnodes.item(0);
+                            var retNodes=xmlHttp.responseXML;
                             var ret=retNodes.getElementsByTagName("string");
-                            _onTimeTableUpdateClick(ret.item(0).text,context);
+                            _onTimeTableUpdateClick(ret.item(0).textContent,context);
                         }
                     }
                 }
                 xmlHttp.open("POST","timetable.aspx/UpdateTimeTable",true);
                 xmlHttp.setRequestHeader("Content-Type", "application/json; charset=utf-8");
                 var context='content';
-                xmlHttp.send("{'SelectionId':"+iden+",'SubjectCodes':"+subjs+"}");
+                xmlHttp.send("{'SelectionId':"+iden+",'SubjectCodes':'"+subjs+"'}");
         
         }
         
@@ -149,6 +149,19 @@
             GetTimeTable();
         }
         
+        function _onTimeTableUpdateClick(response,context){
+            if(response!='') alert(response);
+            GetTimeTable();
+        }
+
+        function _setStyleFocus(id,n){
+            var link=document.getElementById(id);
+            if(link!=null) link.focus();
+        }
+
+        function MouseOut(cell,p){
+        }
+
         function CallBackErrorHandler(exception) {
             alert(exception.Message + "\n" + exception.StackTrace + "\n" + exception.ExceptionType);
         }
@@ -156,7 +169,7 @@
          function TimeTableOnLoad()
          {
             
-            _dropDownChange();
+            _onDropDownChange();
 
          }
          
@@ -164,26 +177,27 @@
             var semesterStartDate='<%=Profile.General.SemesterStartDate %>';
             var semesterEndDate='<%=Profile.General.SemesterEndDate %>';
             var wef = getWEF(semesterStartDate,semesterEndDate);
+            if(document.getElementById('tblTimeTable')==null){AllOnChange();return;}
             if(wef=='01/01/1800')
             {
-                document.getElementById('tblTimeTable').rows[document.getElementById('tblTimeTable').rows.length-1].cells[0].childNodes[0].childNodes[0].cells[1].childNodes[0].disabled=true;
+                document.getElementById('tblTimeTable').rows[document.getElementById('tblTimeTable').rows.length-1].cells[0].childNodes[0].rows[0].cells[1].childNodes[0].disabled=true;
             }
             else
             {
-                document.getElementById('tblTimeTable').rows[document.getElementById('tblTimeTable').rows.length-1].cells[0].childNodes[0].childNodes[0].cells[1].childNodes[0].disabled='';
+                document.getElementById('tblTimeTable').rows[document.getElementById('tblTimeTable').rows.length-1].cells[0].childNodes[0].rows[0].cells[1].childNodes[0].disabled='';
             }
             AllOnChange();
         }
         function AllOnChange(){
-            if(document.getElementById('CourseBranchSemester1_hdnCourseId')!=null)
+            if(document.getElementById('CBSTimeTable_hdnCourseId')!=null)
             {
-              if(document.getElementById('CourseBranchSemester1_sectionDropDownList')==null)
-                _section=document.getElementById('CourseBranchSemester1_hdnSectionId').value;
+              if(document.getElementById('CBSTimeTable_ddlSection')==null)
+                _section=document.getElementById('CBSTimeTable_hdnSectionId').value;
               else
-                _section=document.getElementById('CourseBranchSemester1_sectionDropDownList').value;
-                _courseId=document.getElementById('CourseBranchSemester1_hdnCourseId').value;
-                _semId=document.getElementById('CourseBranchSemester1_hdnSemesterId').value;
-                _branchId=document.getElementById('CourseBranchSemester1_hdnBranchId').value;
+                _section=document.getElementById('CBSTimeTable_ddlSection').value;
+                _courseId=document.getElementById('CBSTimeTable_hdnCourseId').value;
+                _semId=document.getElementById('CBSTimeTable_hdnSemesterId').value;
+                _branchId=document.getElementById('CBSTimeTable_hdnBranchId').value;
                 var xmlHttp;
                 if (window.XMLHttpRequest){
                     xmlHttp=new XMLHttpRequest();
@@ -194,9 +208,9 @@
                     if(xmlHttp.readyState==4){
                         if(xmlHttp.status==200){
                             var childnodes=xmlHttp.responseXML.childNodes;
-                            var retNodes=childnodes.item(0);
+                            var retNodes=xmlHttp.responseXML;
                             var ret=retNodes.getElementsByTagName("string");
-                            OnTimeTableChange(ret.item(0).text,context);
+                            OnTimeTableChange(ret.item(0).textContent,context);
                         }
                     }
                 }
@@ -210,7 +224,7 @@
         }
         function OnTimeTableChange(response,context){
             document.getElementById('divTable').innerHTML=response;
-            document.getElementById('divSec').innerHTML='SemDetails: <em>'+_getComboText(document.getElementById('CourseBranchSemester1_semesterDropDownList'))+','+_getComboText(document.getElementById('CourseBranchSemester1_courseDropDownList'))+'-'+_getComboText(document.getElementById('CourseBranchSemester1_branchDropDownList'))+'</em><br/>Sec :'+_getComboText(document.getElementById('CourseBranchSemester1_sectionDropDownList'));
+            document.getElementById('divSec').innerHTML='SemDetails: <em>'+_getComboText(document.getElementById('CBSTimeTable_ddlSem'))+','+_getComboText(document.getElementById('CBSTimeTable_ddlCourse'))+'-'+_getComboText(document.getElementById('CBSTimeTable_ddlBranch'))+'</em><br/>Sec :'+_getComboText(document.getElementById('CBSTimeTable_ddlSection'));
         }
     </script>
 

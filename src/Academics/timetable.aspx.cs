@@ -76,7 +76,7 @@ public partial class TimeTable : System.Web.UI.Page
                     {
                         if (drP[x]["Period"].ToString() == Convert.ToString(j + 1))
                         {
-                            tt.Append("<td align='center' id='" + Convert.ToString(j + 1) + "' onblur='MouseOut(this," + Convert.ToString(j + 1) + ")'><span id='spn' onclick='spanClick(this," + Convert.ToString(j+1) + ")' onmouseover='mouseOver(this)'>" + drP[x]["SubjectCode"].ToString() + "</span>" + dropdowns.ToString()+"</td>");
+                            tt.Append("<td align='center' id='" + Convert.ToString(j + 1) + "' onblur='MouseOut(this," + Convert.ToString(j + 1) + ")'><span id='spn' onclick='spanClick(this," + Convert.ToString(j+1) + ")' onmouseover='mouseOver(this)'>" + drP[x]["SubjectCode"].ToString() + "</span>" + dropdowns.ToString().Replace("<option>" + drP[x]["SubjectCode"] + "<", "<option selected>" + drP[x]["SubjectCode"] + "<")+"</td>");
                             x++;
                         }
                         else

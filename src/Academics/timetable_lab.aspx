@@ -1,5 +1,5 @@
 <%@ Page Title="Time Table (Lab)" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true"
-    CodeFile="timetable_lab.aspx.cs" Inherits="Academics_timetable_lab" %>
+    CodeBehind="timetable_lab.aspx.cs" Inherits="Academics_timetable_lab" %>
 
 <%@ Register Src="~/CourseBranchSemester.ascx" TagName="CourseBranchSemester" TagPrefix="uc1" %>
 
@@ -13,8 +13,8 @@
         var _sectId = '<%=Profile.UserPreferences.CourseSem.Section%>';
         var _batchId = '<%=Profile.UserPreferences.BatchNo%>';
         var bodyLoaded = false;
-        var allowNew;
-        var allowEdit;
+        var allowNew=true;
+        var allowEdit=true;
 
         function _onDropdownChange(){
             var xmlHttp;
@@ -27,9 +27,9 @@
             if(xmlHttp.readyState==4){
                 if(xmlHttp.status==200){
                         var childnodes=xmlHttp.responseXML.childNodes;
-                        var retNodes=childnodes.item(0);
+                        var retNodes=xmlHttp.responseXML;
                         var ret=retNodes.getElementsByTagName("string");
-                        TimeTableResult_CallBack(ret.item(0).text,context);
+                        TimeTableResult_CallBack(ret.item(0).textContent,context);
                     }
                 }
             }
@@ -40,6 +40,12 @@
             xmlHttp.send("{'CourseId':"+_courseId+",'BranchId':"+_branchId+",'SemesterId':"+_semId+",'BatchId':"+document.getElementById('ddlBatch').value+",'SectionId':"+_sectId+",'AllowNew':"+allowNew+",'AllowEdit':"+allowEdit+"}");
         }
         
+        function TimeTableResult_CallBack(response,context){
+            document.getElementById('divTable').innerHTML=response;
+            if(document.getElementById('tblShow')!=null) document.getElementById('tblShow').style.display='block';
+            ResizeIFrame();
+        }
+
         function _onBodyLoad(){
             _getIds();
             _fillBatches();
@@ -76,9 +82,9 @@
                     if(xmlHttp.readyState==4){
                         if(xmlHttp.status==200){
                             var childnodes=xmlHttp.responseXML.childNodes;
-                            var retNodes=childnodes.item(0);
+                            var retNodes=xmlHttp.responseXML;
                             var ret=retNodes.getElementsByTagName("string");
-                            _BatchCallBack(ret.item(0).text,context);
+                            _BatchCallBack(ret.item(0).textContent,context);
                         }
                     }
                 }
@@ -91,7 +97,7 @@
         
         function _BatchCallBack(response,context){
             document.getElementById('divBatches').innerHTML=response;
-            document.getElementById('divSec').innerHTML='Section : '+_getComboText(document.getElementById('CourseBranchSemester1_sectionDropDownList'));
+            document.getElementById('divSec').innerHTML='Section : '+_getComboText(document.getElementById('CourseBranchSemester1_ddlSection'));
             _onDropdownChange();
         }
         
@@ -116,20 +122,20 @@
                 if(xmlHttp.readyState==4){
                     if(xmlHttp.status==200){
                         var childnodes=xmlHttp.responseXML.childNodes;
-                        var retNodes=childnodes.item(0);
+                        var retNodes=xmlHttp.responseXML;
                         var ret=retNodes.getElementsByTagName("string");
-                        LabTimeTableOk_CallBack(ret.item(0).text,context);
+                        LabTimeTableOk_CallBack(ret.item(0).textContent,context);
                     }
                 }
             }
             var semesterStartDate='<%=Profile.General.SemesterStartDate %>';
             var semesterEndDate='<%=Profile.General.SemesterEndDate %>';
             var wef = getWEF(semesterStartDate,semesterEndDate);
-            wef=='01/01/1800'?alert('Cannot save timetable outside the semester duration.\nPlease contact college admin for more details.'):'';
+            if(wef=='01/01/1800'){alert('Cannot save timetable outside the semester duration.\nPlease contact college admin for more details.');return;}
             xmlHttp.open("POST","timetable_lab.aspx/SaveTimeTable",true);
             xmlHttp.setRequestHeader("Content-Type", "application/json; charset=utf-8");
             var context='save';
-            xmlHttp.send("{'SerialNo':"+document.getElementById('spnSerialNo').innerHTML+",'CourseId':"+_courseId+",'BranchId':"+_branchId+",'SemesterId':"+_semId+",'timetableSubjects':"+'"'+table_to_arrays(document.getElementById('tblEdit').name)+' "'+",'BatchId':"+parseInt(document.getElementById('ddlBatch').value)+",'Section':"+_sectId+",'wef':"+"'"+wef+"'" +"}");
+            xmlHttp.send("{'SerialNo':"+document.getElementById('spnSerialNo').innerHTML+",'CourseId':"+_courseId+",'BranchId':"+_branchId+",'SemesterId':"+_semId+",'timetableSubjects':"+'"'+table_to_arrays('tblEdit')+' "'+",'BatchId':"+parseInt(document.getElementById('ddlBatch').value)+",'Section':"+_sectId+",'wef':"+"'"+wef+"'" +"}");
         }
         
         function LabTimeTableOk_CallBack(response,context){
@@ -166,9 +172,9 @@
             if(xmlHttp.readyState==4){
                 if(xmlHttp.status==200){
                         var childnodes=xmlHttp.responseXML.childNodes;
-                        var retNodes=childnodes.item(0);
+                        var retNodes=xmlHttp.responseXML;
                         var ret=retNodes.getElementsByTagName("string");
-                        LabTimeTableOk_CallBack(ret.item(0).text,context);
+                        LabTimeTableOk_CallBack(ret.item(0).textContent,context);
                     }
                 }
             }
@@ -195,7 +201,7 @@
 	            var tdCount=document.getElementById(tableId).getElementsByTagName("TR").item(j).getElementsByTagName("TD").length;
 	            //loop for each cell escaping datetime cell
 	            for (k=1; k<tdCount;k++){
-	                var ddl=document.getElementById(tableId).getElementsByTagName("TR").item(j).getElementsByTagName("TD").item(k).childNodes[0].childNodes[0];
+	                var ddl=document.getElementById(tableId).getElementsByTagName("TR").item(j).getElementsByTagName("TD").item(k).getElementsByTagName("select")[0];
 	                if(ddl.options[ddl.selectedIndex].text=="-Theory-")
 	                    result+="-Theory-~";
 	                else if(ddl.options[ddl.selectedIndex].text=="-Elective-")
@@ -241,6 +247,7 @@
             <td>
                 <div id="divTable">
                 </div>
+                <input type="hidden" id="hdnBatches" />
             </td>
         </tr>
     </table>

@@ -26,3 +26,22 @@ function ExportReport(button) {
     link.click();
     document.body.removeChild(link);
 }
+
+// The text of the chosen option of a select ('' when there is none).
+function _getComboText(select) {
+    return select != null && select.selectedIndex >= 0 ? select.options[select.selectedIndex].text : '';
+}
+
+// The w.e.f. date of a timetable change: today (dd/MM/yyyy) when it lies within the semester from start to end
+// (dd/MM/yyyy), else '01/01/1800', which the timetable pages take as "outside the semester".
+function getWEF(start, end) {
+    var toDate = function (text) {
+        var p = String(text).split('/');
+        return p.length == 3 ? new Date(p[2], p[1] - 1, p[0]) : null;
+    };
+    var now = new Date(), today = new Date(now.getFullYear(), now.getMonth(), now.getDate());
+    var from = toDate(start), to = toDate(end);
+    if (from == null || to == null || today < from || today > to) return '01/01/1800';
+    var two = function (n) { return (n < 10 ? '0' : '') + n; };
+    return two(today.getDate()) + '/' + two(today.getMonth() + 1) + '/' + today.getFullYear();
+}

@@ -1,0 +1,4 @@
+public partial class SubjectsAssigning
+{
+    protected global::ASP.coursebranchsemester_ascx ctlFacultyAssigning;
+}

@@ -1,0 +1,4 @@
+public partial class Academics_batches
+{
+    protected global::ASP.coursebranchsemester_ascx CourseBranchSemester1;
+}

@@ -1,0 +1,4 @@
+public partial class Academics_timetable_lab
+{
+    protected global::ASP.coursebranchsemester_ascx CourseBranchSemester1;
+}
