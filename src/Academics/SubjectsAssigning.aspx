@@ -54,7 +54,7 @@
         
         function SaveDetails(v)
         {
-            var _savSts=true;
+            var _savSts=(v=="Save");
             if(v=="Save")
             {
                 if(confirm("You can't edit once you hit 'Save'"))
@@ -375,7 +375,7 @@
                         return false;
                     }
                 document.getElementById('transparentLayer').style.display="block";
-                document.getElementById('hfSubjectId').value=tbl.getAttribute('id').replace('tbl_','');
+                document.getElementById('hfSubjectId').value=tbl.id.replace('tbl_','');
             }
             
             var result1 = SubjectsAssigning.UpdateTimeTable(parseInt(crId.options[crId.options.selectedIndex].value),parseInt(brnId.options[brnId.options.selectedIndex].value), parseInt(semId.options[semId.options.selectedIndex].value), sectionid.options[sectionid.options.selectedIndex].value, document.getElementById('hfSubjectId').value, EmployeeIds);

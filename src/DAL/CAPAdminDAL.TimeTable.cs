@@ -62,7 +62,8 @@ namespace NsCAPDAL
                     insert into tblfacultyassigning (subjectid, employeeid, sectionid, sessionsperweek, attendancepermission)
                     select a.subjectid, a.employeeid, @section, a.sessions, a.permission
                         from unnest(@subjects, @employees, @sessions, @permissions) as a (subjectid, employeeid, sessions, permission)
-                    on conflict (subjectid, employeeid, sectionid) do update set sessionsperweek = excluded.sessionsperweek,
+                    on conflict (subjectid, employeeid, sectionid) do update
+                        set sessionsperweek = case when excluded.sessionsperweek > 0 then excluded.sessionsperweek else tblfacultyassigning.sessionsperweek end,
                         attendancepermission = case when @given then excluded.attendancepermission else tblfacultyassigning.attendancepermission end",
                     "section", section, "given", permission.Length > 0, "subjects", subjectList.ToArray(), "employees", employeeList.ToArray(),
                     "sessions", sessionList.ToArray(), "permissions", permissionList.ToArray());
