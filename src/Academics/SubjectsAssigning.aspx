@@ -267,7 +267,7 @@
                     var empid=chkFaculty[i].name;
                     for(j=0;j<tbl1.rows.length;j++)
                     {
-                        if(tbl1.rows[j].cells[0].name==chkFaculty[i].name)
+                        if(tbl1.rows[j].getAttribute('name')==chkFaculty[i].name)
                         {
                             alert("Already Exists " + tds[1].innerHTML);
                             document.getElementById('progress').style.display="none";

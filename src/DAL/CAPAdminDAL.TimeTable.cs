@@ -60,7 +60,7 @@ namespace NsCAPDAL
             {
                 DbHelper.Execute(@"delete from tblfacultyassigning where sectionid = @section and subjectid = any(@subjects) and not employeeid = any(@employees);
                     insert into tblfacultyassigning (subjectid, employeeid, sectionid, sessionsperweek, attendancepermission)
-                    select a.subjectid, a.employeeid, @section, a.sessions, a.permission
+                    select distinct on (a.subjectid, a.employeeid) a.subjectid, a.employeeid, @section, a.sessions, a.permission
                         from unnest(@subjects, @employees, @sessions, @permissions) as a (subjectid, employeeid, sessions, permission)
                     on conflict (subjectid, employeeid, sectionid) do update
                         set sessionsperweek = case when excluded.sessionsperweek > 0 then excluded.sessionsperweek else tblfacultyassigning.sessionsperweek end,
