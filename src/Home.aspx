@@ -48,6 +48,12 @@
         <a href="Academics/subjectimmarks.aspx" target="capIframe">Subject Internal Marks</a>
         <a href="Academics/Assignments.aspx" target="capIframe">Assignments</a>
         <a href="Academics/AssignmentsReport.aspx" target="capIframe">Assignments Report</a>
+        <a href="Academics/SubjectsAssigning.aspx" target="capIframe">Subject Assigning</a>
+        <a href="Academics/timetable.aspx" target="capIframe">Time Table</a>
+        <a href="Academics/TimeTableReport.aspx" target="capIframe">My Time Table</a>
+        <a href="Academics/workorder.aspx" target="capIframe">Work Orders</a>
+        <a href="Academics/batches.aspx" target="capIframe">Lab Batches</a>
+        <a href="Academics/timetable_lab.aspx" target="capIframe">Time Table (Lab)</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>
