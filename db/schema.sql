@@ -195,3 +195,21 @@ create table tblabsentees (
     subjectid int references tblsubjects,
     primary key (doattendance, periodno, studentid)
 );
+
+-- issue 6: onlineattendance, onlineattendancenew, attendanceexception, electiveattendance
+-- an elective period holds several subjects for one class, so a period held is keyed by its subject too
+alter table tblattendance drop constraint tblattendance_pkey, add primary key (doattendance, courseid, branchid, semesterid, sectionid, periodno, batchid, subjectid);
+
+-- units and topics a faculty member covered in a subject for a section on a day (shared with TeachingPlan, issue 8)
+create table if not exists tblunitscovered (
+    serialno serial primary key,
+    employeeid int not null,
+    subjectid int not null,
+    sectionid int not null,
+    dateofteach date not null,
+    unit varchar(20),
+    noofperiods varchar(50),
+    topics text,
+    remarks text,
+    sessionno int
+);

@@ -23,6 +23,10 @@
     <div id="menu">
         <a href="Academics/circularbox.aspx" target="capIframe">Circulars</a>
         <a href="Academics/Projects.aspx" target="capIframe">Projects</a>
+        <a href="Academics/onlineattendance.aspx" target="capIframe">Online Attendance</a>
+        <a href="Academics/onlineattendancenew.aspx" target="capIframe">Online Attendance (new)</a>
+        <a href="Academics/attendanceexception.aspx" target="capIframe">Attendance Exception</a>
+        <a href="Academics/electiveattendance.aspx" target="capIframe">Elective Attendance</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>
