@@ -1,4 +1,5 @@
-<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="electiveattendance.aspx.cs" Inherits="Academics_electiveattendance" Title="" %>
+<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeBehind="electiveattendance.aspx.cs" Inherits="Academics_electiveattendance" Title="" %>
+<%@ Register Src="~/CourseBranchSemester.ascx" TagName="CourseBranchSemester" TagPrefix="uc1" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
 
@@ -8,11 +9,16 @@
   
 
     <script type="text/javascript">
+    var popUpObj = null;
+    $(function () {
+        $('#txtDate').datepicker({ dateFormat: 'dd/mm/yy', changeMonth: true, changeYear: true }).datepicker('setDate', new Date());
+    });
+
     function onShowClick() {
         $('#divLoading').show();
         var divElectives = document.getElementById("divElectives")
         divElectives.innerHTML = "";
-        Academics_electiveattendance.ShowFacultyElectiveSubjects(getCourseId(), getBranchId(), getSemesterId(), onShowComplete);
+        Academics_electiveattendance.ShowFacultyElectiveSubjects(getCourseId(), getBranchId(), getSemesterId(), $('#txtDate').val(), onShowComplete);
     }
     function onShowComplete(result) {        
         $('#divLoading').hide();
@@ -29,7 +35,7 @@
 
         $('#divLoading').show();
         var doa = $('#spndate').text();
-        var totalRows = document.getElementById("tblstudents").all["trstudents"];
+        var totalRows = { value: document.getElementById("tblstudents").rows.length - 1 };
         var colLength = document.getElementById("tblstudents").rows[0].cells.length;
         var rowStudentch = totalRows.value;
         var classname=$('#tblstudents').attr('name');
@@ -37,12 +43,12 @@
         var arrSubjectId = new Array(colLength - 3);
         var arrStudentId = new Array(rowStudentch);
         var arrAbsentees = new Array(rowStudentch);
-        var arrSectionId = new Array(rowStudentch);
+        var arrSectionId = new Array();
         var arrStudentSection=new Array(rowStudentch);
         var x = 3;
         while (x < colLength) {
-            arrPeriod[x - 3] = document.getElementById("tblstudents").rows[0].cells[x].innerText;
-            arrSubjectId[x - 3] = document.getElementById("tblstudents").rows[0].cells[x].firstChild.value;
+            arrPeriod[x - 3] = document.getElementById("tblstudents").rows[0].cells[x].getElementsByTagName('input')[0].name;
+            arrSubjectId[x - 3] = document.getElementById("tblstudents").rows[0].cells[x].getElementsByTagName('input')[0].value;
             x += 1;
         }
 
@@ -50,21 +56,21 @@
         while (p <= rowStudentch) {
             arrStudentId[p - 1] = "";
             arrAbsentees[p - 1] = "";
-              arrSectionId[p - 1]=0;
             arrStudentSection[p-1]=0;
             p += 1;
         } ;
         var y = 1;
         while (y <= rowStudentch) {
-            arrStudentId[y - 1] = document.getElementById("tblstudents").rows[y].cells[0].getAttribute('name');
-            arrStudentSection[y-1]=document.getElementById("tblstudents").rows[y].cells[1].getAttribute('name');
+            arrStudentId[y - 1] = document.getElementById("tblstudents").rows[y].getAttribute('name');
+            arrStudentSection[y-1]=document.getElementById("tblstudents").rows[y].cells[0].getAttribute('name');
+            if ($.inArray(arrStudentSection[y - 1], arrSectionId) < 0) arrSectionId.push(arrStudentSection[y - 1]);
             var a = 3;
             while (a < colLength) {
                 if (document.getElementById("tblstudents").rows[y].cells[a].firstChild.checked == true) {
-                    arrAbsentees[y - 1] = arrAbsentees[y - 1] + "P,";
+                    arrAbsentees[y - 1] = arrAbsentees[y - 1] + "A,";
                 }
                 else {
-                    arrAbsentees[y - 1] = arrAbsentees[y - 1] + "A,";
+                    arrAbsentees[y - 1] = arrAbsentees[y - 1] + "P,";
                 }
                 a += 1;
             } ;
@@ -84,7 +90,7 @@
         var plin = 0;
         if(document.getElementById('tblunits')!=null)
             {
-                totalRows = document.getElementById("tblunits").all['cphysics'];
+                totalRows = { value: document.getElementById("tblunits").rows.length - 2 };
                  plin = totalRows.value;
             }
             
@@ -107,10 +113,10 @@
             totalunits = plin;        
             y = 1;
             while (y <= plin) {
-                arrunitsubjectid[y - 1] = document.getElementById("tblunits").rows[y].getAttribute('name');
-                arrunitperiod[y - 1] = document.getElementById("tblunits").rows[y].cells[1].innerText;
-                arrunitno[y - 1] = document.getElementById("tblunits").rows[y].cells[2].firstChild.value;
-                arrtopics[y - 1] = document.getElementById("tblunits").rows[y].cells[3].firstChild.value;
+                arrunitsubjectid[y - 1] = document.getElementById("tblunits").rows[y + 1].getAttribute('name');
+                arrunitperiod[y - 1] = document.getElementById("tblunits").rows[y + 1].cells[1].innerText;
+                arrunitno[y - 1] = document.getElementById("tblunits").rows[y + 1].cells[2].firstChild.value;
+                arrtopics[y - 1] = document.getElementById("tblunits").rows[y + 1].cells[3].firstChild.value;
                 totalperiods = arrunitperiod[y-1].split(',').length + totalperiods;
                 y += 1;
             } ;
@@ -160,13 +166,13 @@
         var cphysics;
         if(document.getElementById('tblunits')!=null)
         {
-            cphysics=document.getElementById("tblunits").all['cphysics'];
+            cphysics = { value: document.getElementById("tblunits").rows.length - 2 };
             plin=cphysics.value;            
            
             var ny=1;
             while(ny<=plin){
-            var txtphysics=document.getElementById("tblunits").rows[ny].cells[2].firstChild.value;
-            var txtdphysics=document.getElementById("tblunits").rows[ny].cells[3].firstChild.value;
+            var txtphysics=document.getElementById("tblunits").rows[ny + 1].cells[2].firstChild.value;
+            var txtdphysics=document.getElementById("tblunits").rows[ny + 1].cells[3].firstChild.value;
               if ((txtphysics.length == 0 && txtdphysics.length > 0) || (txtphysics.length>0 && txtdphysics.length==0)){
               $("#dvModalPopupContent").html('Please enter unit number and topics covered on selected date');
             if (popUpObj == null) {
@@ -190,6 +196,9 @@
         onShowClick();
     }
     function enableUnitsCovered(ishepl) {
+        // the server lists a row per subject in tblunits: ticking the period opens its unit and topics
+        $("#tblunits tr[name=" + ishepl.value + "]").find("input, textarea").prop("disabled", !ishepl.checked);
+        return;
         var flagUnitscovered = false;
         var colCount = 0;
         var subjectId = ishepl.value;
@@ -269,6 +278,13 @@
         return arr1.sort(sortComparer).join(',');
     }
     </script>
+
+    <table cellpadding="2" cellspacing="0">
+        <tr><td align="left"><uc1:CourseBranchSemester ID="CourseBranchSemester1" runat="server" IsShowSection="false" /></td></tr>
+        <tr><td align="left">Date <input type="text" id="txtDate" size="10" />
+            <input type="button" value="Show" class="buttonStyle" onclick="onShowClick()" /></td></tr>
+    </table>
+    <div id="dvModalPopup" style="display:none"><div id="dvModalPopupContent"></div></div>
 
     <div id="divLoading" style="display:none" class="divLoading" align="center">
                     <img src="../collegeimages/ajax-loader_1.gif" /></div> 

@@ -26,3 +26,9 @@ function ExportReport(button) {
     link.click();
     document.body.removeChild(link);
 }
+
+// Shows the element id as a modal jQuery UI dialog; the object returned shows it again (show) or closes it (hide).
+function showModalPopup(id, title, width, height, top, resizable, draggable) {
+    var dialog = $('#' + id).dialog({ modal: true, title: title, width: width, minHeight: height, resizable: resizable, draggable: draggable });
+    return { show: function () { dialog.dialog('open'); }, hide: function () { dialog.dialog('close'); } };
+}
