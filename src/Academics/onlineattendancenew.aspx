@@ -27,6 +27,15 @@
             var res = Academics_onlineattendancenew.ShowTimeTableAndStudents(ids[0], ids[1], ids[2], ids[3], $('#txtDate').val(), true, true, checkType());
             if (res.error != null) { alert(res.error.Message); return; }
             $('#divStudents').html(res.value);
+            // Mono renders no disabled attribute on a disabled DropDownList: the subjects of the periods whose
+            // students the server locked (held periods, above level 1) and of the extra classes are locked here.
+            var table = document.getElementById('tblStudents');
+            for (var idx = 2; table != null && idx < table.rows[0].cells.length; idx++) {
+                var select = table.rows[1].cells[idx].getElementsByTagName('select')[0];
+                var box = $('#tblStudents tr.dummy:first')[0];
+                if (table.rows[0].cells[idx].getAttribute('name') == '-1' || (select.value != '0' && box != null && box.cells[idx].getElementsByTagName('input')[0].disabled))
+                    $(select).add($(table.rows[2].cells[idx]).find('input, select')).prop('disabled', true);
+            }
             ResizeIFrame();
         }
 

@@ -75,16 +75,19 @@ namespace NsCAPDAL
 
         /// <summary>
         /// Replaces the class's attendance of the day (tableName starts with the class key) by the periods held
-        /// in classes and the absentees of those periods. "S" = saved.
+        /// in classes and the absentees of those periods; elective periods not in classes (the new page cannot
+        /// show them) are kept. "S" = saved.
         /// </summary>
         public string SaveAttendance(DataTable classes, DataTable absentees, string tableName, string date, DataTable extra, string mode, short userId)
         {
             try
             {
                 int[] key = tableName.Split('_').Take(4).Select(int.Parse).ToArray();
-                DbHelper.Execute(@"delete from tblabsentees a using tblstudents s where s.studentid = a.studentid and a.doattendance = @day
-                        and s.courseid = @c and s.branchid = @b and s.semesterid = @s and s.sectionid = @sec;
-                    delete from tblattendance where doattendance = @day and courseid = @c and branchid = @b and semesterid = @s and sectionid = @sec;
+                DbHelper.Execute(@"delete from tblattendance t using tblsubjects sb where sb.subjectid = t.subjectid and t.doattendance = @day
+                        and t.courseid = @c and t.branchid = @b and t.semesterid = @s and t.sectionid = @sec and (sb.electiveid is null or t.periodno = any(@periods));
+                    delete from tblabsentees a using tblstudents s where s.studentid = a.studentid and a.doattendance = @day
+                        and s.courseid = @c and s.branchid = @b and s.semesterid = @s and s.sectionid = @sec and a.periodno not in (select periodno from tblattendance
+                            where doattendance = @day and courseid = @c and branchid = @b and semesterid = @s and sectionid = @sec);
                     insert into tblattendance (doattendance, courseid, branchid, semesterid, sectionid, periodno, batchid, subjectid, noofperiods, postedby)
                         select @day, @c, @b, @s, @sec, x.p, x.bt, x.su, x.n, @user from unnest(@periods, @batches, @subjects, @counts) as x(p, bt, su, n);
                     insert into tblabsentees (doattendance, periodno, studentid, subjectid)

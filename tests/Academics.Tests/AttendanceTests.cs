@@ -54,8 +54,10 @@ namespace Academics.Tests
         }
 
         [Fact]
-        public void OnlineAttendanceNewSavesTheDayAndLocksHeldPeriodsBelowLevelOne()
+        public void OnlineAttendanceNewSavesTheDayKeepsItsElectivesAndLocksHeldPeriodsAboveLevelOne()
         {
+            TestDb.Run(@"insert into tblattendance (doattendance, courseid, branchid, semesterid, sectionid, periodno, batchid, subjectid) values ('2026-12-14', 1, 1, 1, 1, 3, 0, 3);
+                insert into tblabsentees values ('2026-12-14', 3, 3, 3)");
             var session = TestDb.NewRequest();
             session["UserId"] = 2;
             session["LevelId"] = 1;
@@ -65,7 +67,7 @@ namespace Academics.Tests
 
             Assert.Equal("S", page.SaveOnLineAttendance("14/12/2026", new[] { 1, 2, 3 }, new[] { 1, -1, 0 }, new[] { "", "1,2~2,2~", "" }, new[] { 1, 1, 1 },
                 new[] { 1, 3 }, new[] { "A,P,P", "P,A,P" }, "1_1_1_1", new[] { 1, 2 }, "Save"));
-            Assert.Equal("(1,1,1) (2,3,2)", Query("select periodno, studentid, subjectid from tblabsentees"));
+            Assert.Equal("(1,1,1) (2,3,2) (3,3,3)", Query("select periodno, studentid, subjectid from tblabsentees"));
 
             session["LevelId"] = 2;
             Assert.Contains("<td><input type='checkbox' checked='checked'  disabled='disabled'/></td>", page.ShowTimeTableAndStudents(1, 1, 1, 1, "14/12/2026", true, true, "A"));
