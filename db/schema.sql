@@ -381,7 +381,8 @@ create table tblteachingplan (
     primary key (employeeid, subjectid, sectionid, unitid)
 );
 
--- the units and topics a faculty covered in a session of a subject's section on a date
+-- the units and topics a faculty covered in a session of a subject's section on a date (TeachingPlan;
+-- elective attendance too)
 create table tblunitscovered (
     serialno serial primary key,
     employeeid int not null,
@@ -394,6 +395,10 @@ create table tblunitscovered (
     remarks text,
     sessionno int
 );
+
+-- issue 6: onlineattendance, onlineattendancenew, attendanceexception, electiveattendance
+-- an elective period holds several subjects for one class, so a period held is keyed by its subject too
+alter table tblattendance drop constraint tblattendance_pkey, add primary key (doattendance, courseid, branchid, semesterid, sectionid, periodno, batchid, subjectid);
 
 -- issue 9: internalmarks, subjectimmarks, Assignments, AssignmentsReport
 

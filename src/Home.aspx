@@ -54,6 +54,10 @@
         <a href="Academics/workorder.aspx" target="capIframe">Work Orders</a>
         <a href="Academics/batches.aspx" target="capIframe">Lab Batches</a>
         <a href="Academics/timetable_lab.aspx" target="capIframe">Time Table (Lab)</a>
+        <a href="Academics/onlineattendance.aspx" target="capIframe">Online Attendance</a>
+        <a href="Academics/onlineattendancenew.aspx" target="capIframe">Online Attendance (new)</a>
+        <a href="Academics/attendanceexception.aspx" target="capIframe">Attendance Exception</a>
+        <a href="Academics/electiveattendance.aspx" target="capIframe">Elective Attendance</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>

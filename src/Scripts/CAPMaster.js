@@ -53,6 +53,8 @@ function OnClickRowCheckBox(tableId, col, unused) {
     }
     var head = rows[0].cells[col].querySelector('input[type=checkbox]');
     if (head != null) head.checked = all;
+}
+
 // The text of the chosen option of a select ('' when there is none).
 function _getComboText(select) {
     return select != null && select.selectedIndex >= 0 ? select.options[select.selectedIndex].text : '';
@@ -70,4 +72,10 @@ function getWEF(start, end) {
     if (from == null || to == null || today < from || today > to) return '01/01/1800';
     var two = function (n) { return (n < 10 ? '0' : '') + n; };
     return two(today.getDate()) + '/' + two(today.getMonth() + 1) + '/' + today.getFullYear();
+}
+
+// Shows the element id as a modal jQuery UI dialog; the object returned shows it again (show) or closes it (hide).
+function showModalPopup(id, title, width, height, top, resizable, draggable) {
+    var dialog = $('#' + id).dialog({ modal: true, title: title, width: width, minHeight: height, resizable: resizable, draggable: draggable });
+    return { show: function () { dialog.dialog('open'); }, hide: function () { dialog.dialog('close'); } };
 }
