@@ -1,4 +1,3 @@
-using System.Configuration;
 using Npgsql;
 using Xunit;
 
@@ -11,12 +10,9 @@ namespace Academics.Tests
     /// </summary>
     public class AttendanceTests
     {
-        static string ConnectionString;
-
         public AttendanceTests()
         {
             TestDb.Reset();
-            ConnectionString = ConnectionString ?? ConfigurationManager.ConnectionStrings["CAPConnection"].ConnectionString;
             TestDb.Run(@"insert into tblperiods values (1, 1, 1, '09:00', '09:50'), (1, 1, 2, '10:00', '10:50'), (1, 1, 3, '11:00', '11:50');
                 insert into tblsubjects (courseid, branchid, semesterid, subjectcode, subjectname, shortform, subjecttype, electiveid) values
                     (1, 1, 1, 'CS1', 'Data Structures', 'DS', 'T', null), (1, 1, 1, 'CS1L', 'Data Structures Lab', 'DSLAB', 'L', null),
@@ -29,7 +25,7 @@ namespace Academics.Tests
 
         static string Query(string sql)
         {
-            using (NpgsqlConnection connection = new NpgsqlConnection(ConnectionString))
+            using (NpgsqlConnection connection = new NpgsqlConnection(TestDb.ConnectionString))
             {
                 connection.Open();
                 return new NpgsqlCommand("select string_agg(x::text, ' ' order by x::text) from (" + sql + ") x", connection).ExecuteScalar().ToString();

@@ -15,7 +15,7 @@ namespace Academics.Tests
     {
         // Outside a request Mono reads App.config; inside one, the configuration of a web site at .appVPath
         // (its machine-wide part only here). So the connection strings are read before any request is set up.
-        static readonly string ConnectionString = ConfigurationManager.ConnectionStrings["CAPConnection"].ConnectionString;
+        public static readonly string ConnectionString = ConfigurationManager.ConnectionStrings["CAPConnection"].ConnectionString;
 
         public static void Run(string sql)
         {
