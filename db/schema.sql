@@ -195,3 +195,30 @@ create table tblabsentees (
     subjectid int references tblsubjects,
     primary key (doattendance, periodno, studentid)
 );
+
+-- issue 7: StudentsAttendance, attendancerpt_subject, AbsentiesReport, DailyAttendanceReport, setsyllabuscoveragedate
+alter table tblstudents add column if not exists mobilenumber varchar(15) not null default '';
+alter table tblstudents add column if not exists fathermobilenumber varchar(15) not null default '';
+alter table tblstudents add column if not exists mothermobilenumber varchar(15) not null default '';
+alter table tblstudents add column if not exists ishosteller boolean not null default false;
+alter table tblstudents add column if not exists latejoindate date;
+
+-- the last date up to which syllabus coverage may be entered / attendance is verified, per semester and
+-- branch of a course (branchid 0 = every branch)
+create table tblsyllabuscoveragedate (
+    courseid int not null,
+    branchid int not null,
+    semesterid int not null,
+    enteron date not null
+);
+
+create table tblattendanceverifydate (
+    courseid int not null,
+    branchid int not null,
+    semesterid int not null,
+    verifyupto date not null
+);
+
+-- the system options that pages read through AjaxGeneral.Get_Option_From_Value; option 1 is today's date
+create view sel_option_cap as
+    select 1 as optionid, 'System Date'::varchar as optionname, to_char(now() at time zone 'Asia/Kolkata', 'DD/MM/YYYY') as optionvalue;

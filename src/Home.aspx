@@ -23,6 +23,12 @@
     <div id="menu">
         <a href="Academics/circularbox.aspx" target="capIframe">Circulars</a>
         <a href="Academics/Projects.aspx" target="capIframe">Projects</a>
+        <a href="Academics/StudentsAttendance.aspx" target="capIframe">Class Attendance</a>
+        <a href="Academics/attendancerpt_subject.aspx" target="capIframe">Subject Attendance</a>
+        <a href="Academics/AbsentiesReport.aspx" target="capIframe">Absentees Report</a>
+        <a href="Academics/academics_dailyattendancereport.aspx" target="capIframe">Daily Attendance Report</a>
+        <a href="Academics/setsyllabuscoveragedate.aspx?dtype=C" target="capIframe">Syllabus Coverage Date</a>
+        <a href="Academics/setsyllabuscoveragedate.aspx?dtype=V" target="capIframe">Attendance Verify Date</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>

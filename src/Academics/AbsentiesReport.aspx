@@ -1,5 +1,5 @@
 <%@ Page MasterPageFile="~/CAPMaster.master" Language="C#" Trace="false"
-    AutoEventWireup="true" CodeFile="AbsentiesReport.aspx.cs" Inherits="Academics_AbsentiesReport" %>
+    AutoEventWireup="true" CodeBehind="AbsentiesReport.aspx.cs" Inherits="Academics_AbsentiesReport" %>
 
 <%@ Register Src="~/CourseBranchSemester.ascx" TagName="CourseBranchSemester" TagPrefix="cap" %>
 <asp:Content ID="ctDailyReport" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
@@ -7,17 +7,19 @@
     <h2 id="hdrPage" style="text-align: center; font-size: 1.2em;">ABSENTIES REPORT
     </h2>
     <table align="center">
-       <cap:CourseBranchSemester runat="server" ID="CourseBranchSemester1"></cap:CourseBranchSemester> 
+       <tr><td colspan="6"><cap:CourseBranchSemester runat="server" ID="CourseBranchSemester1"></cap:CourseBranchSemester></td></tr>
         <tr>
                 <td style="text-align: left;">
                     Periods
                 </td>
+                <td id="tdPeriods"></td>
                 <td style="text-align: left;">
                     By Date :
                 </td>
                 <td>
                     <input type="text" id="txtDate" maxlength="10" style="width: 90px;" />
                     <span style="color: Red">*</span><br />
+                    Days absent : <input type="text" id="txtNoOfDays" maxlength="2" style="width: 30px;" value="1" />
                 </td>
                 <td>
                     <span class="chkBox"><input id="chkOnlyHostel" type="checkbox" /><label for="chkOnlyHostel">Hostellers</label></span>

@@ -1,4 +1,4 @@
-<%@ Page Title="Untitled Page" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="Academics_DailyAttendanceReport.aspx.cs" Inherits="Academics_DailyAttendanceReport" %>
+<%@ Page Title="Untitled Page" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeBehind="academics_dailyattendancereport.aspx.cs" ValidateRequest="false" Inherits="Academics_DailyAttendanceReport" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" Runat="Server">
 <script type="text/javascript" language="javascript">
@@ -228,7 +228,7 @@
     </tr>
     <tr>
         <td align="right"><input type="button" id="btnShow" class="BtN" value="Show" onclick="return add()" /></td><td>:</td><td align="left"><input type="button" id="Button1" class="Btn" onclick="ClearMessges()" value="Cancel" /></td>
-        <td style="text-align:right"><input type="button" class="Btn" id="btnCumulative" style="width:120px" value="Cumulative" onclick="Show_CumulativeAbsentees();"/></td><td>:</td><td style="text-align:left"><input type="button" id="Button2" class="Btn" value="Export To Excel" onclick="return ExportToExcel()" /></td>
+        <td style="text-align:right"><input type="button" class="Btn" id="btnCumulative" style="width:120px" value="Cumulative" onclick="Show_CumulativeAbsentees();"/></td><td>:</td><td style="text-align:left"><input type="submit" id="Button2" class="Btn" value="Export To Excel" onclick="return ExportToExcel()" /></td>
     </tr>
     <tr>
         <span id="pnl_errormsg" class="lblerrstyle"></span>
@@ -244,4 +244,15 @@
     <input type="hidden" id="hf_course_branch_sem_sec_period_Ab" />
     <input type="hidden" id="hfraboid" />
     <input type="hidden" id="hfsemsecabid" />
+<script type="text/javascript">
+    // The course list and the date picker.
+    $(function () {
+        var res = AjaxGeneral.GetCourses();
+        if (res.error == null)
+            for (var i = 0; i < res.value.Rows.length; i++)
+                document.getElementById('ddlCourse').options.add(new Option(res.value.Rows[i].coursename, res.value.Rows[i].courseid));
+        $('#txtReportDate').datepicker({ dateFormat: 'dd/mm/yy', changeMonth: true, changeYear: true });
+        $('#imgBtnreport').click(function () { $('#txtReportDate').datepicker('show'); });
+    });
+</script>
 </asp:Content>

@@ -1,6 +1,30 @@
-<%@ page language="C#" masterpagefile="~/CAPMaster.master" autoeventwireup="true" inherits="Academics_setsyllabuscoveragedate, App_Web_24wo7649" title="" %>
+<%@ page language="C#" masterpagefile="~/CAPMaster.master" autoeventwireup="true" inherits="Academics_setsyllabuscoveragedate" title="" %>
 
 <asp:content id="Content1"  contentplaceholderid="CapPlaceHolder" runat="Server">
+<script type="text/javascript">
+    // The courses (the one in the query string's courseid chosen) and the chosen course's semesters.
+    $(document).ready(function () {
+        $.ajax({ url: 'getAjaxdata.aspx?funName=getcourses', async: false, dataType: 'text', success: function (data) { $('#ddlcourses').html(data); } });
+        var course = /[?&]courseid=(\d+)/.exec(location.search);
+        if (course != null) $('#ddlcourses').val(course[1]);
+        fillSemesters();
+    });
+
+    function fillSemesters() {
+        $('#hdncourseid').val($('#ddlcourses').val());
+        $('#tdbranches').html('');
+        $.ajax({ url: 'getAjaxdata.aspx?funName=getsemesters&courseid=' + $('#hdncourseid').val(), async: false, dataType: 'text',
+            success: function (data) { $('#ddlsemester').html(data); } });
+    }
+
+    function onCourseChange() {
+        fillSemesters();
+        getData('getAjaxdata.aspx?funName=showcoveragedate&courseid=' + $('#hdncourseid').val() + '&setfor=' + _setfor, function (data) {
+            $('#divdates').html(data);
+            $('#tbldates tr:last td').css('border', 'none');
+        });
+    }
+</script>
 <script language="javascript" type="text/javascript">
     var _setfor = '';
     $(document).ready(function() {
@@ -123,7 +147,7 @@
             Course:
          </td>
          <td align="left">
-            <select id="ddlcourses" style="width:180px;" disabled="disabled"></select><input type="hidden" id="hdncourseid" />         
+            <select id="ddlcourses" style="width:180px;" onchange="onCourseChange()"></select><input type="hidden" id="hdncourseid" />         
          </td>
          </tr>
         <tr>
@@ -131,7 +155,7 @@
             Semester:
          </td>
          <td align="left">
-            <select id="ddlsemester" style="width:180px;"></select>         
+            <select id="ddlsemester" style="width:180px;" onchange="onSemesterClick()"></select>         
          </td>
          </tr>
          <tr>

@@ -26,3 +26,66 @@ function ExportReport(button) {
     link.click();
     document.body.removeChild(link);
 }
+
+// A modal popup around the element divId: params.title, width, height; its close image is imgFormClose.
+function PopupModalandStayLoader(params, divId) {
+    var div = document.getElementById(divId);
+    var box = document.getElementById('divModalPopup');
+    if (box == null) {
+        box = document.createElement('div');
+        box.id = 'divModalPopup';
+        box.style.cssText = 'position:fixed;top:40px;left:50%;background:White;border:1px solid Gray;z-index:1000;overflow:auto';
+        box.innerHTML = '<div class="reportHeading2WithBackground" style="padding:3px"><img id="imgFormClose" alt="Close" title="Close"'
+            + ' style="float:right;cursor:pointer" src="data:image/svg+xml,%3Csvg xmlns=%27http://www.w3.org/2000/svg%27 width=%2712%27 height=%2712%27%3E'
+            + '%3Cpath d=%27M1 1L11 11M11 1L1 11%27 stroke=%27black%27 stroke-width=%272%27/%3E%3C/svg%3E"/><span id="spnPopupTitle"></span></div>';
+        document.body.appendChild(box);
+        document.getElementById('imgFormClose').onclick = closeModalWindow;
+    }
+    document.getElementById('spnPopupTitle').innerHTML = params.title || '';
+    box.style.width = (params.width || 500) + 'px';
+    box.style.maxHeight = (params.height || 300) + 'px';
+    box.style.marginLeft = -((params.width || 500) / 2) + 'px';
+    box.appendChild(div);
+    box.style.display = '';
+}
+
+function AddOnClickEvent(element, handler) {
+    element.onclick = handler;
+}
+
+function closeModalWindow() {
+    var box = document.getElementById('divModalPopup');
+    if (box != null) box.style.display = 'none';
+}
+
+function PopupImageHide(divId) {
+    closeModalWindow();
+}
+
+// The site's root (where this script's folder Scripts/ is).
+var CAP_root = (function () {
+    var scripts = document.getElementsByTagName('script');
+    for (var i = 0; i < scripts.length; i++)
+        if (/Scripts\/CAPMaster\.js$/.test(scripts[i].src)) return scripts[i].src.replace(/Scripts\/CAPMaster\.js$/, '');
+    return '/';
+})();
+
+// Posts the JSON parameters to "<page>.aspx/<Method>" (from the site's root) and calls back with the text of its <string> answer.
+function CallAjax(parameters, callback, url) {
+    $.ajax({ type: 'POST', url: CAP_root + url, data: parameters, contentType: 'application/json; charset=utf-8', dataType: 'text',
+        complete: function (xhr) { callback($($.parseXML(xhr.responseText)).find('string').text()); } });
+}
+
+// Calls back with the text that the url (from the page) answers.
+function getData(url, callback) {
+    $.get(url, function (data) { callback(data); }, 'text');
+}
+
+// Busy while a call runs.
+function DocReady() {
+    document.body.style.cursor = 'wait';
+}
+
+function DocLoaded() {
+    document.body.style.cursor = '';
+}

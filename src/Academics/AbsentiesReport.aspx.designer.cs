@@ -1,0 +1,4 @@
+public partial class Academics_AbsentiesReport {
+
+    protected global::ASP.coursebranchsemester_ascx CourseBranchSemester1;
+}

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="getAjaxdata.aspx.cs" Inherits="Academics_getAjaxdata" %>
