@@ -58,6 +58,12 @@
         <a href="Academics/onlineattendancenew.aspx" target="capIframe">Online Attendance (new)</a>
         <a href="Academics/attendanceexception.aspx" target="capIframe">Attendance Exception</a>
         <a href="Academics/electiveattendance.aspx" target="capIframe">Elective Attendance</a>
+        <a href="Academics/StudentsAttendance.aspx" target="capIframe">Class Attendance</a>
+        <a href="Academics/attendancerpt_subject.aspx" target="capIframe">Subject Attendance</a>
+        <a href="Academics/AbsentiesReport.aspx" target="capIframe">Absentees Report</a>
+        <a href="Academics/academics_dailyattendancereport.aspx" target="capIframe">Daily Attendance Report</a>
+        <a href="Academics/setsyllabuscoveragedate.aspx?dtype=C" target="capIframe">Syllabus Coverage Date</a>
+        <a href="Academics/setsyllabuscoveragedate.aspx?dtype=V" target="capIframe">Attendance Verify Date</a>
     </div>
     <div id="main">
         <iframe id="capIframe" name="capIframe" src="Academics/circularbox.aspx"></iframe>
