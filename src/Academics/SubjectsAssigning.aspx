@@ -195,11 +195,10 @@
                 return false;
             }
             var rowcount=document.getElementById('tbl_' + SubjectId).rows;
-            document.getElementById('tbl_' + SubjectId).deleteRow(rIndex);
-            if(rowcount.length==2)
+            document.getElementById('tbl_' + SubjectId).deleteRow(document.querySelector('#tbl_' + SubjectId + ' tr[name="' + EmployeeId + '"]').rowIndex);
+            if(rowcount.length==1)
             {
-                document.getElementById('tbl_' + SubjectId).insertRow(1);
-                rowcount[1].cells[0].innerHTML='Not Assigned';
+                rowcount[0].cells[0].innerHTML='Not Assigned';
             }
             document.getElementById('progress').style.display="none";
             alert("Faculty Deleted");
@@ -257,7 +256,7 @@
                 tbl.insertRow(0);
             }
             var tbl1=document.getElementById('tbl_' + document.getElementById('hfSubjectId').value);
-            var chkFaculty=document.getElementById('divfaculty').getElementsByTagName("input");
+            var chkFaculty=document.getElementById('divfaculty').getElementsByClassName("dummy");
             var i=0;
             for(i=0;i<chkFaculty.length; i++)
             {
@@ -281,7 +280,7 @@
                 if(chkFaculty[i].checked == true)
                 {
                     var tds=chkFaculty[i].parentNode.parentNode.getElementsByTagName("td");
-                    var attendpermission=chkFaculty[i].parentNode.nextSibling.nextSibling.checked;
+                    var attendpermission=tds[3].getElementsByTagName("input")[0].checked;
                     if(attendpermission==false){attendpermission=0}else{attendpermission=1}
                     var trow=document.createElement('tr');
                     trow.setAttribute('title',tds[1].title);
@@ -321,7 +320,7 @@
             for(j=0;j<tbls.length;j++)
             {
                 var tbl=tbls[j];
-                var SubjectIds="",EmployeeIds="",Sessions="",Subjects="",chkempids="";
+                var SubjectIds="",EmployeeIds="",Sessions="",Subjects="",chkempids="",_perms="";
                 for(var i=1; i<tbl.rows.length; i++) 
                 {
                     var row = tbl.rows[i];
@@ -335,6 +334,7 @@
                     {
                         EmployeeIds += '|' + row.getAttribute('name');
                     }
+                    _perms += "|" + (row.cells[0].getAttribute('name')=='1' || row.cells[0].getAttribute('name')=='True');
                     if(row.cells[0].getAttribute('name')=='1')
                     {
                         if(chkempids=="")
@@ -367,7 +367,7 @@
                         }
                     }
                     
-                    var result = SubjectsAssigning.SaveData(SubjectIds, EmployeeIds,sectionid.options[sectionid.options.selectedIndex].value, Sessions, crId.options[crId.options.selectedIndex].value, brnId.options[brnId.options.selectedIndex].value, semId.options[semId.options.selectedIndex].value,_radvalues);
+                    var result = SubjectsAssigning.SaveData(SubjectIds, EmployeeIds,sectionid.options[sectionid.options.selectedIndex].value, Sessions, crId.options[crId.options.selectedIndex].value, brnId.options[brnId.options.selectedIndex].value, semId.options[semId.options.selectedIndex].value,_perms);
                     if(result.value != "")
                     {
                         alert(result.value);
