@@ -266,7 +266,7 @@ namespace NsCAPDAL
         }
 
         /// <summary>
-        /// Saves a batch's lab periods: the rows of deleteCondition go and those of timeTable come in. From a w.e.f. date
+        /// Saves a batch's lab periods: the batch's rows and those of deleteCondition go and those of timeTable come in. From a w.e.f. date
         /// later than that of timetable serialNo, a copy of it starting then takes the change. Answers a script string
         /// literal whose text before '@' is shown in the lab timetable's place.
         /// </summary>
@@ -284,11 +284,11 @@ namespace NsCAPDAL
                             select n.selectionid, t.dayid, t.period, t.batchid, t.subjectid, t.employeeid from n, tbltimetable t where t.selectionid = @id)
                         select selectionid from n", "id", serialNo, "wef", from);
                 }
-                DbHelper.Execute("delete from tbltimetable where selectionid = @id" + (deleteCondition == "" ? "" : " and (" + deleteCondition + ")") + @";
+                DbHelper.Execute("delete from tbltimetable where selectionid = @id and (batchid = @batchId" + (deleteCondition == "" ? "" : " or " + deleteCondition) + @");
                     insert into tbltimetable (selectionid, dayid, period, batchid, subjectid, employeeid)
                     select @id, t.dayid, t.period, t.batchid, t.subjectid, nullif(t.employeeid, 0) from unnest(@days, @periods, @batches, @subjects, @employees)
                         as t (dayid, period, batchid, subjectid, employeeid)",
-                    "id", Convert.ToInt32(id),
+                    "id", Convert.ToInt32(id), "batchId", batchId,
                     "days", timeTable.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["DayId"])).ToArray(),
                     "periods", timeTable.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Period"])).ToArray(),
                     "batches", timeTable.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["BatchId"])).ToArray(),

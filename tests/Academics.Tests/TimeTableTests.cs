@@ -194,6 +194,9 @@ namespace Academics.Tests
             // the change starts a timetable of its own, in force from today with the batch's periods added
             Assert.Contains("<span id='spnSerialNo' style='display:none'>2</span>", page.ShowTimeTable(1, 1, 1, 1, 1, true, true));
             Assert.Equal(2, new NsCAPDAL.CAPAdminDAL().GetTimeTable("E201").Tables[0].Select("Subject='PLAB (B1)'").Length);
+            // a lab period set back to -Select- leaves the batch
+            page.SaveTimeTable(2, 1, 1, 1, week.Replace("3~3~", "3~-Select-~"), 1, 1, today);
+            Assert.Equal(1, TimeTableData.Count(page.ShowTimeTable(1, 1, 1, 1, 1, true, true), "<td>PLAB</td>"));
             Assert.Equal(24, new NsCAPDAL.CAPAdminDAL().GetTimeTableDetails(1, 1, 1, 1, ref week, ref today).Tables[2].Select("BatchId=0").Length);
         }
 
