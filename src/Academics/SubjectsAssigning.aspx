@@ -376,9 +376,9 @@
                     }
                 document.getElementById('transparentLayer').style.display="block";
                 document.getElementById('hfSubjectId').value=tbl.id.replace('tbl_','');
+            var result1 = SubjectsAssigning.UpdateTimeTable(parseInt(crId.options[crId.options.selectedIndex].value),parseInt(brnId.options[brnId.options.selectedIndex].value), parseInt(semId.options[semId.options.selectedIndex].value), sectionid.options[sectionid.options.selectedIndex].value, document.getElementById('hfSubjectId').value, EmployeeIds);
             }
             
-            var result1 = SubjectsAssigning.UpdateTimeTable(parseInt(crId.options[crId.options.selectedIndex].value),parseInt(brnId.options[brnId.options.selectedIndex].value), parseInt(semId.options[semId.options.selectedIndex].value), sectionid.options[sectionid.options.selectedIndex].value, document.getElementById('hfSubjectId').value, EmployeeIds);
               alert("Assigned Faculty to Subjects");   
             if(_emsg!="")
             {
