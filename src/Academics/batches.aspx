@@ -51,10 +51,12 @@
             _move('ddlBatchStudents', 'ddlClassStudents');
         }
 
-        // the students listed on the right become the batch (the "Move To" batch when one is chosen)
+        // the students listed on the right become the batch; with a "Move To" batch, those selected on the right join it
         function _OnSaveClick() {
             var batch = $('#ddlRBatch').val() != '-1' ? $('#ddlRBatch').val() : $('#ddlBatch').val();
-            var ids = $('#ddlBatchStudents option').map(function () { return this.value + '~'; }).get().join('');
+            var ids = $('#ddlBatchStudents option' + (batch != $('#ddlBatch').val() ? ':selected' : '')).map(function () { return this.value + '~'; }).get().join('');
+            if (batch != $('#ddlBatch').val())
+                ids += $(Academics_batches.FillStudents(getCourseId(), getBranchId(), getSemesterId(), batch, getSectionId(), 1).value).find('#ddlBatchStudents option').map(function () { return this.value + '~'; }).get().join('');
             var res = Academics_batches.SaveBatchStudents(batch, ids);
             if (res.error != null) { alert(res.error.Message); return; }
             if (res.value != '') { alert(res.value); return; }
