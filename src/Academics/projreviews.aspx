@@ -10,7 +10,7 @@
         // Shows links to the chosen project's review and abstract files: ddlExt holds, at the same index,
         // the review file's path as its value and the abstract's as its title ("-" when there is none).
         function _setLinkPath(ddl) {
-            var option = document.getElementById('ddlExt').options[ddl.selectedIndex];
+            var option = ddl.selectedIndex > 0 ? document.getElementById('ddlExt').options[ddl.selectedIndex] : null;
             _showLink('spnReview', option == null ? '-' : option.value, 'Open the review');
             _showLink('spnAbstract', option == null || option.title == '' ? '-' : option.title, 'Open the abstract');
         }

@@ -14,7 +14,8 @@ namespace NsCAPDAL
         }
 
         /// <summary>
-        /// T0 the class's subjects, T1 its students (ElectiveId: the elective group chosen, 0 = none), T2 the marks,
+        /// T0 the class's subjects (ElectiveId: an elective's own subject id), T1 its students (ElectiveId: the elective
+        /// subject chosen, 0 = none; the page compares the two, so an elective's column is for those who chose it), T2 the marks,
         /// a row per student and a column per subject code, T3 the maximum marks, T4 a row when the best of average is
         /// computed, T5 the subjects the user teaches to the section, T6 the codes of marks (250 = absent).
         /// msg is the table the marks are kept in.
@@ -22,10 +23,10 @@ namespace NsCAPDAL
         public DataSet GetInternalMarks(int courseId, int branchId, int semesterId, int section, int examId, ref string msg, int userId)
         {
             DataSet ds = DbHelper.Set(@"select subjecttype as ""SubjectType"", shortform as ""ShortForm"", subjectid as ""SubjectId"",
-                    electiveid as ""ElectiveId"", subjectcode as ""SubjectCode"" from tblsubjects
+                    case when electiveid is not null then subjectid end as ""ElectiveId"", subjectcode as ""SubjectCode"" from tblsubjects
                     where courseid = @courseId and branchid = @branchId and semesterid = @semesterId order by subjectid;
-                select s.rollno as ""RollNo"", s.studentname as ""StudentName"", coalesce((select max(b.electiveid) from tblstudentelectives e
-                    join tblsubjects b on b.subjectid = e.subjectid where e.studentid = s.studentid and b.semesterid = s.semesterid), 0) as ""ElectiveId""
+                select s.rollno as ""RollNo"", s.studentname as ""StudentName"", coalesce((select max(b.subjectid) from tblstudentelectives e
+                    join tblsubjects b on b.subjectid = e.subjectid where e.studentid = s.studentid and b.semesterid = s.semesterid and b.electiveid is not null), 0) as ""ElectiveId""
                     from tblstudents s where s.courseid = @courseId and s.branchid = @branchId and s.semesterid = @semesterId and s.sectionid = @section order by s.rollno;
                 select s.rollno, b.subjectcode, m.marks::text as marks from tblinternalmarks m join tblstudents s on s.studentid = m.studentid
                     join tblsubjects b on b.subjectid = m.subjectid where m.examid = @examId

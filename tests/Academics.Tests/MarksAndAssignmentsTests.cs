@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Academics.Tests
@@ -38,6 +39,27 @@ namespace Academics.Tests
             TestDb.Run("insert into tblbestofaverage values (1, 1, 1, 1)");
             TestDb.NewRequest()["UserId"] = 2;
             Assert.Contains("Best of average calculated", new Academics_internalmarks().ShowInternalMarks(1, 1, 1, 1, 1, true));
+        }
+
+        [Fact]
+        public void AnElectivesColumnIsOnlyForTheStudentsWhoChoseIt()
+        {
+            TestDb.Run(@"insert into tblsubjects (courseid, branchid, semesterid, subjectcode, subjectname, shortform, subjecttype, electiveid)
+                    values (1, 1, 1, 'CS103', 'Artificial Intelligence', 'AI', 'Z', 1), (1, 1, 1, 'CS104', 'Machine Learning', 'ML', 'Z', 1);
+                insert into tblfacultyassigning (subjectid, employeeid, sectionid) values (4, 2, 1);
+                insert into tblstudentelectives values (1, 4), (2, 5)");
+            TestDb.NewRequest()["UserId"] = 2;
+            string grid = new Academics_internalmarks().ShowInternalMarks(1, 1, 1, 1, 1, true);
+            System.Func<string, int> shown = roll =>
+            {
+                int i = grid.IndexOf("<td align='left'>" + roll + "</td>");
+                string row = grid.Substring(i, grid.IndexOf("</tr>", i) - i);
+                return System.Text.RegularExpressions.Regex.Matches(row, "<input type='text'[^>]*>").Cast<System.Text.RegularExpressions.Match>()
+                    .Count(m => !m.Value.Contains("display:none"));
+            };
+            // DS, AI (his elective, her choice) and the lab; the student who chose ML gets no AI box
+            Assert.Equal(3, shown("26CS001"));
+            Assert.Equal(2, shown("26CS002"));
         }
 
         [Fact]
