@@ -191,7 +191,7 @@ public partial class Academics_lpnew : System.Web.UI.Page
             FileInfo[] fi = tempDir.GetFiles("*"+sbjcUnit+"*");
             foreach (FileInfo fInfo in fi)
             {
-                fInfo.CopyTo(Path.Combine(originalDir.FullName, fInfo.Name));
+                fInfo.CopyTo(Path.Combine(originalDir.FullName, fInfo.Name), true);
                 fInfo.Delete();
             }
         }

@@ -133,6 +133,10 @@ namespace Academics.Tests
             Assert.Contains("<div id='divHO'>HO_1_3_notes.txt</div>", form);
             Assert.Contains("value='Update'", form);
             Assert.Contains("value='Save'", page.ShowSubjectSessionLessonPlan(1, 3, 2));
+            // an attachment uploaded again under its name replaces the one moved before
+            File.WriteAllText(Path.Combine(site, "TempCont", "HO_1_3_notes.txt"), "y");
+            Assert.Equal("", page.SaveLessonPlan(0, 1, 3, "Trees", "Binary trees", Fields("Why <trees>"), 1));
+            Assert.Equal("y", File.ReadAllText(Path.Combine(site, "LessonPlan", "HO_1_3_notes.txt")));
         }
 
         [Fact]
