@@ -198,7 +198,7 @@ namespace NsCAPDAL
                 select a.courseid as ""CourseId"", a.branchid as ""BranchId"", a.semesterid as ""SemesterId"", a.sectionid as ""Section"",
                     p.period as ""Period"", sum((select count(*) from tblabsentees ab join tblstudents s on s.studentid = ab.studentid
                         left join tblbatchstudents bs on bs.studentid = s.studentid
-                        where ab.doattendance = a.doattendance and ab.periodno = a.periodno and s.courseid = a.courseid and s.branchid = a.branchid
+                        where ab.doattendance = a.doattendance and ab.periodno = a.periodno and ab.subjectid = a.subjectid and s.courseid = a.courseid and s.branchid = a.branchid
                         and s.semesterid = a.semesterid and s.sectionid = a.sectionid and a.batchid in (0, coalesce(bs.batchid, 1)))) as ""Absentees""
                 from tblattendance a cross join lateral generate_series(a.periodno, a.periodno + a.noofperiods - 1) p(period)
                 where a.doattendance = @day and a.courseid = @courseId group by 1, 2, 3, 4, 5 order by 1, 2, 3, 4, 5",
@@ -230,7 +230,7 @@ namespace NsCAPDAL
                     and s.branchid = cls.branchid and s.semesterid = cls.semesterid and s.sectionid = cls.sectionid
                     left join tblbatchstudents bs on bs.studentid = s.studentid
                     where (select coalesce(sum(a.noofperiods), 0) from tblabsentees ab join tblattendance a on a.doattendance = ab.doattendance
-                        and a.periodno = ab.periodno and a.courseid = s.courseid and a.branchid = s.branchid and a.semesterid = s.semesterid
+                        and a.periodno = ab.periodno and a.subjectid = ab.subjectid and a.courseid = s.courseid and a.branchid = s.branchid and a.semesterid = s.semesterid
                         and a.sectionid = s.sectionid and a.batchid in (0, coalesce(bs.batchid, 1))
                         where ab.studentid = s.studentid and ab.doattendance = @day) >= @periods) ";
             DateTime day = DateTime.ParseExact(reportDate.Trim(), "d/M/yyyy", CultureInfo.InvariantCulture);

@@ -133,6 +133,20 @@ namespace Academics.Tests
         }
 
         [Fact]
+        public void ElectivePeriodOfTwoSubjectsCountsEachAbsenteeOnce()
+        {
+            TestDb.Run(@"insert into tblsubjects (courseid, branchid, semesterid, subjectcode, subjectname, shortform, subjecttype, electiveid)
+                    values (1, 1, 1, 'CS3', 'AI', 'AI', 'Z', 5), (1, 1, 1, 'CS4', 'ML', 'ML', 'Z', 5);
+                insert into tblattendance (doattendance, courseid, branchid, semesterid, sectionid, periodno, batchid, subjectid)
+                    values ('2026-12-09', 1, 1, 1, 1, 4, 0, 3), ('2026-12-09', 1, 1, 1, 1, 4, 0, 4);
+                insert into tblabsentees values ('2026-12-09', 4, 1, 3);");
+            TestDb.NewRequest()["UserId"] = 2;
+            var page = new Academics_DailyAttendanceReport();
+            Assert.Contains("onclick = 'getAbsentees(1,1,1,4,1)'>1</span>", page.showAbsentees("09/12/2026", 1));
+            Assert.DoesNotContain(">Anil<", page.ShowAbsentees_Cumulative("09/12/2026", 2, 1));
+        }
+
+        [Fact]
         public void SystemDateOptionIsToday()
         {
             Assert.Equal(General.IndianDateFormat(General.ConvertUTCTimeToIndianTime()), new AjaxGeneral().Get_Option_From_Value("SEL_Option_CAP", "OptionName", "OptionValue", "OptionId", 1));
