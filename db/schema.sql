@@ -196,7 +196,7 @@ create table tblabsentees (
     primary key (doattendance, periodno, studentid)
 );
 
--- issue 5: FacultyAdjustment, FacultySpecialAssignments
+-- Faculty adjustments and special duties: FacultyAdjustment, FacultySpecialAssignments
 
 -- a class's adjustment on a date; its rows say who takes which period (batch, elective subject) instead
 create table tblfacultyadjustments (
@@ -230,7 +230,7 @@ create table tblfacultyspecialassignments (
     primary key (employeeid, assignmentdate, period)
 );
 
--- issue 10: performance_past, studentacadamicregister, StudentCounsellingAssignments, student_paperpresent, projreviews
+-- Student records, counselling, presentations and project reviews: performance_past, studentacadamicregister, StudentCounsellingAssignments, student_paperpresent, projreviews
 
 -- a student's marks in a subject (of the semester the subject belongs to) in an academic year ("2025-2026")
 create table tblstudentsubjectmarks (
@@ -259,7 +259,7 @@ create table tblstudentpresentations (
 alter table tblprojects add column fileextension varchar(10) not null default '';
 alter table tblprojects add column abstractfileext varchar(10) not null default '';
 
--- issue 11: rptfeedback, rptdesciplinaryaction, rptpreviousstudents, rpttcissues, facultyresourcevisit, mbaspecializations
+-- Feedback, discipline, strength and TC reports; resource visits; MBA specializations: rptfeedback, rptdesciplinaryaction, rptpreviousstudents, rpttcissues, facultyresourcevisit, mbaspecializations
 
 create table tblfeedbackquestions (
     questionid serial primary key,
@@ -329,7 +329,7 @@ create table tblmbaspecializations (
     sequenceid int not null default 0
 );
 
--- issue 8: LessonPlan, lpnew, TeachingPlan, rptlplannotuploaded
+-- Lesson plans and teaching plans: LessonPlan, lpnew, TeachingPlan, rptlplannotuploaded
 -- a subject's number of units (teaching plan, lesson plan) and of sessions (session-wise lesson plan)
 alter table tblsubjects add column if not exists noofunits int not null default 5;
 alter table tblsubjects add column if not exists noofsessions int not null default 50;
@@ -396,11 +396,11 @@ create table tblunitscovered (
     sessionno int
 );
 
--- issue 6: onlineattendance, onlineattendancenew, attendanceexception, electiveattendance
+-- Daily attendance entry: onlineattendance, onlineattendancenew, attendanceexception, electiveattendance
 -- an elective period holds several subjects for one class, so a period held is keyed by its subject too
 alter table tblattendance drop constraint tblattendance_pkey, add primary key (doattendance, courseid, branchid, semesterid, sectionid, periodno, batchid, subjectid);
 
--- issue 9: internalmarks, subjectimmarks, Assignments, AssignmentsReport
+-- Internal marks and assignments: internalmarks, subjectimmarks, Assignments, AssignmentsReport
 
 -- the internal exams of a course's semester and their maximum marks
 create table tblinternalexams (
@@ -461,7 +461,7 @@ create table tblassignmentstudents (
     primary key (anumber, studentid)
 );
 
--- issue 7: StudentsAttendance, attendancerpt_subject, AbsentiesReport, DailyAttendanceReport, setsyllabuscoveragedate
+-- Attendance reports and cut-off dates: StudentsAttendance, attendancerpt_subject, AbsentiesReport, DailyAttendanceReport, setsyllabuscoveragedate
 alter table tblstudents add column if not exists mobilenumber varchar(15) not null default '';
 alter table tblstudents add column if not exists fathermobilenumber varchar(15) not null default '';
 alter table tblstudents add column if not exists mothermobilenumber varchar(15) not null default '';
