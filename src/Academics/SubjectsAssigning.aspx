@@ -81,7 +81,7 @@
                     var dept=document.getElementById('ddlDepartment' + i).options[document.getElementById('ddlDepartment' + i).options.selectedIndex].value;
                     if(dept != -1)
                     {
-                        if(document.getElementById('hfotype').value!="L")
+                        if(row.cells[7].innerHTML!="L")
                         {
                             var emp=document.getElementById('ddlFaculty' + i).options[document.getElementById('ddlFaculty' + i).options.selectedIndex].value;
                             if(emp==-1)
@@ -253,7 +253,7 @@
             var tbl=document.getElementById('tbl_' + document.getElementById('hfSubjectId').value);
             if(tbl.rows.length==1)
             {
-                tbl.insertRow(0);
+                tbl.rows[0].cells[0].innerHTML='';
             }
             var tbl1=document.getElementById('tbl_' + document.getElementById('hfSubjectId').value);
             var chkFaculty=document.getElementById('divfaculty').getElementsByClassName("dummy");
@@ -348,7 +348,7 @@
                 {
                     if(chkempids.split('|').length != 1)
                     {
-                        _emsg=_emsg+"Please select atleast one attendance permission faculty for the subject :"+ tbl.closest().closest().rows[0].cells[1].innerHTML + ".\n";
+                        _emsg=_emsg+"Please select atleast one attendance permission faculty for the subject :"+ tbl.parentNode.parentNode.cells[1].innerHTML + ".\n";
                     }
                 }
                 var crId=document.getElementById('<%=ctlFacultyAssigning.ddlCourseId.ClientID%>');

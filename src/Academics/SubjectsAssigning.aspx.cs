@@ -90,7 +90,7 @@ public partial class SubjectsAssigning : System.Web.UI.Page
                 sb.Append("<tr><td><table width='100%' border='0' id='tblSubjects'>");
                 sbdisplay.Append("<tr><td><table width='100%' border='0' id='tblSubjects'>");
                 sb.Append("<tr class='gvHeaderStyle'><td style='display:none'>ID</td><td width='45%'>Subject</td><td width='25%'>Department</td>");
-                sb.Append("<td width='20%'>Faculty</td><td width='10%' style='display:none'>S/W</td><td style='display:none'>SW</td><td style='display:none'>SubCode</td></tr>");
+                sb.Append("<td width='20%'>Faculty</td><td width='10%' style='display:none'>S/W</td><td style='display:none'>SW</td><td style='display:none'>SubCode</td><td style='display:none'>Type</td></tr>");
                 
                 sbdisplay.Append("<tr class='gvHeaderStyle'><td width='45%'>Subject</td><td width='25%'>Department</td><td width='20%'>Faculty</td><td width='10%' style='display:none'>S/W</td></tr>");
                 int indx = 1;
@@ -103,7 +103,7 @@ public partial class SubjectsAssigning : System.Web.UI.Page
                     sbdisplay.Append("<td><span id='spnDept" + indx.ToString() + "'></span></td><td><span id='spnEmployee" + indx.ToString() + "'></span></td>");
                     sb.Append("<td style='display:none'><input type='text' id='txtSessions" + indx.ToString() + "' value='" + dr["SessionsPerWeek"].ToString() + "' style='text-align:right;width:40%'></td>");
                     sbdisplay.Append("<td style='display:none'>" + dr["SessionsPerWeek"].ToString() + "</td>");
-                    sb.Append("<td style='display:none'>" + dr["SessionsPerWeek"].ToString() + "</td><td style='display:none'>"+dr["SubjectCode"].ToString()+"</td></tr>");
+                    sb.Append("<td style='display:none'>" + dr["SessionsPerWeek"].ToString() + "</td><td style='display:none'>"+dr["SubjectCode"].ToString()+"</td><td style='display:none'>" + dr["SubjectType"].ToString() + "</td></tr>");
                 
                     indx++;
                 }
@@ -374,7 +374,7 @@ public partial class SubjectsAssigning : System.Web.UI.Page
                     dtRandomFrames.Columns.Add("RowNColumn", Type.GetType("System.String"));
                     dtRandomFrames.Columns.Add("SerialNo", Type.GetType("System.Int32"));
                     ArrayList lstSerailNo = new ArrayList();
-                    for (int l = 0; l < frmcnt; l++)
+                    for (int l = 0; l < frmcnt - 1; l++)
                         lstSerailNo.Add(l + 1);
                     foreach (DataRow drRanFrame in dtFrames.Rows)
                     {
@@ -383,7 +383,7 @@ public partial class SubjectsAssigning : System.Web.UI.Page
                             dr = dtRandomFrames.NewRow();
                             dr["RowNColumn"] = drRanFrame["RowNColumn"].ToString();
                             r = new Random();
-                            int ind = r.Next(1, lstSerailNo.Count);
+                            int ind = r.Next(0, lstSerailNo.Count);
                             random = (int)lstSerailNo[ind];
                             lstSerailNo.RemoveAt(ind);
                             dr["SerialNo"] = random;

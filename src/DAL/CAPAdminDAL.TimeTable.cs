@@ -25,7 +25,7 @@ namespace NsCAPDAL
         public DataTable GetSubjects(int courseId, int branchId, int semesterId)
         {
             return DbHelper.Table(@"select subjectid as ""SubjectId"", subjectname as ""SubjectName"", sessionsperweek as ""SessionsPerWeek"",
-                    subjectcode as ""SubjectCode"" from tblsubjects
+                    subjectcode as ""SubjectCode"", subjecttype as ""SubjectType"" from tblsubjects
                 where courseid = @courseId and branchid = @branchId and semesterid = @semesterId order by subjectid",
                 "courseId", courseId, "branchId", branchId, "semesterId", semesterId);
         }
@@ -113,7 +113,7 @@ namespace NsCAPDAL
                 DbHelper.Execute(@"with n as (insert into tbltimetableselection (courseid, branchid, semesterid, sectionid)
                         values (@courseId, @branchId, @semesterId, @section) returning selectionid)
                     insert into tbltimetable (selectionid, dayid, period, subjectid, employeeid)
-                    select n.selectionid, t.dayid, t.period, s.subjectid, nullif(t.employeeid, 0)
+                    select n.selectionid, t.dayid, t.period, s.subjectid, case when t.employeeid > 0 then t.employeeid end
                     from n, unnest(@codes, @employees, @days, @periods) as t (code, employeeid, dayid, period)
                     left join tblsubjects s on s.subjectcode = t.code and s.courseid = @courseId and s.branchid = @branchId and s.semesterid = @semesterId",
                     "courseId", courseId, "branchId", branchId, "semesterId", semesterId, "section", section,

@@ -51,10 +51,24 @@ namespace Academics.Tests
             Assert.Equal("", page.GenerateTimeTable(1, 1, 1, 1, "CS101|CS102|CS103", "2|2|3"));
             int id = 0;
             var rows = new NsCAPDAL.CAPAdminDAL().GetTimeTable(1, 1, 1, 1, ref id).Tables[0].Rows.Cast<System.Data.DataRow>();
-            // the shuffle of the theory periods may trade a period of one subject for the other
             Assert.Equal(15, rows.Count());
             Assert.Equal(3, rows.Count(r => (string)r["SubjectCode"] == "CS103"));
             Assert.Contains("value='Update'", page.FillSubjects(1, 1, 1, 1, true, true));
+        }
+
+        [Fact]
+        public void GeneratedTimetablesKeepEachSubjectsSessionsPerWeek()
+        {
+            page.SaveData("1|2|3", "2|2|3", 1, "6|6|3", 1, 1, 1, "");
+            var dal = new NsCAPDAL.CAPAdminDAL();
+            // the theory periods are shuffled at random: every timetable of several keeps the counts
+            for (int run = 0; run < 10; run++)
+            {
+                Assert.Equal("", page.GenerateTimeTable(1, 1, 1, 1, "CS101|CS102|CS103", "2|2|3"));
+                int id = 0;
+                var codes = dal.GetTimeTable(1, 1, 1, 1, ref id).Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => (string)r["SubjectCode"]).ToList();
+                Assert.Equal(new[] { 6, 6, 3 }, new[] { "CS101", "CS102", "CS103" }.Select(code => codes.Count(c => c == code)));
+            }
         }
 
         [Fact]
