@@ -69,7 +69,7 @@ public partial class General
         return "<div class='reportHeading1' style='text-align:center;padding:3px'>" + title + "</div>";
     }
 
-    /// <summary>The buttons under a report: print (when allowed), export to Excel and close, which runs closeScript.</summary>
+    /// <summary>The buttons under a report: print (when allowed), export to Excel and close, which runs closeScript (none: empties the report).</summary>
     public static string AppendUtilityButtons(bool allowPrint, string closeScript)
     {
         return AppendUtilityButtons(allowPrint, closeScript, true);
@@ -86,7 +86,7 @@ public partial class General
         {
             buttons += "<input type='button' class='buttonStyle' value='Excel' onclick='ExportReport(this)'/> ";
         }
-        return buttons + "<input type='button' class='buttonStyle' value='Close' onclick=\"" + closeScript + "\"/></div>";
+        return buttons + "<input type='button' class='buttonStyle' value='Close' onclick=\"" + (closeScript == "" ? "CloseReport(this)" : closeScript) + "\"/></div>";
     }
 
     /// <summary>A student's roll number as the reports show it.</summary>

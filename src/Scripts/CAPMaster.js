@@ -27,6 +27,12 @@ function ExportReport(button) {
     document.body.removeChild(link);
 }
 
+// Close with no script of its own: empties the report.
+function CloseReport(button) {
+    button.parentNode.parentNode.innerHTML = '';
+    ResizeIFrame();
+}
+
 // A busy message in the element id while show is true.
 function showProcessDialog(id, show) {
     var div = document.getElementById(id);
