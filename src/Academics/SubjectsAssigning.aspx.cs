@@ -76,8 +76,8 @@ public partial class SubjectsAssigning : System.Web.UI.Page
                 ddlEmp.ID = "ddlFaculty";
                 ddlEmp.Width = Unit.Percentage(95);
                 htmlWriterDept = new HtmlTextWriter(swDept);
-                ddlEmp.RenderControl(htmlWriterDept);
                 ddlEmp.Items.Insert(0, new ListItem("-", "-1"));
+                ddlEmp.RenderControl(htmlWriterDept);
                 string ddlempHtml = htmlWriterDept.InnerWriter.ToString();
                 string status = "Save";
                 sb.Append("<table width='100%' class='gvStyle' border='0' cellpadding='1' cellspacing='1'>");
@@ -187,9 +187,11 @@ public partial class SubjectsAssigning : System.Web.UI.Page
         return sb.ToString();
     }
 
-    [Ajax.AjaxMethod()]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string SaveData(string SubjectIds, string EmployeeIds, int Section, string Sessions, int CourseId, int BranchId, int SemesterId,string strpermissions)
     {
+        if (Session["UserId"] == null)
+            return "Sorry, your session has expired";
         CAPAdminDAL objAdmin = new CAPAdminDAL();
         string str = objAdmin.InsertFacultyAssigning(BranchId, SemesterId, SubjectIds, EmployeeIds, Section, Sessions, strpermissions);
         return str;
@@ -246,17 +248,21 @@ public partial class SubjectsAssigning : System.Web.UI.Page
         return sb.ToString();
     }
 
-    [Ajax.AjaxMethod()]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string DeleteAssignedEmployee(int subjectId, int employeeId, int sectionId)
     {
+        if (Session["UserId"] == null)
+            return "Sorry, your session has expired";
         CAPAdminDAL objAdmin = new CAPAdminDAL();
         string str = objAdmin.DeleteAssignedFaculty(subjectId, employeeId, sectionId);
         return str;
     }
 
-    [Ajax.AjaxMethod()]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string GenerateTimeTable(int CourseId, int SemesterId, int BranchId, int Section, string SubjectCodes, string EmployeeIds)
     {
+        if (Session["UserId"] == null)
+            return "Sorry, your session has expired";
         CAPAdminDAL objAdmin = new CAPAdminDAL();
         DataSet ds = new DataSet();
         DataTable dt = new DataTable();
@@ -382,7 +388,6 @@ public partial class SubjectsAssigning : System.Web.UI.Page
                         {
                             dr = dtRandomFrames.NewRow();
                             dr["RowNColumn"] = drRanFrame["RowNColumn"].ToString();
-                            r = new Random();
                             int ind = r.Next(0, lstSerailNo.Count);
                             random = (int)lstSerailNo[ind];
                             lstSerailNo.RemoveAt(ind);
@@ -427,6 +432,7 @@ public partial class SubjectsAssigning : System.Web.UI.Page
                         for (int r = 1; r < RowIndx; r++)
                             for (int col = 1; col < ColIndx; col++)
                             {
+                                empid = 0;
                                 for (int s = 0; s < SubjCnt; s++)
                                 {
                                     if (codes[s] == dt.Rows[r][col].ToString())
@@ -466,9 +472,11 @@ public partial class SubjectsAssigning : System.Web.UI.Page
         return str;
     }
 
-    [Ajax.AjaxMethod()]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string UpdateTimeTable(int CourseId, int BranchId, int SemesterId, int Section, string SubjectCodes, string EmployeeIds)
     {
+        if (Session["UserId"] == null)
+            return "Sorry, your session has expired";
         CAPAdminDAL objAdmin = new CAPAdminDAL();
         string str = objAdmin.UpdateTimeTable(CourseId,BranchId, SemesterId, Section, SubjectCodes, EmployeeIds);
         return str;

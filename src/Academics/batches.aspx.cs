@@ -86,7 +86,7 @@ public partial class Academics_batches : System.Web.UI.Page
             htmltxt.Append("<select id='ddlClassStudents' multiple='multiple' size='15' style='width:350px'>");
             foreach (DataRow dr in dtclassstudents.Rows)
             {
-                htmltxt.Append("<option value='" + dr["StudentId"] + "'>" + dr["RollNo"] + " - " + dr["StudentName"]+ "</option>");
+                htmltxt.Append("<option value='" + dr["StudentId"] + "'>" + HttpUtility.HtmlEncode(dr["RollNo"] + " - " + dr["StudentName"]) + "</option>");
             }
             htmltxt.Append("</select>");
             htmltxt.Append("</td>");
@@ -99,7 +99,7 @@ public partial class Academics_batches : System.Web.UI.Page
             htmltxt.Append("<select id='ddlBatchStudents' multiple='multiple' size='15' style='width:350px'>");
             foreach (DataRow dr in dtbatchstudents.Rows)
             {
-                htmltxt.Append("<option value='" + dr["StudentId"] + "'>" + dr["RollNo"] + " - " + dr["StudentName"] + "</option>");
+                htmltxt.Append("<option value='" + dr["StudentId"] + "'>" + HttpUtility.HtmlEncode(dr["RollNo"] + " - " + dr["StudentName"]) + "</option>");
             }
             htmltxt.Append("</select>");
             htmltxt.Append("</td>");

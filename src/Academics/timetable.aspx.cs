@@ -72,7 +72,7 @@ public partial class TimeTable : System.Web.UI.Page
                     DataRow[] drP = dsTimeTable.Tables[0].Select("DayId=" + i.ToString(), "Period");
                     int count = drP.Length;
                     int x = 0;
-                    for (int j = 0; j < count; j++)
+                    for (int j = 0; x < count && j < periods; j++)
                     {
                         if (drP[x]["Period"].ToString() == Convert.ToString(j + 1))
                         {

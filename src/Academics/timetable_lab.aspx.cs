@@ -213,9 +213,9 @@ public partial class Academics_timetable_lab : System.Web.UI.Page
             else
             {
                 if (periods == 0)
-                    sb.Append("No periods entered. Click <a href='../Admin/periodmaster.aspx?scrid=8' targe='capIFrame' class='spanLink'>here</a> to add periods<br/>");
+                    sb.Append("No periods entered. Click <a href='../Admin/periodmaster.aspx?scrid=8' target='capIframe' class='spanLink'>here</a> to add periods<br/>");
                 if (subjects == 0)
-                    sb.Append("No subjects entered. Click <a href='../Admin/subjects.aspx?scrid=138' targe='capIFrame' class='spanLink'>here</a> to add subjects<br/>");
+                    sb.Append("No subjects entered. Click <a href='../Admin/subjects.aspx?scrid=138' target='capIframe' class='spanLink'>here</a> to add subjects<br/>");
             }
         }
         else

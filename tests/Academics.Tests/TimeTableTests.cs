@@ -35,7 +35,7 @@ namespace Academics.Tests
         {
             TestDb.Reset();
             TestDb.Run(TimeTableData.Subjects);
-            TestDb.NewRequest();
+            TestDb.NewRequest()["UserId"] = 2;
             page = new SubjectsAssigning();
         }
 
@@ -91,6 +91,19 @@ namespace Academics.Tests
         }
 
         [Fact]
+        public void AssignmentsAreNotWrittenWithoutALogin()
+        {
+            page.SaveData("1", "2", 1, "6", 1, 1, 1, "");
+            TestDb.NewRequest();
+            var stranger = new SubjectsAssigning();
+            Assert.Equal("Sorry, your session has expired", stranger.SaveData("2", "3", 1, "6", 1, 1, 1, ""));
+            Assert.Equal("Sorry, your session has expired", stranger.DeleteAssignedEmployee(1, 2, 1));
+            string html = page.GetAssignedFaculty(1, 1, 1, 1);
+            Assert.Contains("onDeleteClick(1,1,2)", html);
+            Assert.DoesNotContain("onDeleteClick(1,2,3)", html);
+        }
+
+        [Fact]
         public void ClassWithoutSubjectsOrPeriodsIsReported()
         {
             Assert.StartsWith("<span class='style24'>No subjects", page.FillSubjects(1, 2, 1, 1, true, true));
@@ -120,6 +133,10 @@ namespace Academics.Tests
             // the codes of the table's rows as the page sends them: Monday becomes all CS102
             string days = "+CS102~CS102~CS102~CS102~+" + string.Concat(Enumerable.Repeat("CS101~CS101~CS102~CS102~+", 5)) + "+";
             Assert.Equal("", page.UpdateTimeTable(1, days));
+            Assert.Equal(14, TimeTableData.Count(page.GetTimeTable(1, 1, 1, 1, true, true), ">CS102</span>"));
+
+            // a day without its period 2 still shows its periods 3 and 4
+            TestDb.Run("delete from tbltimetable where dayid = 2 and period = 2");
             Assert.Equal(14, TimeTableData.Count(page.GetTimeTable(1, 1, 1, 1, true, true), ">CS102</span>"));
         }
 
@@ -176,6 +193,7 @@ namespace Academics.Tests
         [Fact]
         public void StudentsAreSplitIntoBatchesAndMovedBetweenThem()
         {
+            TestDb.Run("update tblstudents set studentname = 'O''Neil & <b>Sons</b>' where studentid = 3");
             var page = new Academics_batches();
             Assert.Contains("<option value='2'>Batch2</option>", page.FillLabBatches(1, 1, 1, 1));
             Assert.Equal("", page.SaveBatchStudents(1, "1~2~"));
@@ -184,6 +202,7 @@ namespace Academics.Tests
             Assert.Contains("26CS001", batch1);
             Assert.DoesNotContain("26CS002", batch1);
             Assert.Contains("value='Update'", page.FillStudents(1, 1, 1, 1, 1, 2));
+            Assert.Contains("26CS003 - O&#39;Neil &amp; &lt;b&gt;Sons&lt;/b&gt;</option>", page.FillStudents(1, 1, 1, 1, 1, 2));
 
             // taking a student out of a batch
             Assert.Equal("", page.SaveBatchStudents(2, "3~"));
