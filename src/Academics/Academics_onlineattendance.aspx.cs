@@ -37,7 +37,7 @@ public partial class Academics_onlineattendance : System.Web.UI.Page, IRequiresS
 
             if (errorMessage == string.Empty)
             {
-                if (ds != null && ds.Tables.Count >= 6)
+                if (ds != null && ds.Tables.Count >= 10)
                 {
                     DataTable dtPeriod = ds.Tables[0];
                     DataTable dtTimeTable = ds.Tables[2];
@@ -403,9 +403,9 @@ public partial class Academics_onlineattendance : System.Web.UI.Page, IRequiresS
                             stuelectives.Append(drStuElective["electiveid"].ToString() + ",");
                         }
 
-                        display.Append("<tr title='" + dr1["rollno"] + ", " + dr1["studentname"] + "' name='student'>");
+                        display.Append("<tr title='" + HttpUtility.HtmlAttributeEncode(dr1["rollno"] + ", " + dr1["studentname"]) + "' name='student'>");
                         display.Append("<td name='" + dr1["batchid"] + "'>" + rowIndex + "</td>");
-                        display.Append("<td name='" + dr1["studentid"] + "' title='" + stuelectives.ToString() + "'>" + dr1["rollno"] + "</td>");
+                        display.Append("<td name='" + dr1["studentid"] + "' title='" + stuelectives.ToString() + "'>" + HttpUtility.HtmlEncode(dr1["rollno"].ToString()) + "</td>");
                         colIndex = 0;
                         foreach (DataRow drPeriod in drPeriods)
                         {

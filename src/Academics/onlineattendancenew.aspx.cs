@@ -329,9 +329,9 @@ public partial class Academics_onlineattendancenew : System.Web.UI.Page
                         int countStudent = 1;
                         foreach (DataRow drTemp in dtStudents.Rows)
                         {
-                            returnString.Append("<tr class='dummy' name='" + drTemp["StudentId"].ToString() + "' title='" + drTemp["RollNo"].ToString() + ", " + drTemp["StudentName"].ToString() + "'>");
+                            returnString.Append("<tr class='dummy' name='" + drTemp["StudentId"].ToString() + "' title='" + HttpUtility.HtmlAttributeEncode(drTemp["RollNo"].ToString() + ", " + drTemp["StudentName"].ToString()) + "'>");
                             returnString.Append("<td name='" + drTemp["BatchId"].ToString() + "'>" + countStudent + "</td>");
-                            returnString.Append("<td>" + drTemp["RollNo"].ToString() + "</td>");
+                            returnString.Append("<td>" + HttpUtility.HtmlEncode(drTemp["RollNo"].ToString()) + "</td>");
 
                             intBatchNo= 0;
                             string checkString=string.Empty;

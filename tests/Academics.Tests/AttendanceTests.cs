@@ -35,10 +35,12 @@ namespace Academics.Tests
         [Fact]
         public void OnlineAttendanceSavesTheDayWithLabBatchesAndElectives()
         {
+            TestDb.Run("update tblstudents set studentname = 'O''Neil & <b>Sons</b>' where studentid = 2");
             TestDb.NewRequest()["UserId"] = 2;
             var page = new Academics_onlineattendance();
             string html = page.ShowPeriodsAndStudents(1, 1, 1, 1, "14/12/2026", true, true, "A");
             Assert.Contains("name='1_1_1_1'", html);
+            Assert.Contains("<tr title='26CS002, O&#39;Neil &amp; &lt;b>Sons&lt;/b>' name='student'>", html);
             Assert.Contains("<option selected=\"selected\" value=\"1\" title=\"T\">DS</option>", html);
             Assert.Contains("name='chklab_3'  checked='checked' title='Batch-2'", html);
             Assert.Contains("name='chkelective_4' value='3' checked='checked'", html);
@@ -53,13 +55,15 @@ namespace Academics.Tests
         public void OnlineAttendanceNewSavesTheDayKeepsItsElectivesAndLocksHeldPeriodsAboveLevelOne()
         {
             TestDb.Run(@"insert into tblattendance (doattendance, courseid, branchid, semesterid, sectionid, periodno, batchid, subjectid) values ('2026-12-14', 1, 1, 1, 1, 3, 0, 3);
-                insert into tblabsentees values ('2026-12-14', 3, 3, 3)");
+                insert into tblabsentees values ('2026-12-14', 3, 3, 3);
+                update tblstudents set studentname = 'O''Neil & <b>Sons</b>' where studentid = 2");
             var session = TestDb.NewRequest();
             session["UserId"] = 2;
             session["LevelId"] = 1;
             var page = new Academics_onlineattendancenew();
-            Assert.Contains("<tr class='dummy' name='3' title='26CS003, Chitra'><td name='2'>3</td><td>26CS003</td><td><input type='checkbox'/></td>",
-                page.ShowTimeTableAndStudents(1, 1, 1, 1, "14/12/2026", true, true, "A"));
+            string html = page.ShowTimeTableAndStudents(1, 1, 1, 1, "14/12/2026", true, true, "A");
+            Assert.Contains("<tr class='dummy' name='3' title='26CS003, Chitra'><td name='2'>3</td><td>26CS003</td><td><input type='checkbox'/></td>", html);
+            Assert.Contains("<tr class='dummy' name='2' title='26CS002, O&#39;Neil &amp; &lt;b>Sons&lt;/b>'>", html);
 
             Assert.Equal("S", page.SaveOnLineAttendance("14/12/2026", new[] { 1, 2, 3 }, new[] { 1, -1, 0 }, new[] { "", "1,2~2,2~", "" }, new[] { 1, 1, 1 },
                 new[] { 1, 3 }, new[] { "A,P,P", "P,A,P" }, "1_1_1_1", new[] { 1, 2 }, "Save"));
