@@ -76,7 +76,7 @@ public class Academics_FacultySpecialAssignments : System.Web.UI.Page
         {
             if (Session["UserId"] != null)
             {
-                empId = Convert.ToInt16(Session["UserId"]);
+                empId = Convert.ToInt32(Session["UserId"]);
             }
             else
             {
@@ -280,7 +280,7 @@ public class Academics_FacultySpecialAssignments : System.Web.UI.Page
         {
             if (Session["UserId"] != null)
             {
-                empId = Convert.ToInt16(Session["UserId"]);
+                empId = Convert.ToInt32(Session["UserId"]);
             }
             else
             {
@@ -371,7 +371,7 @@ public class Academics_FacultySpecialAssignments : System.Web.UI.Page
                         arrempid= new int[drs.Length];
                         foreach (DataRow dr in drs)
                         {
-                            arrempid[j] = Convert.ToInt16(dr["employeeid"]);
+                            arrempid[j] = Convert.ToInt32(dr["employeeid"]);
                             j++;
                         }
                     }
@@ -412,13 +412,13 @@ public class Academics_FacultySpecialAssignments : System.Web.UI.Page
                                     {
                                         strHtml.Append("(" + HttpUtility.HtmlEncode(dFids[0]["fromtime"].ToString()) + " - " + HttpUtility.HtmlEncode(dFids[0]["totime"].ToString()) + ")");
                                     }
-                                    strHtml.Append("</tr>");
                                 }
                                 else
                                 {
                                     strHtml.Append("&nbsp;");
                                 }
                                 strHtml.Append("</td>");
+                                strHtml.Append("</tr>");
                                 slno++;
                             }
                         }

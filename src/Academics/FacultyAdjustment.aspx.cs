@@ -424,10 +424,10 @@ public partial class Academics_FacultyAdjustment : System.Web.UI.Page
 
                         if (drowSubjectType.Length > 0)
                         {
-                            if (drowSubjectType[0]["subjecttype"].ToString() == "L")
+                            if (drowSubjectType[0]["subjecttype"].ToString() != "Z")
                             {
 
-                                sb.Append("<td align='left'>" + strSubject + "</td>");
+                                sb.Append("<td align='left'>-Lab-</td>");
                                 sb.Append("<td align='left'>" + empName + "</td>");
 
                             }
@@ -592,7 +592,10 @@ public partial class Academics_FacultyAdjustment : System.Web.UI.Page
                                 }
                                 else
                                 {
-                                    empName = "NA";
+                                    empName = empName + "NA";
+                                    if (i1 < dtrow1.Length)
+                                        empName = empName + "<br/>";
+                                    i1++;
                                 }
                             }
                         }
@@ -686,7 +689,10 @@ public partial class Academics_FacultyAdjustment : System.Web.UI.Page
                                 }
                                 else
                                 {
-                                    empName = "NA";
+                                    empName = empName + "NA";
+                                    if (i1 < dtrow2.Length)
+                                        empName = empName + "<br/>";
+                                    i1++;
                                 }
                             }
                         }
