@@ -21,7 +21,7 @@ public partial class Academics_DailyAttendanceReport : System.Web.UI.Page
         if (Session["UserId"] != null)
         {
             int strgUserId;
-            strgUserId = Convert.ToInt16(Session["UserId"]);
+            strgUserId = Convert.ToInt32(Session["UserId"]);
             objAdmin = new CAPAdminDAL();
             DataSet ds = objAdmin.getDailyAbsentees(strgUserId, date, courseid);
             if ((ds == null) || (ds.Tables.Count <= 0))
@@ -167,9 +167,11 @@ public partial class Academics_DailyAttendanceReport : System.Web.UI.Page
         return sb.ToString();
     }
 
-    [Ajax.AjaxMethod()]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string showAbsentStudents(string date, int cid, int bid, int sid, int period, int section)
     {
+        if (Session["UserId"] == null)
+            return "<span class = 'style24'> Sorry. Your session expired. Please login again.</span>";
         StringBuilder sb = new StringBuilder();
         objAdmin = new CAPAdminDAL();
         DataTable dt_students = objAdmin.showAbsentStudents(date, cid, bid, sid, period, section);
@@ -194,9 +196,11 @@ public partial class Academics_DailyAttendanceReport : System.Web.UI.Page
         return sb.ToString();
     }
 
-    [Ajax.AjaxMethod()]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string ShowAbsentees_Cumulative(string reportdate, int noofabsentperiods, int courseid)
     {
+        if (Session["UserId"] == null)
+            return "<span class = 'style24'> Sorry. Your session expired. Please login again.</span>";
         objAdmin = new CAPAdminDAL();
         StringBuilder sb = new StringBuilder();
         DataSet ds = objAdmin.GetDayAbsentees_Cumulative(reportdate, noofabsentperiods, courseid);
@@ -245,7 +249,7 @@ public partial class Academics_DailyAttendanceReport : System.Web.UI.Page
                         sb.Append("</tr>");
                         foreach (DataRow dr_branch in dr_branches)
                         {
-                            sb.Append("<td colspan='6' align='center' class='reportData1'><b>"+dr_branch["branch"].ToString()+"</b></td>");
+                            sb.Append("<tr><td colspan='6' align='center' class='reportData1'><b>"+dr_branch["branch"].ToString()+"</b></td></tr>");
                             double branch_totalstudents = 0;
                             double branch_totalpresent = 0;
                             double branch_totalabsent = 0;
@@ -313,7 +317,7 @@ public partial class Academics_DailyAttendanceReport : System.Web.UI.Page
                             sb.Append("<td align='center' class='cellBorder'>" + branch_totalstudents + "</td>");
                             sb.Append("<td align='center' class='cellBorder'>" + branch_totalpresent + "</td>");
                             sb.Append("<td align='center' class='cellBorder'>" + branch_totalabsent + "</td>");
-                            sb.Append("<td class='cellBorder' align='center'>" + String.Format("{0:0.00}", (branch_totalpresent/branch_totalstudents)*100) + "</td>");
+                            sb.Append("<td class='cellBorder' align='center'>" + String.Format("{0:0.00}", branch_totalstudents > 0 ? (branch_totalpresent/branch_totalstudents)*100 : 0) + "</td>");
                             sb.Append("</tr>");
                             sb.Append("<tr><td colspan='6'>&nbsp;</td></tr>");
                         } // end of branches loop
@@ -325,7 +329,7 @@ public partial class Academics_DailyAttendanceReport : System.Web.UI.Page
                         sb.Append("<td align='center' class='cellBorder'>" + course_total_totalstudents + "</td>");
                         sb.Append("<td align='center' class='cellBorder'>" + course_totalpresent + "</td>");
                         sb.Append("<td align='center' class='cellBorder'>" + course_totalabsent + "</td>");
-                        sb.Append("<td class='cellBorder' align='center'>" + String.Format("{0:0.00}", (course_totalpresent / course_total_totalstudents) * 100) + "</td>");
+                        sb.Append("<td class='cellBorder' align='center'>" + String.Format("{0:0.00}", course_total_totalstudents > 0 ? (course_totalpresent / course_total_totalstudents) * 100 : 0) + "</td>");
                         sb.Append("</tr>");
                     }
                 } // end of courses loop
@@ -335,7 +339,7 @@ public partial class Academics_DailyAttendanceReport : System.Web.UI.Page
                 sb.Append("<td align='center' class='cellBorder'>" + total_totalstudents + "</td>");
                 sb.Append("<td align='center' class='cellBorder'>" + total_totalpresent + "</td>");
                 sb.Append("<td align='center' class='cellBorder'>" + total_totalabsent + "</td>");
-                sb.Append("<td class='cellBorder' align='center'>"+String.Format("{0:0.00}", (total_totalpresent / total_totalstudents) * 100) + "</td>");
+                sb.Append("<td class='cellBorder' align='center'>"+String.Format("{0:0.00}", total_totalstudents > 0 ? (total_totalpresent / total_totalstudents) * 100 : 0) + "</td>");
                 sb.Append("</tr>");
                 sb.Append("</table>");
                 sb.Append("</td></tr>");

@@ -89,7 +89,7 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
             strReport.Append("<td align='right' class='reportHeading2'>Section</td><td>:</td><td align='left' class='reportData2'> " + Section + "</td></tr>");
             if (!isLabSubject)
                 strReport.Append("<tr><td align='right' class='reportHeading2'>Subject</td><td>:</td><td align='left' class='reportData2'>" + HttpUtility.HtmlEncode(Subject) + "</td><td class='reportHeading2' align='right'>Classes Held</td><td>:</td><td align='left'>" + heldDBL + "</td></tr>");
-            strReport.Append("<tr><td colspan='6'</td></tr></table>");
+            strReport.Append("<tr><td colspan='6'></td></tr></table>");
             strReport.Append("<table width='100%' style='background-color:Gray' cellspacing='1' cellpadding='2'>");
             strReport.Append("<tr class='reportHeading2' style='background-color:White'><td style='width:5%'>Sl.No</td><td style='width:15%' align='left'>Roll.No</td><td align='left' style='width:60%'>Name</td><td style='width:10%'>Attended</td><td>%</td></tr>");
             int slno = 1;
@@ -184,7 +184,7 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
             strReport.Append("<tr><td class='reportHeading2' align='right'>Branch</td><td>:</td><td align='left' class='reportData2'>" + HttpUtility.HtmlEncode(Branch) + "</td>");
             strReport.Append("<td align='right' class='reportHeading2'>Section</td><td>:</td><td align='left' class='reportData2'> " + Section + "</td></tr>");
             strReport.Append("<tr><td align='right' class='reportHeading2'>Subject</td><td>:</td><td align='left' class='reportData2'>" + HttpUtility.HtmlEncode(Subject) + "</td><td class='reportHeading2' align='right'></td><td></td><td align='left'></td></tr>");
-            strReport.Append("<tr><td colspan='6'</td></tr></table>");
+            strReport.Append("<tr><td colspan='6'></td></tr></table>");
             strReport.Append("<table width='100%' style='background-color:Gray' cellspacing='1' cellpadding='2'>");
             strReport.Append("<tr class='reportHeading2' style='background-color:White'><td style='width:5%'>Sl.No</td><td style='width:15%' align='left'>Roll.No</td><td align='left' style='width:60%'>Name</td><td style='width:10%'>Attended</td><td>%</td></tr>");
             int slno = 1;
@@ -583,17 +583,22 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
             {
                 DataView dv = calenderDT.DefaultView;
                 DataTable dtBatches = dv.ToTable(true, "BatchId");
-                foreach (DataRow dr in dtBatches.Rows)
+                foreach (DataRow dr in dtBatches.Select())
                 {
-                    if (dr["batchid"].ToString() == "0")
-                        dr["batchid"] = 1;
+                    // whole-class periods count in every batch's register; alone, they list all the students
+                    if (dr["batchid"].ToString() == "0" && dtBatches.Rows.Count > 1)
+                    {
+                        if (dtBatches.Select("batchid=1").Length > 0)
+                            dr.Delete();
+                        else
+                            dr["batchid"] = 1;
+                    }
                 }
                 dtBatches.AcceptChanges();
                 strReport.Append("<table width='98%' class='reportTable' cellspacing='0' cellpadding='2'>");
                 string reportHead = HttpUtility.HtmlEncode(subjectShortForm) + " ATTENDANCE FOR THE DATE RANGE " + HttpUtility.HtmlEncode(fromDate) + " - " + HttpUtility.HtmlEncode(toDate);
                 strReport.Append("<tr><td>" + General.ReportHead(reportHead) + "</td></tr>");
-                dtBatches.Select(string.Empty, "batchid");
-                foreach (DataRow dr in dtBatches.Rows)
+                foreach (DataRow dr in dtBatches.Select(string.Empty, "batchid"))
                 {
                     DataTable dtDates = dv.ToTable(true, "DOA");
                     dtDates.Columns.Add("DOAttend", typeof(DateTime));

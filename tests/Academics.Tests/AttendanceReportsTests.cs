@@ -74,6 +74,21 @@ namespace Academics.Tests
         }
 
         [Fact]
+        public void DayByDayLabRegisterOfWholeClassPeriods()
+        {
+            TestDb.Run("insert into tblattendance (doattendance, courseid, branchid, semesterid, sectionid, periodno, batchid, subjectid, noofperiods) values ('2026-12-09', 1, 1, 1, 1, 2, 0, 2, 2)");
+            var page = new Academics_attendancerpt_subject();
+            // alone, the whole class's lab lists every student
+            string alone = page.ShowAttendanceByDay(1, 1, 1, 1, 2, "09/12/2026", "09/12/2026", "L", "DSL", 0, 0);
+            Assert.Contains("Chitra", alone);
+            Assert.DoesNotContain("Batch-", alone);
+            // with batch 1's lab, batch 1 once, counting both
+            string both = page.ShowAttendanceByDay(1, 1, 1, 1, 2, "01/12/2026", "10/12/2026", "L", "DSL", 0, 0);
+            Assert.Contains("Bala</td><td class='cellBorder'>2</td><td class='cellBorder'>4</td>", both);
+            Assert.Equal(both.IndexOf("Batch-1"), both.LastIndexOf("Batch-1"));
+        }
+
+        [Fact]
         public void AbsenteesOnADateOrForDaysRunningOrHostellersOnly()
         {
             var page = new Academics_AbsentiesReport();
@@ -116,6 +131,8 @@ namespace Academics.Tests
         {
             var session = TestDb.NewRequest();
             Assert.Contains("Your session expired", new Academics_DailyAttendanceReport().showAbsentees("08/12/2026", 1));
+            Assert.Contains("Your session expired", new Academics_DailyAttendanceReport().showAbsentStudents("08/12/2026", 1, 1, 1, 3, 1));
+            Assert.Contains("Your session expired", new Academics_DailyAttendanceReport().ShowAbsentees_Cumulative("08/12/2026", 1, 1));
             session["UserId"] = 2;
             Assert.Contains("is either holiday or sunday", new Academics_DailyAttendanceReport().showAbsentees("13/12/2026", 1));
             Assert.Contains("No attendance posted", new Academics_DailyAttendanceReport().showAbsentees("09/12/2026", 1));
@@ -124,6 +141,7 @@ namespace Academics.Tests
         [Fact]
         public void CumulativeCountsStudentsAbsentForTheGivenPeriods()
         {
+            TestDb.NewRequest()["UserId"] = 2;
             var page = new Academics_DailyAttendanceReport();
             string report = page.ShowAbsentees_Cumulative("08/12/2026", 1, 1);
             Assert.Contains("<td class='cellBorder' align='center'>3</td><td class='cellBorder' align='center'>1</td><td class='cellBorder' align='center'><span class='spanLink' onclick='getAbsentees(null,null,null,null,1,1)'>2</span>", report);
