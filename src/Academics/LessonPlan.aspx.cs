@@ -50,12 +50,14 @@ public partial class Academics_LessonPlan : System.Web.UI.Page
         return strRes;
     }
 
-    [Ajax.AjaxMethod()]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string DeleteChapter(int chapterId)
     {
         CAPEmpDAL objCAPEmpDAL = new CAPEmpDAL();
+        if (Session["UserId"] == null)
+            return "Session expired. Please login again.";
 
-        return objCAPEmpDAL.DeleteLPChapter(chapterId);
+        return objCAPEmpDAL.DeleteLPChapter(chapterId, Convert.ToInt32(Session["UserId"]));
     }
 
     [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
@@ -96,7 +98,7 @@ public partial class Academics_LessonPlan : System.Web.UI.Page
         {
             foreach (DataRow drw in dtbRes.Rows)
             {
-                strvalue.Append("<option value='" + drw["ChapterId"] + "'>" + drw["ChapterName"].ToString() + "</option>");
+                strvalue.Append("<option value='" + drw["ChapterId"] + "'>" + HttpUtility.HtmlEncode(drw["ChapterName"].ToString()) + "</option>");
 
             }
         }
@@ -116,12 +118,14 @@ public partial class Academics_LessonPlan : System.Web.UI.Page
         return strRes;
     }
 
-    [Ajax.AjaxMethod()]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string DeletePart(int partId)
     {
         CAPEmpDAL objCAPEmpDAL = new CAPEmpDAL();
+        if (Session["UserId"] == null)
+            return "Session expired. Please login again.";
 
-        return objCAPEmpDAL.DeleteLPPart(partId);
+        return objCAPEmpDAL.DeleteLPPart(partId, Convert.ToInt32(Session["UserId"]));
     }
 
     [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
@@ -143,7 +147,7 @@ public partial class Academics_LessonPlan : System.Web.UI.Page
         {
             foreach (DataRow drw in dtbRes.Rows)
             {
-                strvalue.Append("<option value='" + drw["PartId"] + "'>" + drw["PartName"].ToString() + "</option>");
+                strvalue.Append("<option value='" + drw["PartId"] + "'>" + HttpUtility.HtmlEncode(drw["PartName"].ToString()) + "</option>");
 
             }
         }
@@ -164,12 +168,12 @@ public partial class Academics_LessonPlan : System.Web.UI.Page
            + "_" + ChapterId + "_" + PartId;
         CAPEmpDAL objCAPEmpDAL = new CAPEmpDAL();
         DataTable dtbTemp = new DataTable();
-        dtbTemp.Columns.Add("FacultyId", typeof(System.Int16));
-        dtbTemp.Columns.Add("SectionId", typeof(System.Int16));
-        dtbTemp.Columns.Add("SubjectId", typeof(System.Int16));
-        dtbTemp.Columns.Add("Unit", typeof(System.Int16));
-        dtbTemp.Columns.Add("ChapterId", typeof(System.Int16));
-        dtbTemp.Columns.Add("PartId", typeof(System.Int16));
+        dtbTemp.Columns.Add("FacultyId", typeof(System.Int32));
+        dtbTemp.Columns.Add("SectionId", typeof(System.Int32));
+        dtbTemp.Columns.Add("SubjectId", typeof(System.Int32));
+        dtbTemp.Columns.Add("Unit", typeof(System.Int32));
+        dtbTemp.Columns.Add("ChapterId", typeof(System.Int32));
+        dtbTemp.Columns.Add("PartId", typeof(System.Int32));
         dtbTemp.Columns.Add("Introduction", typeof(string));
         dtbTemp.Columns.Add("KA", typeof(string));
         dtbTemp.Columns.Add("KB", typeof(string));
@@ -274,7 +278,7 @@ public partial class Academics_LessonPlan : System.Web.UI.Page
             //Move files
             DirectoryInfo dir = new DirectoryInfo(Server.MapPath("~/TempCont").Replace("\\ajax", "\\"));
             DirectoryInfo dirDest = new DirectoryInfo(Server.MapPath("~/LessonPlan").Replace("\\ajax", "\\"));
-            FileInfo[] files = dir.GetFiles("*" + strExt + "*");
+            FileInfo[] files = dir.GetFiles("*_" + strExt + "_*");
             foreach (FileInfo file in files)
             {
                 file.CopyTo(Path.Combine(dirDest.FullName, file.Name));

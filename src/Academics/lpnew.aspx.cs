@@ -28,7 +28,7 @@ public partial class Academics_lpnew : System.Web.UI.Page
             {
                 int facultyId = 0;
                 if (Session["UserId"] != null)
-                    facultyId = Convert.ToInt16(Session["UserId"]);
+                    facultyId = Convert.ToInt32(Session["UserId"]);
                 objEmp = new CAPEmpDAL();
                 string err = "";
                 DataTable dt = objEmp.GetEmployeeSubjects(facultyId, ref err);
@@ -62,6 +62,8 @@ public partial class Academics_lpnew : System.Web.UI.Page
     public string SaveLessonPlan(int facultyId, int subjectId, int sessionId, string chapter, string part, string[] _arrParms, int sectionid)
     {
         int updatedbyId = 0;
+        if (Session["UserId"] == null)
+            return "Session expired. Please login again.";
         if (facultyId == 0)
             facultyId = Convert.ToInt32(Session["UserId"]);
         else
@@ -69,12 +71,12 @@ public partial class Academics_lpnew : System.Web.UI.Page
         string sbjcUnit = subjectId + "_" + sessionId;
         CAPEmpDAL objEmp = new CAPEmpDAL();
         DataTable dtLP = new DataTable();
-        dtLP.Columns.Add(new DataColumn("FacultyId", typeof(short)));
-        dtLP.Columns.Add(new DataColumn("SectionId", typeof(short)));
-        dtLP.Columns.Add(new DataColumn("SubjectId", typeof(short)));
-        dtLP.Columns.Add(new DataColumn("Unit", typeof(short)));
-        dtLP.Columns.Add(new DataColumn("ChapterId", typeof(short)));
-        dtLP.Columns.Add(new DataColumn("PartId", typeof(short)));
+        dtLP.Columns.Add(new DataColumn("FacultyId", typeof(int)));
+        dtLP.Columns.Add(new DataColumn("SectionId", typeof(int)));
+        dtLP.Columns.Add(new DataColumn("SubjectId", typeof(int)));
+        dtLP.Columns.Add(new DataColumn("Unit", typeof(int)));
+        dtLP.Columns.Add(new DataColumn("ChapterId", typeof(int)));
+        dtLP.Columns.Add(new DataColumn("PartId", typeof(int)));
         dtLP.Columns.Add(new DataColumn("Introduction"));
         dtLP.Columns.Add(new DataColumn("KA"));
         dtLP.Columns.Add(new DataColumn("KB"));
@@ -121,7 +123,7 @@ public partial class Academics_lpnew : System.Web.UI.Page
         dtLP.Columns.Add(new DataColumn("CRQI"));
         dtLP.Columns.Add(new DataColumn("Chapter"));
         dtLP.Columns.Add(new DataColumn("Part"));
-        dtLP.Columns.Add(new DataColumn("UpdatedBy", typeof(short)));
+        dtLP.Columns.Add(new DataColumn("UpdatedBy", typeof(int)));
         DataRow dr;
         dr = dtLP.NewRow();
         dr["FacultyId"] = facultyId;
@@ -188,7 +190,7 @@ public partial class Academics_lpnew : System.Web.UI.Page
             DirectoryInfo tempDir = new DirectoryInfo(Server.MapPath("~/TempCont").Replace(@"\ajax", @"\"));
             DirectoryInfo originalDir = new DirectoryInfo(Server.MapPath("~/LessonPlan").Replace(@"\ajax", @"\"));
 
-            FileInfo[] fi = tempDir.GetFiles("*"+sbjcUnit+"*");
+            FileInfo[] fi = tempDir.GetFiles("*_"+sbjcUnit+"_*");
             foreach (FileInfo fInfo in fi)
             {
                 fInfo.CopyTo(Path.Combine(originalDir.FullName, fInfo.Name), true);

@@ -31,10 +31,10 @@ namespace NsCAPDAL
             return "";
         }
 
-        /// <summary>Deletes the chapter with its parts.</summary>
-        public string DeleteLPChapter(int chapterId)
+        /// <summary>Deletes the faculty's chapter with its parts.</summary>
+        public string DeleteLPChapter(int chapterId, int facultyId)
         {
-            DbHelper.Execute("delete from tbllpchapters where chapterid = @id", "id", chapterId);
+            DbHelper.Execute("delete from tbllpchapters where chapterid = @id and facultyid = @facultyId", "id", chapterId, "facultyId", facultyId);
             return "";
         }
 
@@ -51,9 +51,10 @@ namespace NsCAPDAL
             return "";
         }
 
-        public string DeleteLPPart(int partId)
+        public string DeleteLPPart(int partId, int facultyId)
         {
-            DbHelper.Execute("delete from tbllpparts where partid = @id", "id", partId);
+            DbHelper.Execute("delete from tbllpparts where partid = @id and chapterid in (select chapterid from tbllpchapters where facultyid = @facultyId)",
+                "id", partId, "facultyId", facultyId);
             return "";
         }
 

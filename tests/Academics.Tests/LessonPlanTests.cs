@@ -96,14 +96,44 @@ namespace Academics.Tests
         }
 
         [Fact]
+        public void ChapterAndPartNamesAreShownAsText()
+        {
+            var page = Page<Academics_LessonPlan>();
+            page.InsertChapter(DataStructures, 2, "Lists & <b>stacks</b>");
+            page.InsertDeletePart(DataStructures, 2, 1, "O'Neil's <b>push</b>");
+            Assert.Contains("<option value='1'>Lists &amp; &lt;b&gt;stacks&lt;/b&gt;</option>", page.FillChapters(DataStructures, 2));
+            Assert.Contains("<option value='1'>O&#39;Neil&#39;s &lt;b&gt;push&lt;/b&gt;</option>", page.FillParts(DataStructures, 2, 1));
+        }
+
+        [Fact]
+        public void OnlyTheLoggedInFacultyDeletesItsChaptersAndParts()
+        {
+            var page = Page<Academics_LessonPlan>();
+            page.InsertChapter(DataStructures, 2, "Linked lists");
+            page.InsertDeletePart(DataStructures, 2, 1, "Singly linked");
+            siteRequest.Session["UserId"] = null;
+            Assert.Equal("Session expired. Please login again.", page.DeletePart(1));
+            Assert.Equal("Session expired. Please login again.", page.DeleteChapter(1));
+            siteRequest.Session["UserId"] = 3;
+            page.DeletePart(1);
+            page.DeleteChapter(1);
+            siteRequest.Session["UserId"] = 2;
+            Assert.Contains("Linked lists", page.FillChapters(DataStructures, 2));
+            Assert.Contains("Singly linked", page.FillParts(DataStructures, 2, 1));
+        }
+
+        [Fact]
         public void UnitChapterPartPlanShowsNoDataAndItsSaveOnlyMovesTheAttachments()
         {
             var page = Page<Academics_LessonPlan>();
             Assert.Contains("Sorry! No data found.", page.ShowLessonPlan(DataStructures, 2, 1, 1, true, true, true));
             File.WriteAllText(Path.Combine(site, "TempCont", "HO_2_1_1_2_1_1_notes.txt"), "x");
             Assert.Equal("HO_2_1_1_2_1_1_notes.txt", page.getFiles("HO_2_1_1"));
+            // faculty 12's file of the same subject, section, unit, chapter and part stays
+            File.WriteAllText(Path.Combine(site, "TempCont", "HO_12_1_1_2_1_1_notes.txt"), "x");
             Assert.Equal("", page.SaveLessonPlan(DataStructures, 2, 1, 1, Fields("")));
             Assert.True(File.Exists(Path.Combine(site, "LessonPlan", "HO_2_1_1_2_1_1_notes.txt")));
+            Assert.True(File.Exists(Path.Combine(site, "TempCont", "HO_12_1_1_2_1_1_notes.txt")));
         }
 
         static string[] Fields(string intro)
@@ -151,6 +181,9 @@ namespace Academics.Tests
             Assert.Equal(2, plan.Rows[0]["facultyid"]);
             Assert.Equal(1, plan.Rows[0]["updatedby"]);
             Assert.Equal("reviewed", plan.Rows[0]["introduction"]);
+            siteRequest.Session["UserId"] = null;
+            Assert.Equal("Session expired. Please login again.", page.SaveLessonPlan(2, 1, 3, "Trees", "", Fields("unsigned"), 1));
+            Assert.Equal("reviewed", new NsCAPDAL.CAPEmpDAL().GetLessonPlan(1, 3, 1).Rows[0]["introduction"]);
         }
 
         [Fact]
