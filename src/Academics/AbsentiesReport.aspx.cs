@@ -70,6 +70,7 @@ public partial class Academics_AbsentiesReport : System.Web.UI.Page
                 {
                     if (sectionId == -1)
                     {
+                        noofsections = 1;
                         DataRow[] dr = dtbrach.Select("BranchId=" + Branch[i] + " And Batch=" + arrBatch[j]);
                         if (dr.Length > 0)
                         {
@@ -206,6 +207,7 @@ public partial class Academics_AbsentiesReport : System.Web.UI.Page
                 {
                     if (sectionId == -1)
                     {
+                        noofsections = 1;
                         DataRow[] dr = dtbrach.Select("BranchId=" + Branch[i] + " And Batch=" + arrBatch[j]);
                         if (dr.Length > 0)
                         {

@@ -136,7 +136,7 @@ public partial class Academics_StudentsAttendance : System.Web.UI.Page
                         {
                             attendPer = (theoryAttendCount / theoryHeldCount) * 100;
                         }
-                        sHtml.Append("<td>" + theoryAttendCount + "</td><td>" + attendPer.ToString("#.00") + "</td></tr>");
+                        sHtml.Append("<td>" + theoryAttendCount + "</td><td>" + attendPer.ToString("0.00") + "</td></tr>");
                         sNo += 1;
                     }
                 }

@@ -102,7 +102,7 @@ public partial class Academics_TeachingPlan : System.Web.UI.Page
                         "' /><a href='javascript:void(0)' onclick='if(self.Pop)Pop.PopCalendar(txtPDate"
                         + i.ToString() + ",true);return false;'>");
                     tblhtml.Append("<img name='popcal' align='absMiddle' src='../DateTime/calbtn.gif' width='20' height='20' ");
-                    tblhtml.Append(" border='0 alt='' id='IMG" + i.ToString() + "' language='javascript' /></a></td>");
+                    tblhtml.Append(" border='0' alt='' id='IMG" + i.ToString() + "' language='javascript' /></a></td>");
 
                     tblhtml.Append("<td><input type='text' id='txtCDate" + i.ToString() + "' name='txtCDate" + i.ToString() +
                         "'  style='width: 50%'");
@@ -110,7 +110,7 @@ public partial class Academics_TeachingPlan : System.Web.UI.Page
                         "' /><a href='javascript:void(0)' onclick='if(self.Pop)Pop.PopCalendar(txtCDate"
                         + i.ToString() + ",true);return false;'>");
                     tblhtml.Append("<img name='popcal' align='absMiddle' src='../DateTime/calbtn.gif' width='20' height='20' ");
-                    tblhtml.Append(" border='0 alt='' id='IMG" + i.ToString() + "' language='javascript' /></a></td>");
+                    tblhtml.Append(" border='0' alt='' id='IMG" + i.ToString() + "' language='javascript' /></a></td>");
 
                     tblhtml.Append("<td><input type='text' id='txtDesc" + i.ToString() + "'  value='" + Server.HtmlEncode(Convert.ToString(dr["Remarks"])) + "'/></td></tr>");
                 }
@@ -122,14 +122,14 @@ public partial class Academics_TeachingPlan : System.Web.UI.Page
                     tblhtml.Append(" tabindex='-1'/><a href='javascript:void(0)' onclick='if(self.Pop)Pop.PopCalendar(txtPDate"
                         + i.ToString() + ",true);return false;'>");
                     tblhtml.Append("<img name='popcal' align='absMiddle' src='../DateTime/calbtn.gif' width='20' height='20' ");
-                    tblhtml.Append(" border='0 alt='' id='IMG" + i.ToString() + "' language='javascript' /></a></td>");
+                    tblhtml.Append(" border='0' alt='' id='IMG" + i.ToString() + "' language='javascript' /></a></td>");
 
                     tblhtml.Append("<td><input type='text' id='txtCDate" + i.ToString() + "' name='txtCDate" + i.ToString()
                         + "'  style='width: 50%'");
                     tblhtml.Append(" tabindex='-1'/><a href='javascript:void(0)' onclick='if(self.Pop)Pop.PopCalendar(txtCDate"
                         + i.ToString() + ",true);return false;'>");
                     tblhtml.Append("<img name='popcal' align='absMiddle' src='../DateTime/calbtn.gif' width='20' height='20' ");
-                    tblhtml.Append(" border='0 alt='' id='IMG" + i.ToString() + "' language='javascript' /></a></td>");
+                    tblhtml.Append(" border='0' alt='' id='IMG" + i.ToString() + "' language='javascript' /></a></td>");
                     tblhtml.Append("<td><input type='text' id='txtDesc" + i.ToString() + "' /></td></tr>");
                 }
             }
