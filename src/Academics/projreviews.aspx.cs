@@ -12,6 +12,9 @@ public partial class Academics_projreviews : System.Web.UI.Page
 {
     private CAPAdminDAL objAdmin;
 
+    // Extensions the server would run rather than serve: a review or abstract with one is refused.
+    static readonly string[] ServerExtensions = { ".aspx", ".asmx", ".ashx", ".axd", ".asax", ".ascx", ".master", ".config", ".svc", ".rem", ".soap", ".asp", ".cshtml", ".vbhtml" };
+
     protected void Page_Load(object sender, EventArgs e)
     {
         lblError.Text = "";
@@ -19,7 +22,7 @@ public partial class Academics_projreviews : System.Web.UI.Page
         {
             if (Session["UserId"] != null)
             {
-                Int32 iFacultyId = Convert.ToInt16(Session["UserId"]);
+                Int32 iFacultyId = Convert.ToInt32(Session["UserId"]);
                 HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
                 if (body != null)
                     body.Attributes.Add("onload", "_onBodyLoad(" + iFacultyId + ")");
@@ -83,8 +86,13 @@ public partial class Academics_projreviews : System.Web.UI.Page
 
             try
             {
-                int iProjectId = Convert.ToInt16(ddlProjects.SelectedValue);
+                int iProjectId = Convert.ToInt32(ddlProjects.SelectedValue);
                 string ext = System.IO.Path.GetExtension(fname);
+                if (Array.IndexOf(ServerExtensions, ext.ToLowerInvariant()) >= 0)
+                {
+                    lblError.Text = "Error : a " + ext + " file cannot be uploaded";
+                    return;
+                }
                 string filepath = Server.MapPath("../ProjectReviews") + "/Project_" + iProjectId + "_" + Session["UserId"].ToString() + ext;
                 reviewFile.PostedFile.SaveAs(filepath);
                 objAdmin = new CAPAdminDAL();
@@ -103,11 +111,21 @@ public partial class Academics_projreviews : System.Web.UI.Page
 
     protected void btnAbstract_Click(object sender, EventArgs e)
     {
+        if (Session["UserId"] == null)
+        {
+            Response.Redirect("~/Default.aspx");
+            return;
+        }
         string fname = abstractFile.PostedFile.FileName;
         try
         {
-            int iProjectId = Convert.ToInt16(ddlProjects.SelectedValue);
+            int iProjectId = Convert.ToInt32(ddlProjects.SelectedValue);
             string ext = System.IO.Path.GetExtension(fname);
+            if (Array.IndexOf(ServerExtensions, ext.ToLowerInvariant()) >= 0)
+            {
+                lblError.Text = "Error : a " + ext + " file cannot be uploaded";
+                return;
+            }
             string filepath = Server.MapPath("../ProjectAbstracts") + "/abstract_" + iProjectId + ext;
             abstractFile.PostedFile.SaveAs(filepath);
             objAdmin = new CAPAdminDAL();
