@@ -88,6 +88,7 @@
         if (!confirm('Delete this visit?')) return;
         var res = Academics_facultyresourcevisit.DeleteResourceVisit(serialno);
         if (res.error != null) { alert(res.error.Message); return; }
+        if (res.value == 'SE') { window.top.location = '../Default.aspx'; return; }
         if (res.value != '') { alert(res.value); return; }
         $('#divvisit').hide();
         fillVisits();

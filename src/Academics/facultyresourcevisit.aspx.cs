@@ -27,7 +27,7 @@ public partial class Academics_facultyresourcevisit : System.Web.UI.Page
         if (Session["UserId"] != null)
         {
             int userid = 0;
-            userid = Convert.ToInt16(Session["UserId"]);
+            userid = Convert.ToInt32(Session["UserId"]);
             NsCAPDAL.CAPAdminDAL ObjDAL = new NsCAPDAL.CAPAdminDAL();
 
             DataTable dt = ObjDAL.GetFacultyResourceVisits(userid);
@@ -52,9 +52,9 @@ public partial class Academics_facultyresourcevisit : System.Web.UI.Page
                     {
                         htmltext.Append("<tr>");
                         htmltext.Append("<td align='center'>" + count + "</td>");
-                        htmltext.Append("<td align='left'>" + (dr["specialization"].ToString()) + "</td>");
-                        htmltext.Append("<td align='left'>" + (dr["organization"].ToString()) + "</td>");
-                        htmltext.Append("<td align='left'>" + (dr["venuename"].ToString()) + "</td>");
+                        htmltext.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["specialization"].ToString()) + "</td>");
+                        htmltext.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["organization"].ToString()) + "</td>");
+                        htmltext.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["venuename"].ToString()) + "</td>");
                         htmltext.Append("<td align='left'>" + (dr["vdate"].ToString()) + "</td>");
                         htmltext.Append("<td align='center'>");
                        
@@ -90,7 +90,7 @@ public partial class Academics_facultyresourcevisit : System.Web.UI.Page
         string ret = string.Empty;
         if (Session["UserId"] != null)
         {
-            Int32 userid = Convert.ToInt16(Session["UserId"]);
+            Int32 userid = Convert.ToInt32(Session["UserId"]);
             NsCAPDAL.CAPAdminDAL ObjDAL = new NsCAPDAL.CAPAdminDAL();
             visitdate = General.DateConversion(visitdate);
             ret = ObjDAL.InsertUpdateFacultyResourceVisit(serialno, userid, specialization, organization, place, visitdate, invfilename, permissionfilename);
@@ -100,12 +100,14 @@ public partial class Academics_facultyresourcevisit : System.Web.UI.Page
         return ret;
     }
 
-    [Ajax.AjaxMethod]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string DeleteResourceVisit(int serialno)
     {
         string ret = string.Empty;
+        if (Session["UserId"] == null)
+            return "SE";
         NsCAPDAL.CAPAdminDAL ObjDAL = new NsCAPDAL.CAPAdminDAL();
-        ret = ObjDAL.DeleteFacultyResourceVisit(serialno);
+        ret = ObjDAL.DeleteFacultyResourceVisit(serialno, Convert.ToInt32(Session["UserId"]));
         if (ret == string.Empty)
         {
             ret=General.DeleteFilesInFolder("resourcevisits","RV"+serialno+"_");

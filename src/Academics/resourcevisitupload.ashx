@@ -5,9 +5,12 @@ using System.Web;
 using System.Web.SessionState;
 
 // Stores the invitation (inv) and permission (perm) letters of a resource visit as
-// ~/resourcevisits/RV<serialno>_I_<name> and RV<serialno>_P_<name> (facultyresourcevisit.aspx).
+// ~/resourcevisits/RV<serialno>_I_<name> and RV<serialno>_P_<name> (facultyresourcevisit.aspx);
+// a letter with an extension the server would run is refused.
 public class ResourceVisitUpload : IHttpHandler, IReadOnlySessionState
 {
+    static readonly string[] ServerExtensions = { ".aspx", ".asmx", ".ashx", ".axd", ".asax", ".ascx", ".master", ".config", ".svc", ".rem", ".soap", ".asp", ".cshtml", ".vbhtml" };
+
     public void ProcessRequest(HttpContext context)
     {
         context.Response.ContentType = "text/plain";
@@ -19,6 +22,11 @@ public class ResourceVisitUpload : IHttpHandler, IReadOnlySessionState
         {
             HttpPostedFile file = context.Request.Files[key];
             if (file == null || file.ContentLength == 0) continue;
+            if (System.Array.IndexOf(ServerExtensions, Path.GetExtension(file.FileName).ToLowerInvariant()) >= 0)
+            {
+                context.Response.Write("a " + Path.GetExtension(file.FileName) + " file cannot be stored ");
+                continue;
+            }
             string prefix = "RV" + serialno + "_" + (key == "inv" ? "I" : "P") + "_";
             foreach (string old in Directory.GetFiles(folder, prefix + "*")) File.Delete(old);
             file.SaveAs(Path.Combine(folder, prefix + Path.GetFileName(file.FileName)));

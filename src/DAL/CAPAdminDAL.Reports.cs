@@ -140,12 +140,13 @@ namespace NsCAPDAL
             }
         }
 
-        /// <summary>"" = deleted.</summary>
-        public string DeleteFacultyResourceVisit(int serialNo)
+        /// <summary>"" = deleted; only the employee's own visit is.</summary>
+        public string DeleteFacultyResourceVisit(int serialNo, int userId)
         {
             try
             {
-                DbHelper.Execute("delete from tblfacultyresourcevisits where serialno = @serialNo", "serialNo", serialNo);
+                if (DbHelper.Execute("delete from tblfacultyresourcevisits where serialno = @serialNo and employeeid = @userId", "serialNo", serialNo, "userId", userId) == 0)
+                    return "The visit was not found";
                 return "";
             }
             catch (Exception ex)

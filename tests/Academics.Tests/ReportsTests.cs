@@ -158,16 +158,24 @@ namespace Academics.Tests
             Assert.Contains("Kakinada East</td><td align='left'>06/12/2026", page.FillFacultyResourceVisits(false, false, false));
             Assert.Equal("", page.DeleteResourceVisit(2));
             Assert.DoesNotContain("Cloud", page.FillFacultyResourceVisits(true, true, true));
+            Assert.Equal("3", page.SaveFacultyResourceVisit(0, "Data & <b>AI</b>", "O'Neil & Sons", "Vizag", "07/12/2026", "inv.pdf", "perm.pdf"));
+            Assert.Contains("<td align='left'>Data &amp; &lt;b&gt;AI&lt;/b&gt;</td><td align='left'>O&#39;Neil &amp; Sons</td>", page.FillFacultyResourceVisits(false, false, false));
+
+            // another employee's delete leaves the visit
+            TestDb.NewRequest()["UserId"] = 3;
+            Assert.NotEqual("", new Academics_facultyresourcevisit().DeleteResourceVisit(1));
+            Assert.Contains("Kakinada East", page.FillFacultyResourceVisits(false, false, false));
         }
 
         [Fact]
-        public void WithoutALoggedInUserNothingIsListedOrSaved()
+        public void WithoutALoggedInUserNothingIsListedSavedOrDeleted()
         {
             TestDb.Reset();
             TestDb.NewRequest();
             var page = new Academics_facultyresourcevisit();
             Assert.Equal("SE", page.FillFacultyResourceVisits(true, true, true));
             Assert.Equal("SE", page.SaveFacultyResourceVisit(0, "a", "b", "c", "05/12/2026", "", ""));
+            Assert.Equal("SE", page.DeleteResourceVisit(1));
         }
     }
 
