@@ -45,7 +45,7 @@ public partial class Academics_rpttcissues : System.Web.UI.Page
             {
                 DataRow[] r = dtTemp.Select(b + " BranchId=" + arrBranchId[i]);
 
-                sb.Append("<tr class='reportHeading2WithBackground' align='left'><td colspan='4'>" + arrBranch[i] + "</td></tr>");
+                sb.Append("<tr class='reportHeading2WithBackground' align='left'><td colspan='4'>" + HttpUtility.HtmlEncode(arrBranch[i]) + "</td></tr>");
                 if (r.Length > 0)
                 {
                     sb.Append("<tr class='reportHeading2'>");
@@ -61,8 +61,8 @@ public partial class Academics_rpttcissues : System.Web.UI.Page
                         issueDate = dr["IssueDate"].ToString();
                         sb.Append("<tr class='reportData1' align='left'>");
                         sb.Append("<td>" + n + "</td>");
-                        sb.Append("<td>" + dr["RollNo"].ToString() + "</td>");
-                        sb.Append("<td>" + dr["StudentName"].ToString() + "</td>");
+                        sb.Append("<td>" + HttpUtility.HtmlEncode(dr["RollNo"].ToString()) + "</td>");
+                        sb.Append("<td>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
                         sb.Append("<td>" + (issueDate == "" ? "-" : issueDate) + "</td>");
                         sb.Append("</tr>");
                         n++;

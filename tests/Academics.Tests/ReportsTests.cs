@@ -135,6 +135,10 @@ namespace Academics.Tests
             Assert.Contains("Anil", notIssued);
             Assert.DoesNotContain("Bala", notIssued);
             Assert.Contains("No data found", page.ShowTCIssuesReport(1, 1, 2025, "A", new[] { 1 }, new[] { "CSE" }));
+            TestDb.Run("update tblstudents set studentname = 'Dev <b>Rao</b> & O''Neil' where studentid = 1");
+            string named = page.ShowTCIssuesReport(1, 1, 2026, "N", new[] { 1 }, new[] { "CSE & IT" });
+            Assert.Contains("<td colspan='4'>CSE &amp; IT</td>", named);
+            Assert.Contains("<td>Dev &lt;b&gt;Rao&lt;/b&gt; &amp; O&#39;Neil</td>", named);
         }
     }
 
