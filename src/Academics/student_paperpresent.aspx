@@ -40,6 +40,7 @@
             var rollNo = $.trim($('#txtRollNo').val());
             if (rollNo == '') { alert('Enter the roll number'); return; }
             var res = Academics_student_paperpresent.getPresentations(rollNo);
+            if (res.value == 'SE') { window.top.location = '../Default.aspx'; return; }
             $('#divPresentations').html(res.error == null ? res.value : res.error.Message);
             ResizeIFrame();
         }
@@ -59,6 +60,7 @@
             if (remarks == '') { alert('Enter the remarks'); return; }
             var res = Academics_student_paperpresent.SaveUpdatePresentation($('#hdnPPId').val(), rollNo, date, remarks);
             if (res.error != null) { alert(res.error.Message); return; }
+            if (res.value == 'SE') { window.top.location = '../Default.aspx'; return; }
             if (res.value != '') { alert(res.value); return; }
             clearForm();
             showPresentations();
@@ -75,6 +77,7 @@
             if (!confirm('Delete this paper presentation?')) return;
             var res = Academics_student_paperpresent.deletePresentation(String(ppId));
             if (res.error != null) { alert(res.error.Message); return; }
+            if (res.value == 'SE') { window.top.location = '../Default.aspx'; return; }
             if (res.value != '') { alert(res.value); return; }
             clearForm();
             showPresentations();

@@ -18,18 +18,22 @@ public partial class Academics_student_paperpresent : System.Web.UI.Page
         Ajax.Utility.RegisterTypeForAjax(typeof(Academics_student_paperpresent));
     }
 
-    [Ajax.AjaxMethod]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string SaveUpdatePresentation(string PPId, string RollNo, string AchieveDate, string Remarks)
     {
+        if (Session["UserId"] == null)
+            return "SE";
         string dt=AchieveDate;
         string[] dates=dt.Split('/');
         admDal = new NsCAPDAL.CAPAdminDAL();
         return admDal.InsertUpdateStudentPresentation(int.Parse(PPId), RollNo, dates[1]+"/"+dates[0]+"/"+dates[2], Remarks);
     }
 
-    [Ajax.AjaxMethod]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string getPresentations(string RollNo)
     {
+        if (Session["UserId"] == null)
+            return "SE";
         string err="";
        admDal=new NsCAPDAL.CAPAdminDAL();
         StringBuilder sbresult = new StringBuilder();
@@ -75,9 +79,11 @@ public partial class Academics_student_paperpresent : System.Web.UI.Page
         return sbresult.ToString();
     }
 
-    [Ajax.AjaxMethod]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string deletePresentation(string PPId)
     {
+        if (Session["UserId"] == null)
+            return "SE";
         admDal = new NsCAPDAL.CAPAdminDAL();
         return admDal.deleteStudentPresentation(int.Parse(PPId));
     }
