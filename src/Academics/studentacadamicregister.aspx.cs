@@ -12,7 +12,7 @@ public partial class Academics_studentacadamicregister : System.Web.UI.Page
     {
         if (!IsPostBack)
         {
-            if (Session["UserCode"].ToString() != String.Empty)
+            if (Session["UserCode"] != null && Session["UserCode"].ToString() != String.Empty)
             {
                 General obj = new General();
 
