@@ -66,6 +66,8 @@ namespace Academics.Tests
             Assert.Contains("<td>Physics</td><td>22</td><td>55</td><td>77</td>", html);
             TestDb.NewRequest()["UserCode"] = "E101";
             Assert.Contains("Only a student has an academic register", new RegisterPage().Show());
+            TestDb.NewRequest();
+            Assert.Equal("", new RegisterPage().Show());
         }
     }
 
@@ -117,7 +119,7 @@ namespace Academics.Tests
         public PaperPresentationTests()
         {
             TestDb.Reset();
-            TestDb.NewRequest();
+            TestDb.NewRequest()["UserId"] = 2;
         }
 
         [Fact]
@@ -131,6 +133,8 @@ namespace Academics.Tests
             Assert.Contains("<td>05/03/2026</td><td>Symposium &lt;AI&gt;</td>", list);
             Assert.Equal("", page.SaveUpdatePresentation("1", "26CS002", "26/01/2026", "IEEE conference, best paper"));
             Assert.Contains("<td>26/01/2026</td><td>IEEE conference, best paper</td>", page.getPresentations("26CS002"));
+            TestDb.NewRequest();
+            Assert.Equal("SE", new Academics_student_paperpresent().deletePresentation("2"));
             Assert.Equal("", page.deletePresentation("2"));
             Assert.DoesNotContain("Symposium", page.getPresentations("26CS002"));
             Assert.Equal("<b class='style24'>No paper presentations.. </b>", page.getPresentations("26CS001"));
