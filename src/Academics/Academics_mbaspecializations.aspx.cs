@@ -62,7 +62,7 @@ public partial class Academics_mbaspecializations : System.Web.UI.Page
             int i=1;
             foreach(DataRow dr in dt.Rows)
             {
-                int SerialNo=Convert.ToInt16(dr["SerialNo"]);
+                int SerialNo=Convert.ToInt32(dr["SerialNo"]);
                 sb.Append("<tr>");
                 sb.Append("<td>"+dr["SequenceId"].ToString()+"</td>");
                 sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["Specialization"].ToString()) + "</td>");

@@ -132,7 +132,7 @@ public partial class Academics_StudentCounsellingAssignments : System.Web.UI.Pag
         }
         catch (Exception)
         {
-
+            throw;
         }
         return sb.ToString();
     }

@@ -73,6 +73,7 @@ public partial class Academics_rptdesciplinaryaction : System.Web.UI.Page
         sb.Append("<td class='headcellBorder' align='center'>Complaint<br/>From</td>");
         sb.Append("<td class='headcellBorder' align='left'>Complaint Description</td>");
         sb.Append("<td class='headcellBorder' align='left'>Action Taken</td>");
+        sb.Append("</tr>");
 
         int slno = 1;
         foreach (DataRow dr in dt.Rows)
@@ -108,9 +109,6 @@ public partial class Academics_rptdesciplinaryaction : System.Web.UI.Page
             slno++;
         }
 
-        // This closes the header row opened before the loop. Data rows are therefore emitted
-        // inside that unclosed header row.
-        sb.Append("</tr>");
         sb.Append("</table>");
         sb.Append("</td></tr>");
         sb.Append("</table>");
