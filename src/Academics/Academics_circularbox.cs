@@ -34,7 +34,7 @@ public class Academics_circularbox : System.Web.UI.Page
         int sessionUserId = 0;
         if (Session["UserId"] != null)
         {
-            sessionUserId = Convert.ToInt16(Session["UserId"]);
+            sessionUserId = Convert.ToInt32(Session["UserId"]);
         }
         if (sessionUserId > 1)
         {
@@ -77,18 +77,18 @@ public class Academics_circularbox : System.Web.UI.Page
                         strcirculars.Append("<tr name='" + (dr["readstatus"].ToString().ToLower()=="false" ? "new" : "") + "'>");
                         strcirculars.Append("<td name='" + strUrl + "'>" + sno + "</td>");
                         strcirculars.Append("<td align='left'>" + dr["CDate"].ToString() + "</td>");
-                        strcirculars.Append("<td align='left'>" + dr["CFrom"].ToString() + "</td>");
-                        strcirculars.Append("<td align='left'>" + dr["Circular_Subject"].ToString() + "</td>");
-                        strcirculars.Append("<td align='left' title='" + strdecoded + "'>");
+                        strcirculars.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["CFrom"].ToString()) + "</td>");
+                        strcirculars.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["Circular_Subject"].ToString()) + "</td>");
+                        strcirculars.Append("<td align='left' title='" + HttpUtility.HtmlAttributeEncode(strdecoded) + "'>");
 
                         if (strdecoded.Length > 50)
                         {
 
-                            strcirculars.Append(strdecoded.Substring(0, 50) + "......");
+                            strcirculars.Append(HttpUtility.HtmlEncode(strdecoded.Substring(0, 50)) + "......");
                         }
                         else
                         {
-                            strcirculars.Append(strdecoded);
+                            strcirculars.Append(HttpUtility.HtmlEncode(strdecoded));
                         }
 
                         strcirculars.Append("</td>");
@@ -122,7 +122,7 @@ public class Academics_circularbox : System.Web.UI.Page
         objdal = new CAPAdminDAL();
         if (Session["UserId"] != null)
         {
-            sessionUserId = Convert.ToInt16(Session["UserId"]);
+            sessionUserId = Convert.ToInt32(Session["UserId"]);
         }
         if (sessionUserId > 1)
         {

@@ -66,6 +66,22 @@ namespace Academics.Tests
             Assert.Equal("", page.ShowEmployeeCirculars());
             Assert.Equal("SE", page.UpdateReadStatus(1));
         }
+
+        [Fact]
+        public void StoredTextIsShownAsTextToAnEmployeeWithALargeId()
+        {
+            TestDb.Run(@"insert into tblemployees (employeeid, employeecode, employeename, departmentid) values (40000, 'E400', 'Hari', 1);
+                insert into tblcirculars (cdate, cfrom, circular_subject, body) values (current_date, 'O''Neil & Sons', 'Fees <b>due</b>',
+                    'Pay the fees at the office by Friday this week, <b>with the new rates</b>, it''s fine.');
+                insert into tblcircularemployees (serialno, employeeid) values (4, 40000)");
+            TestDb.NewRequest()["UserId"] = 40000;
+            var page = new Academics_circularbox();
+            string list = page.ShowEmployeeCirculars();
+            Assert.Contains("<td align='left'>O&#39;Neil &amp; Sons</td><td align='left'>Fees &lt;b&gt;due&lt;/b&gt;</td>", list);
+            Assert.Contains("title='Pay the fees at the office by Friday this week, &lt;b>with the new rates&lt;/b>, it&#39;s fine.'>"
+                + "Pay the fees at the office by Friday this week, &lt;b......</td>", list);
+            Assert.Equal("", page.UpdateReadStatus(4));
+        }
     }
 
     public class ProjectsTests
