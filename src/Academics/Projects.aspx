@@ -67,7 +67,7 @@
         // Lists the class's students; those in another project than projectId cannot be chosen.
         function showStudents(projectId) {
             var ids = classIds();
-            var res = Academics_Projects.getStudents(ids[0], ids[1], ids[2], ids[3], true, true);
+            var res = Academics_Projects.getStudents(ids[0], ids[1], ids[2], ids[3], true, true, projectId);
             if (res.error != null) { alert(res.error.Message); return; }
             $('#divStudents').html(res.value);
             $('#tblStudents input:checkbox').each(function () {

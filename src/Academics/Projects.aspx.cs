@@ -116,9 +116,12 @@ public class Academics_Projects : System.Web.UI.Page
         return arrList;
     }
     [Ajax.AjaxMethod]
-    public string getStudents(string courseId, string branchId, string SemesterId,string sectionId,bool AllowNew,bool AllowEdit)
+    public string getStudents(string courseId, string branchId, string SemesterId,string sectionId,bool AllowNew,bool AllowEdit,string projectId)
     {
         admDal = new CAPAdminDAL();
+        // The project being edited ("0" for a new one) decides between the Update and Save buttons below.
+        if (projectId != "0")
+            arrList.Add(projectId);
         StringBuilder sbStudents = new StringBuilder();
         string errormessage = "";
         DataTable dsStudents = new DataTable();
@@ -154,8 +157,6 @@ public class Academics_Projects : System.Web.UI.Page
                     sbStudents.Append("</tr>");
                     i++;
                 }
-                // arrList is a new, empty field on every Ajax call, so this branch is never taken
-                // and only the Save button can appear.
                 if (arrList.Count>0&&AllowEdit!=false)
                 {
                     sbStudents.Append("<tr><td colspan='4' align='center'><input id='btnSave' class='buttonStyle' type='button' value='Update' onclick='onSaveClick(this.value)' ></td></tr>");                 

@@ -106,9 +106,12 @@ namespace Academics.Tests
             Assert.Contains("'P')", page.getProjects("1", "1", "1", "1", true));
             Assert.Equal(new[] { "2", "3" }, page.getProjectDetails(1, 2));
             // students 1 and 2 are free again, student 3 is in project 1
-            string students = page.getStudents("1", "1", "1", "1", true, true);
+            string students = page.getStudents("1", "1", "1", "1", true, true, "0");
             Assert.Contains("value='1' name='0'", students);
             Assert.Contains("value='3' name='1'", students);
+            Assert.Contains("value='Save'", students);
+            // editing project 1
+            Assert.Contains("value='Update'", page.getStudents("1", "1", "1", "1", true, true, "1"));
         }
 
         [Fact]
