@@ -134,6 +134,7 @@ namespace ASP {
         if (!confirm(""Delete the assignment?"")) return;
         var res = Academics_Assignments.DeleteAssignment(id);
         if (res.error != null) { alert(res.error.Message); return; }
+        if (res.value == ""SE"") { window.location = ""../Default.aspx""; return; }
         if (res.value != """") { alert(res.value); return; }
         loadSubjectAssignments();
     }
@@ -154,6 +155,7 @@ namespace ASP {
         });
         var res = Academics_Assignments.SaveAssignmentMarks(id, ids, marks, remarks);
         if (res.error != null) { alert(res.error.Message); return; }
+        if (res.value == ""SE"") { window.location = ""../Default.aspx""; return; }
         if (res.value != """") { alert(res.value); return; }
         alert(""Marks saved"");
         onStudentsShowClick(id, 5);

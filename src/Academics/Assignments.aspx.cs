@@ -89,11 +89,11 @@ public class Academics_Assignments : System.Web.UI.Page, System.Web.SessionState
                     {
                         strData.Append("<tr>");
                         strData.Append("<td align='center'>" + count + "</td>");
-                        strData.Append("<td align='left'>" + dr["assignment"].ToString() + "</td>");
+                        strData.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["assignment"].ToString()) + "</td>");
                         strData.Append("<td align='center'>" + dr["givendate"].ToString() + "</td>");
                         strData.Append("<td align='center'>" + dr["duedate"].ToString() + "</td>");
                         strData.Append("<td align='center'>");
-                        strData.Append("<a href='../assignments/"+dr["attachments"].ToString()+"' target='_blank'><div class='downloadimage'></div></a>");
+                        strData.Append("<a href='../assignments/"+HttpUtility.HtmlEncode(dr["attachments"].ToString())+"' target='_blank'><div class='downloadimage'></div></a>");
                         strData.Append("</td>");
                         strData.Append("<td align='center'>");
                         if (dr["noofsubmitted"].ToString() != "0")
@@ -151,8 +151,8 @@ public class Academics_Assignments : System.Web.UI.Page, System.Web.SessionState
                     strData.Append("<tr>");
                     strData.Append("<td align='center'>" + k + "</td>");
                     strData.Append("<td align='center'><input type='checkbox' value='" + dr["studentid"].ToString() + "' onclick=\"OnClickRowCheckBox('tblstudents', 1, null)\"/></td>");
-                    strData.Append("<td align='center'>" + dr["rollno"].ToString() + "</td>");
-                    strData.Append("<td align='left'>" + dr["studentname"].ToString() + "</td>");
+                    strData.Append("<td align='center'>" + HttpUtility.HtmlEncode(dr["rollno"].ToString()) + "</td>");
+                    strData.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["studentname"].ToString()) + "</td>");
                     strData.Append("</tr>");
                     k++;
                 }
@@ -194,7 +194,7 @@ public class Academics_Assignments : System.Web.UI.Page, System.Web.SessionState
             objAdmin = new NsCAPDAL.CAPAdminDAL();
             filename = filename == "update" ? string.Empty : filename;
             duedate = General.DateConversion(duedate);
-            retval = objAdmin.InsertUpdateSubjectSessionalAssignment(id, subjectid, Convert.ToInt16(Session["UserId"]), internalid, sectionid, assignment, duedate, filename, dtSource);
+            retval = objAdmin.InsertUpdateSubjectSessionalAssignment(id, subjectid, Convert.ToInt32(Session["UserId"]), internalid, sectionid, assignment, duedate, filename, dtSource);
         }
         else
         {
@@ -238,17 +238,17 @@ public class Academics_Assignments : System.Web.UI.Page, System.Web.SessionState
                     {
                         strData.Append("<tr name='" + dr["studentid"].ToString() + "'>");
                         strData.Append("<td align='center'>" + count + "</td>");
-                        strData.Append("<td align='center'>" + dr["rollno"].ToString() + "</td>");
+                        strData.Append("<td align='center'>" + HttpUtility.HtmlEncode(dr["rollno"].ToString()) + "</td>");
                         strData.Append("<td align='center'>" + dr["SubmissionDate"].ToString() + "</td>");
-                        strData.Append("<td align='center'>" + dr["notes"].ToString() + "</td>");
+                        strData.Append("<td align='center'>" + HttpUtility.HtmlEncode(dr["notes"].ToString()) + "</td>");
                         strData.Append("<td align='center'>");
                         if (dr["attachments"].ToString() != string.Empty)
                         {
-                            strData.Append("<a target='_blank' href='..//responses/" + dr["attachments"].ToString() + "' ><div class='downloadimage'></div></a>");
+                            strData.Append("<a target='_blank' href='..//responses/" + HttpUtility.HtmlEncode(dr["attachments"].ToString()) + "' ><div class='downloadimage'></div></a>");
                         }
                         strData.Append("</td>");
                         strData.Append("<td align='center'><input type='text' value='" + dr["marks"].ToString() + "' name='marks' style='width:50px;text-align:center'/></td>");
-                        strData.Append("<td align='center'><input type='text' value='" + dr["remarks"].ToString() + "' name='remarks' style='width:90%'/></td>");
+                        strData.Append("<td align='center'><input type='text' value='" + HttpUtility.HtmlAttributeEncode(dr["remarks"].ToString()) + "' name='remarks' style='width:90%'/></td>");
                         strData.Append("</tr>");
                         count++;
                     }
@@ -272,6 +272,10 @@ public class Academics_Assignments : System.Web.UI.Page, System.Web.SessionState
     public string SaveAssignmentMarks(int assignmentno, int[] arrstudentid, string[] arrmarks, string[] arrremarks)
     {
         string retVal = string.Empty;
+        if (Session["UserId"] == null)
+        {
+            return "SE";
+        }
         objAdmin = new NsCAPDAL.CAPAdminDAL();
         DataTable dtAssignment = objAdmin.GetSubjectAssignmentDetails(assignmentno);
         if (dtAssignment != null)
@@ -295,9 +299,13 @@ public class Academics_Assignments : System.Web.UI.Page, System.Web.SessionState
         return retVal;
     }
 
-    [Ajax.AjaxMethod()]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string DeleteAssignment(int assignmentno)
     {
+        if (Session["UserId"] == null)
+        {
+            return "SE";
+        }
         NsCAPDAL.CAPAdminDAL objAdmin = new NsCAPDAL.CAPAdminDAL();
         string retVal = objAdmin.DeleteSubjectAssignment(assignmentno);
         if (retVal == string.Empty)

@@ -26,7 +26,7 @@ public partial class Academics_AssignmentsReport : System.Web.UI.Page
         StringBuilder Main = new StringBuilder();
         if (Session["UserId"] != null)
         {
-            int UserId = Convert.ToInt16(Session["UserId"]);
+            int UserId = Convert.ToInt32(Session["UserId"]);
             objAdmin = new CAPAdminDAL();
             if (branchid == -1)
                 branchid = 0;
@@ -68,7 +68,7 @@ public partial class Academics_AssignmentsReport : System.Web.UI.Page
         StringBuilder assignments = new StringBuilder();
         if (Session["UserId"] != null)
         {
-            int UserId = Convert.ToInt16(Session["UserId"]);
+            int UserId = Convert.ToInt32(Session["UserId"]);
             objAdmin = new CAPAdminDAL();
             DataSet ds = objAdmin.showStudentAssignments(UserId,studentid);
             DataTable dtAssignments;
@@ -91,7 +91,7 @@ public partial class Academics_AssignmentsReport : System.Web.UI.Page
                         assignments.Append("<td class = 'cellBorder'>" + slno + "</td>");
                         assignments.Append("<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["SubjectName"].ToString()) + "</td>");
                         assignments.Append("<td class = 'cellBorder'>" + Convert.ToDateTime(dr["ADate"].ToString()).ToShortDateString() + "</td>");
-                        assignments.Append("<td class = 'cellBorder'>" + dr["Assignment"].ToString() + "</td>");
+                        assignments.Append("<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Assignment"].ToString()) + "</td>");
                         if (dr["Attachments"].ToString().Equals(""))
                             assignments.Append("<td class = 'cellBorder'>--</td>");
                         else
@@ -183,7 +183,7 @@ public partial class Academics_AssignmentsReport : System.Web.UI.Page
                     assignments.Append("<td class = 'cellBorder'>" + slno + "</td>");
                     assignments.Append("<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["SubjectName"].ToString()) + "</td>");
                     assignments.Append("<td class = 'cellBorder'>" + Convert.ToDateTime(dr["ADate"].ToString()).ToShortDateString() + "</td>");
-                    assignments.Append("<td class = 'cellBorder'>" + dr["Assignment"].ToString() + "</td>");
+                    assignments.Append("<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Assignment"].ToString()) + "</td>");
                     if (dr["Attachments"].ToString().Equals(""))
                         assignments.Append("<td class = 'cellBorder'>--</td>");
                     else
@@ -224,7 +224,7 @@ public partial class Academics_AssignmentsReport : System.Web.UI.Page
             }
             else
             {
-                assignments.Append("<span class = 'style24'> No Assignments...</td>");
+                assignments.Append("<span class = 'style24'> No Assignments...</span>");
             }
         }
 

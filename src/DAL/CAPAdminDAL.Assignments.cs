@@ -35,7 +35,7 @@ namespace NsCAPDAL
         }
 
         /// <summary>Creates (id 0) or updates the assignment and gives it to the students of the table. "" = saved.</summary>
-        public string InsertUpdateSubjectSessionalAssignment(int id, int subjectId, short userId, int internalId, int sectionId, string assignment, string dueDate, string fileName, DataTable students)
+        public string InsertUpdateSubjectSessionalAssignment(int id, int subjectId, int userId, int internalId, int sectionId, string assignment, string dueDate, string fileName, DataTable students)
         {
             int[] ids = students.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["StudentId"])).ToArray();
             try
@@ -45,7 +45,7 @@ namespace NsCAPDAL
                     DbHelper.Execute(@"with a as (insert into tblassignments (subjectid, internalid, sectionid, employeeid, assignment, duedate, attachments)
                         values (@subjectId, @internalId, @sectionId, @userId, @assignment, @dueDate::date, @fileName) returning id)
                         insert into tblassignmentstudents (anumber, studentid) select a.id, unnest(@ids) from a",
-                        "subjectId", subjectId, "internalId", internalId, "sectionId", sectionId, "userId", (int)userId,
+                        "subjectId", subjectId, "internalId", internalId, "sectionId", sectionId, "userId", userId,
                         "assignment", assignment, "dueDate", dueDate, "fileName", fileName, "ids", ids);
                 }
                 else

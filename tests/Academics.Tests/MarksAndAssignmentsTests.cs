@@ -138,7 +138,34 @@ namespace Academics.Tests
         public void WithoutALoginNothingIsPosted()
         {
             TestDb.NewRequest();
-            Assert.Equal("SE", new Academics_Assignments().SaveSubjectAssignment(0, 1, 1, 1, "Linked lists", "20/12/2026", "", new[] { 1 }));
+            var page = new Academics_Assignments();
+            Assert.Equal("SE", page.SaveSubjectAssignment(0, 1, 1, 1, "Linked lists", "20/12/2026", "", new[] { 1 }));
+            Assert.Equal("SE", page.SaveAssignmentMarks(1, new[] { 1 }, new[] { "5" }, new[] { "" }));
+            Assert.Equal("SE", page.DeleteAssignment(1));
+        }
+
+        [Fact]
+        public void StoredTextIsShownAsText()
+        {
+            TestDb.Run(@"insert into tblassignments (subjectid, internalid, sectionid, employeeid, assignment, duedate, attachments)
+                    values (1, 1, 1, 2, 'Lists & <b>trees</b>', '2026-12-20', 'Q''s & A.pdf');
+                insert into tblassignmentstudents (anumber, studentid, submissiondate, notes, attachments, remarks)
+                    values (1, 1, '2026-12-20', 'done <b>early</b>', 'my answer''s.pdf', 'see ''me'' & <b>him</b>')");
+            var session = TestDb.NewRequest();
+            session["UserId"] = 2;
+            var page = new Academics_Assignments();
+            string list = page.FillAssignments(1, 1, 1, true, true, true);
+            Assert.Contains("<td align='left'>Lists &amp; &lt;b&gt;trees&lt;/b&gt;</td>", list);
+            Assert.Contains("<a href='../assignments/Q&#39;s &amp; A.pdf'", list);
+            string students = page.ShowAssignedStudents(1, 5);
+            Assert.Contains("<td align='center'>done &lt;b&gt;early&lt;/b&gt;</td>", students);
+            Assert.Contains("href='..//responses/my answer&#39;s.pdf'", students);
+            Assert.Contains("value='see &#39;me&#39; &amp; &lt;b>him&lt;/b>' name='remarks'", students);
+
+            var report = new Academics_AssignmentsReport();
+            Assert.Contains("<td class = 'cellBorder'>Lists &amp; &lt;b&gt;trees&lt;/b&gt;</td>", report.showAssignments(1));
+            session["UserId"] = 1;
+            Assert.Contains("<td class = 'cellBorder'>Lists &amp; &lt;b&gt;trees&lt;/b&gt;</td>", report.showSubjectAssignments(1, 1));
         }
 
         [Fact]
