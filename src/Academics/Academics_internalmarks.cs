@@ -66,11 +66,11 @@ public class Academics_internalmarks : System.Web.UI.Page
     {
         StringBuilder strMarks = new StringBuilder();
         int Userid = 0;
-        Userid = Convert.ToInt16(Session["UserId"]);
+        Userid = Convert.ToInt32(Session["UserId"]);
         objDal = new NsCAPDAL.CAPAdminDAL();
         string strMsg = "";
         DataSet Ds = objDal.GetInternalMarks(CourseId, BranchId, SemesterId, Section, ExamId, ref strMsg, Userid);
-        if (Ds != null && Ds.Tables.Count >= 6)
+        if (Ds != null && Ds.Tables.Count >= 7)
         {
             if (Ds.Tables[4].Rows.Count == 0)
             {
@@ -103,7 +103,7 @@ public class Academics_internalmarks : System.Web.UI.Page
                     foreach (DataRow dr in drTChecks)
                     {
                         blFlag = true;
-                        strMarks.Append("<td style='width:5%'><span>" + dr["ShortForm"].ToString() + "</span><span style='display:none'>T</span></td>");
+                        strMarks.Append("<td style='width:5%'><span>" + HttpUtility.HtmlEncode(dr["ShortForm"].ToString()) + "</span><span style='display:none'>T</span></td>");
                         DataRow[] drSubjectTypes = dtAllowedSubjects.Select("SubjectId=" + dr["SubjectId"]);
                         if (drSubjectTypes.Length == 0)
                         {
@@ -116,7 +116,7 @@ public class Academics_internalmarks : System.Web.UI.Page
                     foreach (DataRow dr in drLChecks)
                     {
                         blFlag = true;
-                        strMarks.Append("<td style='width:5%'><span>" + dr["ShortForm"].ToString() + "</span><span style='display:none'>L</span></td>");
+                        strMarks.Append("<td style='width:5%'><span>" + HttpUtility.HtmlEncode(dr["ShortForm"].ToString()) + "</span><span style='display:none'>L</span></td>");
                         DataRow[] drSubjectTypes = dtAllowedSubjects.Select("SubjectId=" + dr["SubjectId"]);
                         if (drSubjectTypes.Length == 0)
                         {
@@ -134,7 +134,7 @@ public class Academics_internalmarks : System.Web.UI.Page
                     {
                         strMarksValues = "";
                         int StudentElective = Convert.ToInt16(drStudent["ElectiveId"]);
-                        strMarks.Append("<tr><td align='left'>" + drStudent["RollNo"].ToString() + "</td><td align='left'>" + drStudent["StudentName"].ToString() + "</td>");
+                        strMarks.Append("<tr><td align='left'>" + HttpUtility.HtmlEncode(drStudent["RollNo"].ToString()) + "</td><td align='left'>" + HttpUtility.HtmlEncode(drStudent["StudentName"].ToString()) + "</td>");
                         i = 0;
                         foreach (DataRow drTSubject in drTChecks)
                         {
@@ -320,7 +320,7 @@ public class Academics_internalmarks : System.Web.UI.Page
                 result = "<select id='ddlExam'><option value='0'>Select</option>";
                 for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                 {
-                    result = result + "<option value=" + ds.Tables[0].Rows[i]["ExamId"].ToString() + ">" + ds.Tables[0].Rows[i]["ExamName"].ToString() + "</option>";
+                    result = result + "<option value=" + ds.Tables[0].Rows[i]["ExamId"].ToString() + ">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["ExamName"].ToString()) + "</option>";
                 }
                 result += "</select>";
             }

@@ -49,7 +49,7 @@ public partial class Academics_subjectimmarks : System.Web.UI.Page
             int userId = 0;
             if (System.Web.HttpContext.Current.Session["UserId"] != null)
             {
-                userId = System.Convert.ToInt16(System.Web.HttpContext.Current.Session["UserId"]);
+                userId = System.Convert.ToInt32(System.Web.HttpContext.Current.Session["UserId"]);
             }
             General objGen = new General();
             return objGen.ShowStudentsToInternalMarksEntry(courseId, branchId, semesterId, sectionId, examId, userId, allownew, allowedit, allowdelete);

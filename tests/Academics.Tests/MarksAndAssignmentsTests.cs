@@ -42,6 +42,17 @@ namespace Academics.Tests
         }
 
         [Fact]
+        public void StoredNamesAreShownAsText()
+        {
+            TestDb.Run(@"update tblstudents set studentname = 'O''Neil & <b>Sons</b>' where studentid = 1;
+                update tblinternalexams set examname = 'Mid <b>I</b>'");
+            TestDb.NewRequest()["UserId"] = 2;
+            var page = new Academics_internalmarks();
+            Assert.Contains("<td align='left'>26CS001</td><td align='left'>O&#39;Neil &amp; &lt;b&gt;Sons&lt;/b&gt;</td>", page.ShowInternalMarks(1, 1, 1, 1, 1, true));
+            Assert.Contains("<option value=1>Mid &lt;b&gt;I&lt;/b&gt;</option>", page.getExamNames(1, 1));
+        }
+
+        [Fact]
         public void AnElectivesColumnIsOnlyForTheStudentsWhoChoseIt()
         {
             TestDb.Run(@"insert into tblsubjects (courseid, branchid, semesterid, subjectcode, subjectname, shortform, subjecttype, electiveid)
