@@ -66,6 +66,22 @@ namespace Academics.Tests
             Assert.Equal("", page.ShowEmployeeCirculars());
             Assert.Equal("SE", page.UpdateReadStatus(1));
         }
+
+        [Fact]
+        public void StoredTextIsShownAsTextToAnEmployeeWithALargeId()
+        {
+            TestDb.Run(@"insert into tblemployees (employeeid, employeecode, employeename, departmentid) values (40000, 'E400', 'Hari', 1);
+                insert into tblcirculars (cdate, cfrom, circular_subject, body) values (current_date, 'O''Neil & Sons', 'Fees <b>due</b>',
+                    'Pay the fees at the office by Friday this week, <b>with the new rates</b>, it''s fine.');
+                insert into tblcircularemployees (serialno, employeeid) values (4, 40000)");
+            TestDb.NewRequest()["UserId"] = 40000;
+            var page = new Academics_circularbox();
+            string list = page.ShowEmployeeCirculars();
+            Assert.Contains("<td align='left'>O&#39;Neil &amp; Sons</td><td align='left'>Fees &lt;b&gt;due&lt;/b&gt;</td>", list);
+            Assert.Contains("title='Pay the fees at the office by Friday this week, &lt;b>with the new rates&lt;/b>, it&#39;s fine.'>"
+                + "Pay the fees at the office by Friday this week, &lt;b......</td>", list);
+            Assert.Equal("", page.UpdateReadStatus(4));
+        }
     }
 
     public class ProjectsTests
@@ -90,9 +106,12 @@ namespace Academics.Tests
             Assert.Contains("'P')", page.getProjects("1", "1", "1", "1", true));
             Assert.Equal(new[] { "2", "3" }, page.getProjectDetails(1, 2));
             // students 1 and 2 are free again, student 3 is in project 1
-            string students = page.getStudents("1", "1", "1", "1", true, true);
+            string students = page.getStudents("1", "1", "1", "1", true, true, "0");
             Assert.Contains("value='1' name='0'", students);
             Assert.Contains("value='3' name='1'", students);
+            Assert.Contains("value='Save'", students);
+            // editing project 1
+            Assert.Contains("value='Update'", page.getStudents("1", "1", "1", "1", true, true, "1"));
         }
 
         [Fact]
