@@ -15,6 +15,9 @@ public partial class General
         return CultureInfo.InvariantCulture.TextInfo.ToTitleCase(text.Trim().ToLower());
     }
 
+    /// <summary>Extensions the server would run rather than serve: an upload with one is refused.</summary>
+    public static readonly string[] ServerExtensions = { ".aspx", ".asmx", ".ashx", ".axd", ".asax", ".ascx", ".master", ".config", ".svc", ".rem", ".soap", ".asp", ".cshtml", ".vbhtml" };
+
     /// <summary>Section 1 is "A", 2 is "B" and so on.</summary>
     public static string GetSectionName(int sectionId)
     {

@@ -12,9 +12,6 @@ public partial class Academics_projreviews : System.Web.UI.Page
 {
     private CAPAdminDAL objAdmin;
 
-    // Extensions the server would run rather than serve: a review or abstract with one is refused.
-    static readonly string[] ServerExtensions = { ".aspx", ".asmx", ".ashx", ".axd", ".asax", ".ascx", ".master", ".config", ".svc", ".rem", ".soap", ".asp", ".cshtml", ".vbhtml" };
-
     protected void Page_Load(object sender, EventArgs e)
     {
         lblError.Text = "";
@@ -88,7 +85,7 @@ public partial class Academics_projreviews : System.Web.UI.Page
             {
                 int iProjectId = Convert.ToInt32(ddlProjects.SelectedValue);
                 string ext = System.IO.Path.GetExtension(fname);
-                if (Array.IndexOf(ServerExtensions, ext.ToLowerInvariant()) >= 0)
+                if (Array.IndexOf(General.ServerExtensions, ext.ToLowerInvariant()) >= 0)
                 {
                     lblError.Text = "Error : a " + ext + " file cannot be uploaded";
                     return;
@@ -121,7 +118,7 @@ public partial class Academics_projreviews : System.Web.UI.Page
         {
             int iProjectId = Convert.ToInt32(ddlProjects.SelectedValue);
             string ext = System.IO.Path.GetExtension(fname);
-            if (Array.IndexOf(ServerExtensions, ext.ToLowerInvariant()) >= 0)
+            if (Array.IndexOf(General.ServerExtensions, ext.ToLowerInvariant()) >= 0)
             {
                 lblError.Text = "Error : a " + ext + " file cannot be uploaded";
                 return;

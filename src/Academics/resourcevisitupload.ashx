@@ -9,8 +9,6 @@ using System.Web.SessionState;
 // a letter with an extension the server would run is refused.
 public class ResourceVisitUpload : IHttpHandler, IReadOnlySessionState
 {
-    static readonly string[] ServerExtensions = { ".aspx", ".asmx", ".ashx", ".axd", ".asax", ".ascx", ".master", ".config", ".svc", ".rem", ".soap", ".asp", ".cshtml", ".vbhtml" };
-
     public void ProcessRequest(HttpContext context)
     {
         context.Response.ContentType = "text/plain";
@@ -22,7 +20,7 @@ public class ResourceVisitUpload : IHttpHandler, IReadOnlySessionState
         {
             HttpPostedFile file = context.Request.Files[key];
             if (file == null || file.ContentLength == 0) continue;
-            if (System.Array.IndexOf(ServerExtensions, Path.GetExtension(file.FileName).ToLowerInvariant()) >= 0)
+            if (System.Array.IndexOf(General.ServerExtensions, Path.GetExtension(file.FileName).ToLowerInvariant()) >= 0)
             {
                 context.Response.Write("a " + Path.GetExtension(file.FileName) + " file cannot be stored ");
                 continue;
