@@ -23,7 +23,7 @@ public partial class Academics_onlineattendance : System.Web.UI.Page, IRequiresS
         StringBuilder display = new StringBuilder();
         int iUserId = 0;
         if (Session["UserId"] != null)
-            iUserId = Convert.ToInt16(Session["UserId"]);
+            iUserId = Convert.ToInt32(Session["UserId"]);
 
         string iTableName = default(string);
 
@@ -649,7 +649,7 @@ public partial class Academics_onlineattendance : System.Web.UI.Page, IRequiresS
             tableName = tableName+"_AttendancePeriods";
             selDate = selDate.Replace("-", "/");
             selDate = selDate.Replace(".", "/");
-            result = objadmin.SaveAttendance(dtTimetable, dtStudentAbsentees, tableName, selDate, dtmaillist, mode, Convert.ToInt16(Session["UserId"]));
+            result = objadmin.SaveAttendance(dtTimetable, dtStudentAbsentees, tableName, selDate, dtmaillist, mode, Convert.ToInt32(Session["UserId"]));
 
         }
         else

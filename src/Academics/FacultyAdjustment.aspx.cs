@@ -108,7 +108,7 @@ public partial class Academics_FacultyAdjustment : System.Web.UI.Page
                 int userId;
                 if (Session["UserId"] != null)
                 {
-                    userId = Convert.ToInt16(Session["UserId"]);
+                    userId = Convert.ToInt32(Session["UserId"]);
                 }
 
 

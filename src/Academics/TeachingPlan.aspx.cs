@@ -303,7 +303,7 @@ public partial class Academics_TeachingPlan : System.Web.UI.Page
         string[] xdesc = descs.Split('~');
         int i = 1;
 
-        int empId = Convert.ToInt16(Session["UserId"]);
+        int empId = Convert.ToInt32(Session["UserId"]);
         int subId = Convert.ToInt16(xVals[0]);
         byte sectionId = Convert.ToByte(xVals[3]);
 

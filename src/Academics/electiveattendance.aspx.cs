@@ -23,7 +23,7 @@ public partial class Academics_electiveattendance : System.Web.UI.Page
             string errmesg = string.Empty;
             string tablename = string.Empty;
             doa = General.DateConversion(doa);
-            DataSet ds = objdal.ShowFacultyElectiveSubjectsOnDay(courseid, branchid, semesterid, doa, System.Convert.ToInt16(Session["UserId"]), ref errmesg, ref tablename);
+            DataSet ds = objdal.ShowFacultyElectiveSubjectsOnDay(courseid, branchid, semesterid, doa, System.Convert.ToInt32(Session["UserId"]), ref errmesg, ref tablename);
 
             if (errmesg == string.Empty)
             {
@@ -228,7 +228,7 @@ public partial class Academics_electiveattendance : System.Web.UI.Page
                     dtUnits[j] = new DataTable();
                     dtUnits[j].Columns.Add("SerialNo", typeof(System.Int32));
 
-                    dtUnits[j].Columns.Add("EmployeeId", typeof(System.Int16));
+                    dtUnits[j].Columns.Add("EmployeeId", typeof(System.Int32));
                     dtUnits[j].Columns.Add("SubjectId", typeof(System.Int16));
                     dtUnits[j].Columns.Add("DateOfTeach", typeof(System.DateTime));
                     dtUnits[j].Columns.Add("Unit", typeof(System.String));
@@ -241,7 +241,7 @@ public partial class Academics_electiveattendance : System.Web.UI.Page
                 }
 
 
-                short empId = System.Convert.ToInt16(Session["UserId"]);
+                int empId = System.Convert.ToInt32(Session["UserId"]);
 
                 for (int i = 0; i < arrPeriod.Length; i++)
                 {

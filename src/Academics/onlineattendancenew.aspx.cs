@@ -40,7 +40,7 @@ public partial class Academics_onlineattendancenew : System.Web.UI.Page
         int levelId = 0;
         if (Session["UserId"] != null)
         {
-            userId = Convert.ToInt16(Session["UserId"]);
+            userId = Convert.ToInt32(Session["UserId"]);
         }
         if (Session["LevelId"] != null)
         {
@@ -539,7 +539,7 @@ public partial class Academics_onlineattendancenew : System.Web.UI.Page
             tableName = tableName + "_AttendancePeriods";
             batch = batch.Replace('-', '/');
             batch = batch.Replace(".", "/");
-            result = objAdmin.SaveAttendance(dtClasses, dtAbsenties, tableName,  batch,dtBatchOnlyForLabs,mode,Convert.ToInt16(Session["UserId"]));
+            result = objAdmin.SaveAttendance(dtClasses, dtAbsenties, tableName,  batch,dtBatchOnlyForLabs,mode,Convert.ToInt32(Session["UserId"]));
         }
         else
         {

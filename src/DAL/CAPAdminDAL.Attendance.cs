@@ -78,7 +78,7 @@ namespace NsCAPDAL
         /// in classes and the absentees of those periods; elective periods not in classes (the new page cannot
         /// show them) are kept. "S" = saved.
         /// </summary>
-        public string SaveAttendance(DataTable classes, DataTable absentees, string tableName, string date, DataTable extra, string mode, short userId)
+        public string SaveAttendance(DataTable classes, DataTable absentees, string tableName, string date, DataTable extra, string mode, int userId)
         {
             try
             {
@@ -93,7 +93,7 @@ namespace NsCAPDAL
                     insert into tblabsentees (doattendance, periodno, studentid, subjectid)
                         select distinct on (x.p, x.st) @day, x.p, x.st, x.su from unnest(@aperiods, @astudents, @asubjects) as x(p, st, su)
                         where x.su > 0 and x.p = any(@periods)",
-                    "day", Day(date), "c", key[0], "b", key[1], "s", key[2], "sec", key[3], "user", (int)userId,
+                    "day", Day(date), "c", key[0], "b", key[1], "s", key[2], "sec", key[3], "user", userId,
                     "periods", Ints(classes, "PeriodNo"), "batches", Ints(classes, "BatchId"), "subjects", Ints(classes, "SubjectId"), "counts", Ints(classes, "NoOfPeriods"),
                     "aperiods", Ints(absentees, "PeriodNo"), "astudents", Ints(absentees, "StudentId"), "asubjects", Ints(absentees, "SubjectId"));
                 return "S";
@@ -215,7 +215,7 @@ namespace NsCAPDAL
         /// T1 the students taking them; T2 the periods held (periodno); T3 absentees (studentid, period); T4 units covered.
         /// tableName becomes "course_branch_semester_0" (the page puts the section in place of the last part).
         /// </summary>
-        public DataSet ShowFacultyElectiveSubjectsOnDay(int courseId, int branchId, int semesterId, string doa, short userId, ref string errorMessage, ref string tableName)
+        public DataSet ShowFacultyElectiveSubjectsOnDay(int courseId, int branchId, int semesterId, string doa, int userId, ref string errorMessage, ref string tableName)
         {
             tableName = courseId + "_" + branchId + "_" + semesterId + "_0";
             try
@@ -233,7 +233,7 @@ namespace NsCAPDAL
                         where a.doattendance = @day and a.courseid = @c and a.branchid = @b and a.semesterid = @s;
                     select a.studentid, a.periodno as period from tblabsentees a join e on e.period = a.periodno and e.subjectid = a.subjectid where a.doattendance = @day;
                     select subjectid, noofperiods, unit, topics from tblunitscovered where employeeid = @user and dateofteach = @day and subjectid in (select subjectid from e)",
-                    "c", courseId, "b", branchId, "s", semesterId, "day", Day(doa), "user", (int)userId);
+                    "c", courseId, "b", branchId, "s", semesterId, "day", Day(doa), "user", userId);
             }
             catch (Exception ex)
             {
