@@ -145,8 +145,8 @@ public partial class Academics_AbsentiesReport : System.Web.UI.Page
                         {
                             sb.Append("<tr class='reportData2'>");
                             sb.Append("<td align='left'>" + sno.ToString() + "</td>");
-                            sb.Append("<td align='left'>" + dr["RollNo"].ToString() + "</td>");
-                            sb.Append("<td align='left'>" + dr["StudentName"].ToString() + "</td>");
+                            sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["RollNo"].ToString()) + "</td>");
+                            sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
                             sb.Append("<td align='left'>" + dr["Period"].ToString() + "</td>");
                             sb.Append("</tr>");
                             sno = sno + 1;
@@ -157,8 +157,8 @@ public partial class Academics_AbsentiesReport : System.Web.UI.Page
                         {
                             sb.Append("<tr class='reportData2'>");
                             sb.Append("<td align='left'>" + sno.ToString() + "</td>");
-                            sb.Append("<td align='left'>" + dr["RollNo"].ToString() + "</td>");
-                            sb.Append("<td align='left'>" + dr["StudentName"].ToString() + "</td>");
+                            sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["RollNo"].ToString()) + "</td>");
+                            sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
                             sb.Append("<td align='left'>" + dr["Period"].ToString() + "</td>");
                             sb.Append("</tr>");
                             sno = sno + 1;
@@ -277,8 +277,8 @@ public partial class Academics_AbsentiesReport : System.Web.UI.Page
                         {
                             sb.Append("<tr>");
                             sb.Append("<td class='cellBorder' align='left'>" + sno.ToString() + "</td>");
-                            sb.Append("<td class='cellBorder' align='left'>" + dr["RollNo"].ToString() + "</td>");
-                            sb.Append("<td class='cellBorder' align='left'>" + dr["StudentName"].ToString() + "</td>");
+                            sb.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["RollNo"].ToString()) + "</td>");
+                            sb.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
                             sb.Append("<td class='cellBorder' align='center'>" + dr["mobilenumber"].ToString() + "</td>");
                             sb.Append("<td class='cellBorder' align='center'>" + dr["parentmobile"].ToString() + "</td>");
                             sb.Append("</tr>");

@@ -103,7 +103,7 @@ public partial class Academics_StudentCounsellingAssignments : System.Web.UI.Pag
                     foreach (DataRow buf in dr)
                     {
                         sb.Append("<option value='" + buf["StudentId"].ToString() + "' >");
-                        sb.Append(buf["RollNo"].ToString() + " " + buf["StudentName"].ToString());
+                        sb.Append(HttpUtility.HtmlEncode(buf["RollNo"].ToString() + " " + buf["StudentName"].ToString()));
                         sb.Append("</option>");
                     }
                     sb.Append("</optgroup>");
@@ -117,7 +117,7 @@ public partial class Academics_StudentCounsellingAssignments : System.Web.UI.Pag
                     foreach (DataRow buf in dr)
                     {
                         sb.Append("<option value='" + buf["StudentId"].ToString() + "' >");
-                        sb.Append(buf["RollNo"].ToString() + " " + buf["StudentName"].ToString());
+                        sb.Append(HttpUtility.HtmlEncode(buf["RollNo"].ToString() + " " + buf["StudentName"].ToString()));
                         sb.Append("</option>");
                     }
                     sb.Append("</optgroup>");

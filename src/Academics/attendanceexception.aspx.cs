@@ -84,7 +84,7 @@ public class Academics_attendanceexception : System.Web.UI.Page, System.Web.Sess
                     foreach (DataRow drStudents in dtStudents.Rows)
                     {
                         DataRow[] drStudent = dtAttendance.Select("RollNo='" + drStudents["RollNo"].ToString() + "'");
-                        strData.Append("<tr><td align='left'>" + drStudents["RollNo"].ToString() + "</td><td align='left'>" + drStudents["StudentName"].ToString() + "</td>");
+                        strData.Append("<tr><td align='left'>" + HttpUtility.HtmlEncode(drStudents["RollNo"].ToString()) + "</td><td align='left'>" + HttpUtility.HtmlEncode(drStudents["StudentName"].ToString()) + "</td>");
                         if (drStudent.Length > 0)
                         {
                             for (int i = 2; i < colCount; i++)

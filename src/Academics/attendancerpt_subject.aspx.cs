@@ -100,8 +100,8 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
             {
                 foreach (DataRow studentDR in studentsDT.Rows)
                 {
-                    strReport.Append("<tr style='background-color:White' class='reportData2'><td>" + (slno++) + "</td><td align='left'>" + studentDR["RollNo"].ToString() + "</td>");
-                    strReport.Append("<td align='left'>" + studentDR["StudentName"].ToString() + "</td>");
+                    strReport.Append("<tr style='background-color:White' class='reportData2'><td>" + (slno++) + "</td><td align='left'>" + HttpUtility.HtmlEncode(studentDR["RollNo"].ToString()) + "</td>");
+                    strReport.Append("<td align='left'>" + HttpUtility.HtmlEncode(studentDR["StudentName"].ToString()) + "</td>");
                     DataRow[] drArray = attendedDT.Select("StudentId=" + studentDR["StudentId"].ToString());
                     attendedDBL = 0;
                     perDBL = 0;
@@ -109,7 +109,7 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
                         attendedDBL = Convert.ToDouble(drArray[0]["Attended"]);
                     if (heldDBL > 0)
                         perDBL = (attendedDBL / heldDBL) * 100;
-                    strReport.Append("<td>" + attendedDBL + "</td><td>" + perDBL.ToString("#.00") + "</td></tr>");
+                    strReport.Append("<td>" + attendedDBL + "</td><td>" + perDBL.ToString("0.00") + "</td></tr>");
                 }
             }
             #endregion
@@ -135,12 +135,12 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
 
                             strReport.Append("<tr style='background-color:White' class='reportData1' align='left'>");
                             strReport.Append("<td>" + slno + "</td>");
-                            strReport.Append("<td>" + studentDR["RollNo"].ToString() + "</td>");
-                            strReport.Append("<td>" + studentDR["StudentName"].ToString() + "</td>");
+                            strReport.Append("<td>" + HttpUtility.HtmlEncode(studentDR["RollNo"].ToString()) + "</td>");
+                            strReport.Append("<td>" + HttpUtility.HtmlEncode(studentDR["StudentName"].ToString()) + "</td>");
                             strReport.Append("<td align='right'>" + attendedDBL + "</td>");
                             if (heldDBL > 0)
                                 perDBL = (attendedDBL / heldDBL) * 100;
-                            strReport.Append("<td align='right'>" + perDBL.ToString("#.00") + "</td>");
+                            strReport.Append("<td align='right'>" + perDBL.ToString("0.00") + "</td>");
                             strReport.Append("</tr>");
                             slno++;
                         }
@@ -206,8 +206,8 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
                 DataRow[] drStudents = studentsDT.Select("BatchId=" + batchId);
                 foreach (DataRow studentDR in drStudents)
                 {
-                    strReport.Append("<tr style='background-color:White' class='reportData2'><td>" + (slno++) + "</td><td align='left'>" + studentDR["RollNo"].ToString() + "</td>");
-                    strReport.Append("<td align='left'>" + studentDR["StudentName"].ToString() + "</td>");
+                    strReport.Append("<tr style='background-color:White' class='reportData2'><td>" + (slno++) + "</td><td align='left'>" + HttpUtility.HtmlEncode(studentDR["RollNo"].ToString()) + "</td>");
+                    strReport.Append("<td align='left'>" + HttpUtility.HtmlEncode(studentDR["StudentName"].ToString()) + "</td>");
                     DataRow[] drArray = attendedDT.Select("StudentId=" + studentDR["StudentId"].ToString());
                     double attendedDBL = 0;
                     double perDBL = 0;
@@ -215,7 +215,7 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
                         attendedDBL = Convert.ToDouble(drArray[0]["Attended"]);
                     if (heldDBL > 0)
                         perDBL = (attendedDBL / heldDBL) * 100;
-                    strReport.Append("<td>" + attendedDBL + "</td><td>" + perDBL.ToString("#.00") + "</td></tr>");
+                    strReport.Append("<td>" + attendedDBL + "</td><td>" + perDBL.ToString("0.00") + "</td></tr>");
                 }
                 batchId++;
             }
@@ -314,8 +314,8 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
                     string rollNo = student["RollNo"].ToString();
                     strReport.Append("<tr class='reportData1' align='center'>");
                     strReport.Append("<td class='cellBorder'>" + slno + "</td>");
-                    strReport.Append("<td align='left' class='cellBorder'>" + rollNo + "</td>");
-                    strReport.Append("<td align='left' class='cellBorder'>" + student["StudentName"].ToString() + "</td>");
+                    strReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(rollNo) + "</td>");
+                    strReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(student["StudentName"].ToString()) + "</td>");
                     FromDate = CounterFDate;
                     noAttended = 0;
 
@@ -387,8 +387,8 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
                     int batchId = Convert.ToInt16(student["BatchId"]);
                     strReport.Append("<tr align='center'>");
                     strReport.Append("<td class='cellBorder'>" + slno + "</td>");
-                    strReport.Append("<td align='left' class='cellBorder'>" + rollNo + "</td>");
-                    strReport.Append("<td align='left' class='cellBorder'>" + student["StudentName"].ToString() + "</td>");
+                    strReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(rollNo) + "</td>");
+                    strReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(student["StudentName"].ToString()) + "</td>");
                     noAttended = 0;
                     FromDate = CounterFDate;
                     for (; FromDate <= ToDate; FromDate = FromDate.AddDays(1))
@@ -536,8 +536,8 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
                         string rollNo = student["RollNo"].ToString();
                         strReport.Append("<tr class='reportData1' align='center'>");
                         strReport.Append("<td class='cellBorder'>" + slno + "</td>");
-                        strReport.Append("<td align='left' class='cellBorder'>" + rollNo + "</td>");
-                        strReport.Append("<td align='left' class='cellBorder'>" + student["StudentName"].ToString() + "</td>");
+                        strReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(rollNo) + "</td>");
+                        strReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(student["StudentName"].ToString()) + "</td>");
                         FromDate = CounterFDate;
                         noAttended = 0;
 
@@ -633,8 +633,8 @@ public partial class Academics_attendancerpt_subject : System.Web.UI.Page
                         string rollNo = studentDr["RollNo"].ToString();
                         strReport.Append("<tr align='center'>");
                         strReport.Append("<td class='cellBorder'>" + slno + "</td>");
-                        strReport.Append("<td align='left' class='cellBorder'>" + rollNo + "</td>");
-                        strReport.Append("<td align='left' class='cellBorder'>" + studentDr["StudentName"].ToString() + "</td>");
+                        strReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(rollNo) + "</td>");
+                        strReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(studentDr["StudentName"].ToString()) + "</td>");
                         noAttended = 0;
                         FromDate = CounterFDate;
                         bool lateJoin = false;

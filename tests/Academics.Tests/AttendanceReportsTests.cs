@@ -50,7 +50,7 @@ namespace Academics.Tests
             string report = new Academics_attendancerpt_subject().ShowMonthlySubjectAttendance(1, 1, "December 2026", "B.Tech", "CSE", "I", "DS", true);
             Assert.Contains("Classes Held</td><td>:</td><td align='left'>2</td>", report);
             Assert.Contains("Anil</td><td>2</td><td>100.00</td>", report);
-            Assert.Contains("Bala</td><td>0</td><td>.00</td>", report);
+            Assert.Contains("Bala</td><td>0</td><td>0.00</td>", report);
         }
 
         [Fact]
