@@ -56,6 +56,19 @@ namespace Academics.Tests
 
             Assert.Equal("", page.UpdateReadStatus(1));
             Assert.Contains("<tr name=''>", page.ShowEmployeeCirculars());
+
+            // stored text is shown as text, to an employee with a large id too
+            TestDb.Run(@"insert into tblemployees (employeeid, employeecode, employeename, departmentid) values (40000, 'E400', 'Hari', 1);
+                insert into tblcirculars (cdate, cfrom, circular_subject, body) values (current_date, 'O''Neil & Sons', 'Fees <b>due</b>',
+                    'Pay the fees at the office by Friday this week, <b>with the new rates</b>, it''s fine.');
+                insert into tblcircularemployees (serialno, employeeid) values (4, 40000)");
+            TestDb.NewRequest()["UserId"] = 40000;
+            page = new Academics_circularbox();
+            list = page.ShowEmployeeCirculars();
+            Assert.Contains("<td align='left'>O&#39;Neil &amp; Sons</td><td align='left'>Fees &lt;b&gt;due&lt;/b&gt;</td>", list);
+            Assert.Contains("title='Pay the fees at the office by Friday this week, &lt;b>with the new rates&lt;/b>, it&#39;s fine.'>"
+                + "Pay the fees at the office by Friday this week, &lt;b......</td>", list);
+            Assert.Equal("", page.UpdateReadStatus(4));
         }
 
         [Fact]
@@ -65,22 +78,6 @@ namespace Academics.Tests
             var page = new Academics_circularbox();
             Assert.Equal("", page.ShowEmployeeCirculars());
             Assert.Equal("SE", page.UpdateReadStatus(1));
-        }
-
-        [Fact]
-        public void StoredTextIsShownAsTextToAnEmployeeWithALargeId()
-        {
-            TestDb.Run(@"insert into tblemployees (employeeid, employeecode, employeename, departmentid) values (40000, 'E400', 'Hari', 1);
-                insert into tblcirculars (cdate, cfrom, circular_subject, body) values (current_date, 'O''Neil & Sons', 'Fees <b>due</b>',
-                    'Pay the fees at the office by Friday this week, <b>with the new rates</b>, it''s fine.');
-                insert into tblcircularemployees (serialno, employeeid) values (4, 40000)");
-            TestDb.NewRequest()["UserId"] = 40000;
-            var page = new Academics_circularbox();
-            string list = page.ShowEmployeeCirculars();
-            Assert.Contains("<td align='left'>O&#39;Neil &amp; Sons</td><td align='left'>Fees &lt;b&gt;due&lt;/b&gt;</td>", list);
-            Assert.Contains("title='Pay the fees at the office by Friday this week, &lt;b>with the new rates&lt;/b>, it&#39;s fine.'>"
-                + "Pay the fees at the office by Friday this week, &lt;b......</td>", list);
-            Assert.Equal("", page.UpdateReadStatus(4));
         }
     }
 

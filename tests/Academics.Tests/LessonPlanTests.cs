@@ -93,16 +93,12 @@ namespace Academics.Tests
             Assert.Equal("", page.DeleteChapter(1));
             Assert.DoesNotContain("Linked lists", page.FillChapters(DataStructures, 2));
             Assert.DoesNotContain("Singly", page.FillParts(DataStructures, 2, 1));
-        }
 
-        [Fact]
-        public void ChapterAndPartNamesAreShownAsText()
-        {
-            var page = Page<Academics_LessonPlan>();
+            // names are shown as text
             page.InsertChapter(DataStructures, 2, "Lists & <b>stacks</b>");
-            page.InsertDeletePart(DataStructures, 2, 1, "O'Neil's <b>push</b>");
-            Assert.Contains("<option value='1'>Lists &amp; &lt;b&gt;stacks&lt;/b&gt;</option>", page.FillChapters(DataStructures, 2));
-            Assert.Contains("<option value='1'>O&#39;Neil&#39;s &lt;b&gt;push&lt;/b&gt;</option>", page.FillParts(DataStructures, 2, 1));
+            page.InsertDeletePart(DataStructures, 2, 2, "O'Neil's <b>push</b>");
+            Assert.Contains("<option value='3'>Lists &amp; &lt;b&gt;stacks&lt;/b&gt;</option>", page.FillChapters(DataStructures, 2));
+            Assert.Contains("<option value='3'>O&#39;Neil&#39;s &lt;b&gt;push&lt;/b&gt;</option>", page.FillParts(DataStructures, 2, 2));
         }
 
         [Fact]

@@ -31,6 +31,12 @@ namespace Academics.Tests
 
             Assert.Equal("", page.SaveMarks("tblinternalmarks", 1, "DS|LAB|PH|", "26CS001|", "-1,20,-1,|"));
             Assert.DoesNotContain("value='25'", page.ShowInternalMarks(1, 1, 1, 1, 1, true));
+
+            // stored names are shown as text
+            TestDb.Run(@"update tblstudents set studentname = 'O''Neil & <b>Sons</b>' where studentid = 1;
+                update tblinternalexams set examname = 'Mid <b>I</b>'");
+            Assert.Contains("<td align='left'>26CS001</td><td align='left'>O&#39;Neil &amp; &lt;b&gt;Sons&lt;/b&gt;</td>", page.ShowInternalMarks(1, 1, 1, 1, 1, true));
+            Assert.Contains("<option value=1>Mid &lt;b&gt;I&lt;/b&gt;</option>", page.getExamNames(1, 1));
         }
 
         [Fact]
@@ -39,17 +45,6 @@ namespace Academics.Tests
             TestDb.Run("insert into tblbestofaverage values (1, 1, 1, 1)");
             TestDb.NewRequest()["UserId"] = 2;
             Assert.Contains("Best of average calculated", new Academics_internalmarks().ShowInternalMarks(1, 1, 1, 1, 1, true));
-        }
-
-        [Fact]
-        public void StoredNamesAreShownAsText()
-        {
-            TestDb.Run(@"update tblstudents set studentname = 'O''Neil & <b>Sons</b>' where studentid = 1;
-                update tblinternalexams set examname = 'Mid <b>I</b>'");
-            TestDb.NewRequest()["UserId"] = 2;
-            var page = new Academics_internalmarks();
-            Assert.Contains("<td align='left'>26CS001</td><td align='left'>O&#39;Neil &amp; &lt;b&gt;Sons&lt;/b&gt;</td>", page.ShowInternalMarks(1, 1, 1, 1, 1, true));
-            Assert.Contains("<option value=1>Mid &lt;b&gt;I&lt;/b&gt;</option>", page.getExamNames(1, 1));
         }
 
         [Fact]
@@ -141,6 +136,17 @@ namespace Academics.Tests
             Assert.Contains("value='7.5'", page.ShowAssignedStudents(1, 5));
             Assert.NotEqual("", page.SaveAssignmentMarks(1, new[] { 2 }, new[] { "x" }, new[] { "" }));
 
+            // stored text is shown as text
+            TestDb.Run(@"update tblassignments set assignment = 'Lists & <b>trees</b>', attachments = 'Q''s & A.pdf';
+                update tblassignmentstudents set notes = 'done <b>early</b>', attachments = 'my answer''s.pdf', remarks = 'see ''me'' & <b>him</b>' where studentid = 2");
+            list = page.FillAssignments(1, 1, 1, true, true, true);
+            Assert.Contains("<td align='left'>Lists &amp; &lt;b&gt;trees&lt;/b&gt;</td>", list);
+            Assert.Contains("<a href='../assignments/Q&#39;s &amp; A.pdf'", list);
+            string students = page.ShowAssignedStudents(1, 5);
+            Assert.Contains("<td align='center'>done &lt;b&gt;early&lt;/b&gt;</td>", students);
+            Assert.Contains("href='..//responses/my answer&#39;s.pdf'", students);
+            Assert.Contains("value='see &#39;me&#39; &amp; &lt;b>him&lt;/b>' name='remarks'", students);
+
             Assert.Equal("", page.DeleteAssignment(1));
             Assert.DoesNotContain("tblassignments", page.FillAssignments(1, 1, 1, true, true, true));
         }
@@ -153,30 +159,6 @@ namespace Academics.Tests
             Assert.Equal("SE", page.SaveSubjectAssignment(0, 1, 1, 1, "Linked lists", "20/12/2026", "", new[] { 1 }));
             Assert.Equal("SE", page.SaveAssignmentMarks(1, new[] { 1 }, new[] { "5" }, new[] { "" }));
             Assert.Equal("SE", page.DeleteAssignment(1));
-        }
-
-        [Fact]
-        public void StoredTextIsShownAsText()
-        {
-            TestDb.Run(@"insert into tblassignments (subjectid, internalid, sectionid, employeeid, assignment, duedate, attachments)
-                    values (1, 1, 1, 2, 'Lists & <b>trees</b>', '2026-12-20', 'Q''s & A.pdf');
-                insert into tblassignmentstudents (anumber, studentid, submissiondate, notes, attachments, remarks)
-                    values (1, 1, '2026-12-20', 'done <b>early</b>', 'my answer''s.pdf', 'see ''me'' & <b>him</b>')");
-            var session = TestDb.NewRequest();
-            session["UserId"] = 2;
-            var page = new Academics_Assignments();
-            string list = page.FillAssignments(1, 1, 1, true, true, true);
-            Assert.Contains("<td align='left'>Lists &amp; &lt;b&gt;trees&lt;/b&gt;</td>", list);
-            Assert.Contains("<a href='../assignments/Q&#39;s &amp; A.pdf'", list);
-            string students = page.ShowAssignedStudents(1, 5);
-            Assert.Contains("<td align='center'>done &lt;b&gt;early&lt;/b&gt;</td>", students);
-            Assert.Contains("href='..//responses/my answer&#39;s.pdf'", students);
-            Assert.Contains("value='see &#39;me&#39; &amp; &lt;b>him&lt;/b>' name='remarks'", students);
-
-            var report = new Academics_AssignmentsReport();
-            Assert.Contains("<td class = 'cellBorder'>Lists &amp; &lt;b&gt;trees&lt;/b&gt;</td>", report.showAssignments(1));
-            session["UserId"] = 1;
-            Assert.Contains("<td class = 'cellBorder'>Lists &amp; &lt;b&gt;trees&lt;/b&gt;</td>", report.showSubjectAssignments(1, 1));
         }
 
         [Fact]
@@ -198,6 +180,12 @@ namespace Academics.Tests
             Assert.Contains("<option value=\"1\">Data Structures</option>", page.showAssignments(1));
             Assert.Contains("<td class = 'cellBorder'>8</td>", page.showSubjectAssignments(1, 1));
             Assert.Contains("No Assignments", page.showAssignments(3));
+
+            // stored assignment text is shown as text
+            TestDb.Run("update tblassignments set assignment = 'Lists & <b>trees</b>'");
+            Assert.Contains("<td class = 'cellBorder'>Lists &amp; &lt;b&gt;trees&lt;/b&gt;</td>", page.showSubjectAssignments(1, 1));
+            session["UserId"] = 2;
+            Assert.Contains("<td class = 'cellBorder'>Lists &amp; &lt;b&gt;trees&lt;/b&gt;</td>", page.showAssignments(1));
         }
     }
 }
